@@ -1,0 +1,16 @@
+using UnityEngine;
+
+using Qarth;
+namespace SydaTia.Game
+{
+    public class AchDiamondHandler : IAchievementHandler
+    {
+        public void handler(TDSelfAchievement tdAchievement, params object[] param)
+        {
+            // Diamonds are granted through AddCoin with the diamond currency id.
+            int index = int.Parse(param[0].ToString());
+            int diamond = Qarth.DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
+            Qarth.DataClassHandler<GameData>.data.AddCoin(new BigInteger(diamond), TMonoSingleton<GameCtrl>.S.FactoryDaimond);
+        }
+    }
+}

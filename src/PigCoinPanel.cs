@@ -1,0 +1,129 @@
+using Qarth;
+using UnityEngine.UI;
+using UnityEngine;
+using SydaTia.Game.Log;
+
+namespace SydaTia.Game
+{
+    public class PigCoinPanel : AbstractAnimPanel
+    {
+        [SerializeField] private Button btn_Back;
+        [SerializeField] private Button btn_Back1;
+        [SerializeField] private Button btn_CollectCoin;
+        [SerializeField] private Button btn_CollectCoinX2;
+        [SerializeField] private Text Textx3;
+        [SerializeField] private Text Text;
+        BigInteger value;
+        bool IsWatchAD;
+        [SerializeField] Image img_BG;
+        protected override void OnUIInit()
+        {
+            base.OnUIInit();
+            IsWatchAD = false;
+            btn_Back1.onClick.AddListener(Back);
+            btn_Back.onClick.AddListener(Back);
+            btn_CollectCoin.onClick.AddListener(WatchAD);
+            btn_CollectCoinX2.onClick.AddListener(CostD);
+            // Fixed when the UI is built, not on every open, so a later rise in income does not
+            // change the shown amount.
+            value = TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250;
+            string v = StringHelper.FormatBigMoney(value);
+            Text.text = v;
+        }
+
+        protected override void OnOpen()
+        {
+            base.OnOpen();
+            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            btn_CollectCoinX2.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_x2_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            btn_CollectCoin.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            // The Chinese art needs both buttons 30 units lower. The offset is applied again on
+            // every open.
+            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")
+            {
+                RectTransform rec = btn_CollectCoinX2.GetComponent<RectTransform>();
+                rec.localPosition = rec.localPosition - new Vector3(0,30,0);
+                RectTransform rec2= btn_CollectCoin.GetComponent<RectTransform>();
+                rec2.localPosition = rec2.localPosition - new Vector3(0, 30, 0);
+            }
+            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+        }
+
+        void CostD()
+        {
+            // The paid x2 costs 10 of FactoryDaimond. When short, the store opens only if in-app
+            // purchase is enabled, and nothing is spent.
+            if (new BigInteger( DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDaimond)) < new BigInteger(10))
+            {
+                if (UnityExtensions.InAppPurchase_Enable())
+                {
+                    UIMgr.S.OpenTopPanel(UIID.StorePanel, null);
+                }
+                return;
+            }
+
+            TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_CostCoinsCount();
+            DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(1);
+            DataClassHandler<GameData>.data.CostCoin(10, TMonoSingleton<GameCtrl>.S.FactoryDaimond);
+            TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
+            // False tells listeners to FreshPigEvent that the reward was paid, not earned by an
+            // ad.
+            IsWatchAD = false;
+            Back();
+            // Pays twice the 250 seconds of income, recomputed now, which may differ from the
+            // figure shown.
+            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250 * 2);
+        }
+        void WatchAD()
+        {
+            // Counted before the ready check, so taps made while no ad is ready are counted too.
+            DataClassHandler<GameData>.data.statisticsData.AddFly_WatchADCount();
+            TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_WatchAdCount();
+            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            {
+                TSingleton<FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                return;
+            }
+
+            AdDisplayer.Builder().SetOnAdShowResultCallback((bool isShowSuccess, bool isRewardSuccess, string rewardID) =>
+            {
+                // Pays only when the ad both showed and granted a reward; a skipped or failed ad
+                // pays nothing.
+                if (isShowSuccess && isRewardSuccess)
+                {
+                    DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(1);
+                    IsWatchAD = true;
+                    Back();
+                    TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
+                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250);
+                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                }
+            }).SetRewardID("Reward0").SetPlacementID(AdDefine.AD_TAG_PIGPANEL).Show("PigPanel");
+
+        
+        }
+        void Back()
+        {
+            HideSelfWithAnim();
+        }
+        /// <summary>
+        /// Runs after the hide animation, so the FreshPigEvent payload reflects how the panel was
+        /// closed.
+        /// </summary>
+        protected override void OnPanelHideComplete()
+        {
+            base.OnPanelHideComplete();
+            TSingleton<EventSystem>.S.Send(EventID.FreshPigEvent,IsWatchAD);
+            CloseSelfPanel();
+            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+        }
+        protected override void OnPanelOpen(params object[] args)
+        {
+            if (args != null)
+            {
+            }
+        }
+
+      
+    }
+}

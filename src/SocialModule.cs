@@ -1,0 +1,19 @@
+using SydaTia.Game;
+using Qarth;
+using UniRx;
+using UnityEngine;
+
+namespace SydaTia.Game
+{
+    public class SocialModule : TSingleton<SocialModule>
+    {
+
+        /// <summary>
+        /// Does no work, so calling it has no effect.
+        /// </summary>
+        public void InitSocialModule()
+        {
+
+        }
+    }
+}

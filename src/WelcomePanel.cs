@@ -1,0 +1,113 @@
+using Qarth;
+using UnityEngine.UI;
+using UnityEngine;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Offline earnings screen: pays income per second times the offline seconds, or double that
+    /// after a rewarded ad.
+    /// </summary>
+    public class WelcomePanel : AbstractAnimPanel
+    {
+        [SerializeField] private Text txt_Tips;
+        [SerializeField] private Text txt_Value;
+        [SerializeField] private Button btn_Doublei;
+        [SerializeField] private Button btn_Get;
+
+        private int Times;//离线
+        private BigInteger Value;//获得钱
+
+        [SerializeField] private Image img_BG;
+        protected override void OnUIInit()
+        {
+            base.OnUIInit();
+        }
+
+        protected override void OnOpen()
+        {
+            base.OnOpen();
+
+            txt_Tips.text = TDLanguageTable.Get("WelcomPanel_Tips_1");
+            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")
+            {
+                txt_Tips.GetComponent<RectTransform>().localPosition = new Vector3(-106, -86, 0);
+                txt_Tips.GetComponent<RectTransform>().GetChild(0).localPosition = new Vector3(249, 3.2f, 0);
+            }
+
+            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            btn_Get.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_Collect_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            btn_Doublei.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+
+            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            btn_Doublei.onClick.AddListener(GetDouble);
+            btn_Get.onClick.AddListener(Get);
+        }
+
+
+        private void Get()
+        {
+            // The trailing false is only passed on the single payout; the doubled payout omits it.
+            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, Value, false);
+            Back();
+        }
+
+       private void GetDouble()
+        {
+            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            {
+                TSingleton<Qarth.FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                return;
+            }
+            AdDisplayer.Builder()
+            .SetOnAdShowResultCallback((bool isShowSuccess, bool isRewardSuccess, string rewardID) =>
+            {
+                if (isShowSuccess && isRewardSuccess)
+                {
+                    // Hides before sending the coins so the coin effect plays over the game rather
+                    // than this panel.
+                    Back();
+                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, Value * 2);
+                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                }
+            }).SetRewardID("Reward0")
+            .SetPlacementID(AdDefine.AD_TAG_WELCOMPANEL).Show("WelcomePanel");
+        }
+
+        private void Back()
+        {
+            HideSelfWithAnim();
+        }
+
+        protected override void OnPanelHideComplete()
+        {
+            base.OnPanelHideComplete();
+            // Resets the offline reference time on any close, so the same earnings cannot be
+            // collected again on the next start.
+            GameData.data.SetLastPlayTime();
+            CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            CloseSelfPanel();
+            //Open
+            //VIP
+            if(UnityExtensions.InAppPurchase_Enable()&& TMonoSingleton<GameCtrl>.S.FactoryType==0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15 && !TMonoSingleton<GameplayMgr>.S.m_isShowVipPanel)
+            {
+                TMonoSingleton<GameplayMgr>.S.m_isShowVipPanel = true;
+                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.VIPPanel);
+            }
+        }
+
+        protected override void OnPanelOpen(params object[] args)
+        {
+            if (args != null)
+            {
+                // Times stays 0 when no arguments are given, making the reward 0.
+                Times = int.Parse(args[0].ToString());
+            }
+
+            // Example: 50 per second and 600 offline seconds gives 30000, or 60000 when doubled.
+            Value = TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond();
+            Value *= Times;
+            txt_Value.text = StringHelper.FormatBigMoney(Value);
+        }
+    }
+}
