@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Choose;
 using Qarth;
 
 namespace SydaTia.Game

@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using UnityEngine.SceneManagement;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Linq;

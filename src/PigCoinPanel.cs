@@ -1,7 +1,6 @@
 using Qarth;
 using UnityEngine.UI;
 using UnityEngine;
-using SydaTia.Game.Log;
 
 namespace SydaTia.Game
 {

@@ -1,6 +1,5 @@
 using SydaTia.Game;
 using Qarth;
-using UniRx;
 using UnityEngine;
 
 namespace SydaTia.Game
