@@ -9,6 +9,7 @@ namespace SydaTia.Game
     /// </summary>
     public class GameData : IDataClass
     {
+        public static GameData data { get { return DataClassHandler<GameData>.data; } }
         public bool isBuyNoAD = false;
         public bool isBuyVIP = false;
         public JuiceManData JuiceManData;

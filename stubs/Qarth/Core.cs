@@ -14,13 +14,17 @@ namespace Qarth
         {
             get
             {
-                if (s_Instance == null) { s_Instance = new T(); s_Instance.OnSingletonInit(); }
+                if (s_Instance == null)
+                {
+                    s_Instance = new T();
+                    Engine.OnReset += ResetInstance;
+                    s_Instance.OnSingletonInit();
+                }
                 return s_Instance;
             }
         }
         public virtual void OnSingletonInit() { }
-        /// <summary>Drops every framework singleton, for a host that starts the game again in one process.</summary>
-        public static void ResetInstance() { s_Instance = null; }
+        static void ResetInstance() { s_Instance = null; Engine.OnReset -= ResetInstance; }
     }
 
     public class TMonoSingleton<T> : MonoBehaviour where T : TMonoSingleton<T>
@@ -201,6 +205,7 @@ namespace Qarth
             go.SetActive(true);
             return go;
         }
+        public void Recycle(string name, GameObject go) { Recycle(go); }
         public void Recycle(GameObject go)
         {
             if (!go) return;

@@ -34,6 +34,7 @@ namespace Qarth
         static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true, IgnoreReadOnlyProperties = true };
         static T s_Data;
         public static T data { get { return s_Data; } }
+        static DataClassHandler() { Engine.OnReset += () => s_Data = null; }
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, typeof(T).Name + ".json"); } }
 
         public static void Load()
@@ -55,9 +56,6 @@ namespace Qarth
         {
             if (s_Data != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(s_Data, s_Options));
         }
-
-        /// <summary>Forgets the loaded object, so the next Load reads the file again.</summary>
-        public static void Unload() { s_Data = null; }
     }
 
     /// <summary>An integer of any size.</summary>
@@ -93,7 +91,7 @@ namespace Qarth
         static readonly string[] s_Units = { "", "K", "M", "B", "T", "aa", "bb", "cc", "dd", "ee", "ff", "gg", "hh", "ii", "jj" };
 
         /// <summary>1234 -> "1.23K": three significant figures and a unit for every thousand.</summary>
-        public static string FormatBigMoney(BigInteger value)
+        public static string FormatBigMoney(this BigInteger value)
         {
             var s = value.ToString();
             bool negative = s.StartsWith("-");

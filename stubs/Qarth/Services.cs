@@ -52,14 +52,14 @@ namespace Qarth
 
     public class DataAnalysisMgr : TMonoSingleton<DataAnalysisMgr>
     {
-        public void CustomEvent(string name, string value) { Log.i("Event " + name + " " + value); }
+        public void CustomEvent(string name, string value = "") { Log.i("Event " + name + " " + value); }
     }
 
     public class AudioMgr : TMonoSingleton<AudioMgr>
     {
         public bool isMusicEnable { get; set; } = true;
         public bool isSoundEnable { get; set; } = true;
-        public void PlaySound(string name) { if (isSoundEnable) Log.i("Sound " + name); }
+        public void PlaySound(string name, bool loop = false, Action<int> callback = null) { if (isSoundEnable) Log.i("Sound " + name); }
     }
 
     public class SocialMgr : TSingleton<SocialMgr>

@@ -89,9 +89,8 @@ namespace Qarth
     {
         const int Mask = 0x5A5A5A5A;
         int m_Value;
-        public static explicit operator EInt(int v) { return new EInt { m_Value = v ^ Mask }; }
-        public static explicit operator int(EInt e) { return e.m_Value ^ Mask; }
-        public static implicit operator EInt(long v) { return (EInt)(int)v; }
+        public static implicit operator EInt(int v) { return new EInt { m_Value = v ^ Mask }; }
+        public static implicit operator int(EInt e) { return e.m_Value ^ Mask; }
         public override string ToString() { return ((int)this).ToString(); }
     }
 

@@ -36,7 +36,7 @@ namespace Qarth
         public static PanelData Get(int id) { return s_Panels.TryGetValue(id, out var p) ? p : null; }
     }
 
-    public class AbstractPanel : MonoBehaviour
+    public abstract class AbstractPanel : MonoBehaviour
     {
         internal PanelData data;
         internal bool inited;
@@ -77,7 +77,7 @@ namespace Qarth
     }
 
     /// <summary>A panel that reports when its show and hide animations complete.</summary>
-    public class AbstractAnimPanel : AbstractPanel
+    public abstract class AbstractAnimPanel : AbstractPanel
     {
         internal override void Opened() { OnPanelShowComplete(); }
         protected virtual void OnPanelShowComplete() { }
@@ -88,7 +88,7 @@ namespace Qarth
     public class MaskPanel : AbstractPanel { }
     public class FloatMessagePanel : AbstractPanel
     {
-        public void ShowMsg(string msg) { Log.i("FloatMessage: " + msg); }
+        public void PlayFloatMessage(string msg, Vector3 from, Vector3 to) { Log.i("FloatMessage: " + msg); }
     }
     public class BaseLoginPanel : AbstractPanel { }
     public class BasePlatformPanel : AbstractPanel { }

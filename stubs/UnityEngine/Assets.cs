@@ -19,7 +19,11 @@ namespace UnityEngine
         public void SetFloat(string n, float v) { }
         public void SetTextureOffset(string n, Vector2 v) { mainTextureOffset = v; }
     }
-    public class Renderer : Component { public Material material { get; set; } = new Material(); }
+    public class Renderer : Component
+    {
+        public Material material { get; set; } = new Material();
+        public Material[] materials { get { return new[] { material }; } }
+    }
     public class Collider : Component { }
     public class ParticleSystem : Component
     {
@@ -30,7 +34,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string state { get; private set; }
-        public void Play(string s) { state = s; }
+        public float normalizedTime { get; private set; }
+        public void Play(string s, int layer = 0, float time = 0) { state = s; normalizedTime = time; }
         public void SetTrigger(string s) { state = s; }
     }
 
@@ -51,6 +56,7 @@ namespace UnityEngine
         public static event Action quitting;
         /// <summary>What the host calls when the player quits.</summary>
         public static void Quit() { quitting?.Invoke(); }
+        internal static void ClearQuitting() { quitting = null; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 

@@ -23,6 +23,21 @@ namespace UnityEngine
         internal static void Report(Exception e) { onError(e); }
         internal static void Later(float t, Action a) { s_Later.Add((Time.time + t, a)); }
 
+        /// <summary>Everything that lives only while the engine runs, dropped when a host starts it again.</summary>
+        public static event Action OnReset;
+
+        /// <summary>Ends the running game: every object goes, time starts from 0.</summary>
+        public static void Reset()
+        {
+            foreach (var r in roots.ToList()) DestroyNow(r);
+            roots.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); s_Later.Clear();
+            Input.down.Clear();
+            uiRoot = null;
+            Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1;
+            Application.ClearQuitting();
+            OnReset?.Invoke();
+        }
+
         public static void RunSeconds(float seconds) { Run((int)Math.Ceiling(seconds / Step - 1e-3)); }
 
         public static void Run(int frames)

@@ -33,6 +33,7 @@ namespace UnityEngine
         {
             var wasLive = live;
             live = true;
+            if (transform.parent == null && !Engine.roots.Contains(this)) Engine.roots.Add(this);
             foreach (var c in components.ToList()) if (c is MonoBehaviour mb && !wasLive) mb.Attach();
             foreach (var ch in transform.children.ToList()) ch.gameObject.Live();
         }
@@ -108,6 +109,8 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null) continue;
+                        // The scenes point a component's m_Rect at its own transform.
+                        if (f.Name == "m_Rect" && f.FieldType.IsInstanceOfType(c.transform)) { f.SetValue(c, c.transform); continue; }
                         var v = Blank(f.FieldType, f.Name, c.transform, c.GetType());
                         if (v != null) f.SetValue(c, v);
                     }

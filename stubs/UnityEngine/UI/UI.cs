@@ -73,6 +73,7 @@ namespace UnityEngine.UI
     public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
+        public bool vertical { get; set; } = true;
         public float verticalNormalizedPosition { get; set; } = 1f;
     }
 

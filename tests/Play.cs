@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Qarth;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the player does, in a fresh save folder, and drives it with the player's commands.</summary>
+public class Play : IDisposable
+{
+    public readonly List<Exception> Errors = new List<Exception>();
+    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    public Play()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_Dir);
+        Engine.onError = Errors.Add;
+        Host.Start();
+    }
+
+    public string Do(string command) { return Host.Execute(command); }
+    public void Wait(float seconds) { Host.Execute("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+
+    /// <summary>Quits and starts again on the same save.</summary>
+    public void Restart() { Host.Execute("quit"); Host.Start(); }
+
+    public GameData Data { get { return GameData.data; } }
+    public string Coins { get { return Data.GetCoin(GameCtrl.S.FactoryCoin); } }
+    public void SetCoins(long amount) { Data.RestCoin(GameCtrl.S.FactoryCoin); Data.AddCoin(amount, GameCtrl.S.FactoryCoin, false); }
+    public UI_Factory Station(int index) { return GameCtrl.S.FactoryList[index - 1]; }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Engine.onError = e => Console.Error.WriteLine(e);
+        try { Directory.Delete(m_Dir, true); } catch (IOException) { }
+        Assert.Empty(Errors);
+    }
+}

@@ -1,0 +1,32 @@
+using SydaTia.Game;
+using Qarth;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void StartOpensTheGamingPanelWithEightJuiceStations()
+    {
+        using (var play = new Play())
+        {
+            Assert.NotNull(UIMgr.S.FindPanel(UIID.GamingPanel));
+            Assert.Equal(8, GameCtrl.S.FactoryList.Count);
+            Assert.True(play.Station(1).IsUnlock);
+            Assert.Equal(1, play.Station(1).CurLevel);
+            Assert.False(play.Station(2).IsUnlock);
+            Assert.Contains("GamingPanel/FactoryRoot/Factry_Profab(Clone)#1/Unlock(Clone)/1/0  \"Apple Juice\"", play.Do("show GamingPanel"));
+        }
+    }
+
+    [Fact]
+    public void ASaveMadeInOneStartIsLoadedByTheNext()
+    {
+        using (var play = new Play())
+        {
+            play.SetCoins(500);
+            play.Restart();
+            Assert.Equal("500", play.Coins);
+            Assert.Equal(1, play.Station(1).CurLevel);
+        }
+    }
+}
