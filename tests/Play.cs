@@ -22,6 +22,13 @@ public class Play : IDisposable
     }
 
     public string Do(string command) { return Host.Execute(command); }
+    public void Tap(string path) { Assert.StartsWith("tapped", Host.Execute("tap " + path)); }
+    public string Show(string path) { return Host.Execute("show " + path); }
+
+    public static string Station(int n) { return "GamingPanel/FactoryRoot/Factry_Profab(Clone)" + (n > 1 ? "#" + (n - 1) : ""); }
+    public static string Machine(int n) { return Station(n) + "/JuiceBox_Clone(Clone)/0"; }
+    public static string LevelUp(int n) { return Station(n) + "/Coffee_Tips(Clone)"; }
+    public static string Curtain(int n) { return Station(n) + "/Unlock(Clone)"; }
     public void Wait(float seconds) { Host.Execute("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
     /// <summary>Quits and starts again on the same save.</summary>
@@ -30,7 +37,7 @@ public class Play : IDisposable
     public GameData Data { get { return GameData.data; } }
     public string Coins { get { return Data.GetCoin(GameCtrl.S.FactoryCoin); } }
     public void SetCoins(long amount) { Data.RestCoin(GameCtrl.S.FactoryCoin); Data.AddCoin(amount, GameCtrl.S.FactoryCoin, false); }
-    public UI_Factory Station(int index) { return GameCtrl.S.FactoryList[index - 1]; }
+    public UI_Factory Factory(int index) { return GameCtrl.S.FactoryList[index - 1]; }
 
     public void Dispose()
     {

@@ -11,9 +11,9 @@ public class StartTests
         {
             Assert.NotNull(UIMgr.S.FindPanel(UIID.GamingPanel));
             Assert.Equal(8, GameCtrl.S.FactoryList.Count);
-            Assert.True(play.Station(1).IsUnlock);
-            Assert.Equal(1, play.Station(1).CurLevel);
-            Assert.False(play.Station(2).IsUnlock);
+            Assert.True(play.Factory(1).IsUnlock);
+            Assert.Equal(1, play.Factory(1).CurLevel);
+            Assert.False(play.Factory(2).IsUnlock);
             Assert.Contains("GamingPanel/FactoryRoot/Factry_Profab(Clone)#1/Unlock(Clone)/1/0  \"Apple Juice\"", play.Do("show GamingPanel"));
         }
     }
@@ -26,7 +26,7 @@ public class StartTests
             play.SetCoins(500);
             play.Restart();
             Assert.Equal("500", play.Coins);
-            Assert.Equal(1, play.Station(1).CurLevel);
+            Assert.Equal(1, play.Factory(1).CurLevel);
         }
     }
 }

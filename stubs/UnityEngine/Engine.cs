@@ -147,6 +147,7 @@ namespace UnityEngine
             var t = Find(path);
             if (t == null) return "no active object at " + path;
             var sb = new StringBuilder();
+            if (!string.IsNullOrEmpty(path)) sb.AppendLine(Line(t, path));
             Walk(t, string.IsNullOrEmpty(path) ? "" : path, sb);
             return sb.ToString();
         }
@@ -159,13 +160,17 @@ namespace UnityEngine
                 seen.TryGetValue(c.name, out int n);
                 seen[c.name] = n + 1;
                 var p = (prefix.Length > 0 ? prefix + "/" : "") + c.name + (n > 0 ? "#" + n : "");
-                var text = c.gameObject.Find<UI.Text>();
-                var button = c.gameObject.Find<UI.Button>();
-                var line = p + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : "")
-                    + (button != null && button.enabled && button.interactable ? "  [button]" : "");
-                sb.AppendLine(line);
+                sb.AppendLine(Line(c, p));
                 Walk(c, p, sb);
             }
+        }
+
+        static string Line(Transform t, string path)
+        {
+            var text = t.gameObject.Find<UI.Text>();
+            var button = t.gameObject.Find<UI.Button>();
+            return path + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : "")
+                + (button != null && button.enabled && button.interactable ? "  [button]" : "");
         }
     }
 }
