@@ -54,6 +54,7 @@ namespace SydaTia.Game
 
             this.m_ShopMan.gameObject.GetComponent<RectTransform>().localScale = Vector3.one * 0.83f;
 
+            this.btn_Open.onClick.RemoveListener(OpenUI);
             this.btn_Open.onClick.AddListener(OpenUI);
 
             this.img_Ready.gameObject.SetActive(this.IsReady);

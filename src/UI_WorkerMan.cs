@@ -61,6 +61,7 @@ namespace SydaTia.Game
 
             this.IsShow = true;
 
+           this.btn_Open.onClick.RemoveListener(OpenUI);
            this.btn_Open.onClick.AddListener(OpenUI);
             this.btn_Open.enabled = false;
 
