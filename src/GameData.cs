@@ -375,8 +375,8 @@ namespace SydaTia.Game
                 return;
             }
 
-            //如果双倍收益，则 金币*2
-            if (DoubleCoinDurTime > 0 && type == 1 && flag)
+            //如果双倍收益，则 当前产线的金币*2
+            if (DoubleCoinDurTime > 0 && type == TMonoSingleton<GameCtrl>.S.FactoryCoin && flag)
             {
                 A = A * 2;
             }
@@ -399,9 +399,8 @@ namespace SydaTia.Game
                 maxCount = this.CoffeeData.GetCoffeeFactoryData().Count;
             }
 
-            // Starts at 1, skipping the first factory, and stops at the first unlocked factory
-            // whose additive panel is still locked; index i is used as both factory id and list
-            // position.
+            // Factory ids start at 1, and it stops at the first unlocked factory whose additive
+            // panel is still locked.
             for (int i = 1; i < maxCount; i++)//第一个不用
             {
                 bool unlockCondition = false;
@@ -420,7 +419,7 @@ namespace SydaTia.Game
 
                     if (type == 0 && !this.AddtiveData.GetAddtivePanelData(i).unlock)
                     {
-                        price = new BigInteger(this.AddtiveData.AddtivePanelDataLists[i].Buy);
+                        price = new BigInteger(this.AddtiveData.GetAddtivePanelData(i).Buy);
                         BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
                         // Strictly greater: holding exactly the price does not count as enough.
                         if (temp > price)
@@ -431,7 +430,7 @@ namespace SydaTia.Game
                     }
                     else if (type == 1 && !this.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i).unlock)
                     {
-                        price = new BigInteger(this.AddtiveCoffeeData.AddtiveCoffeePanelDataLists[i].Buy);
+                        price = new BigInteger(this.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i).Buy);
                         BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
                         if (temp > price)
                         {

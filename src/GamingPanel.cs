@@ -233,9 +233,6 @@ namespace SydaTia.Game
 
 			PigData = new data_FlyPig ();
 			PigData.IsPigFirstTimes = false;
-			// This adds OpenPigPanel to the pig button again on each Clear, on top of the listener
-			// added in OnUIInit.
-			this.Pig.onClick.AddListener (OpenPigPanel);
 
 			PigData.PigStartPos = Pig.GetComponent<RectTransform> ().localPosition;
 

@@ -109,8 +109,11 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null) continue;
-                        // The scenes point a component's m_Rect at its own transform.
-                        if (f.Name == "m_Rect" && f.FieldType.IsInstanceOfType(c.transform)) { f.SetValue(c, c.transform); continue; }
+                        // The scenes point a component's m_Rect at its own transform, and a field at a component
+                        // that its object already carries at that component.
+                        var own = f.Name == "m_Rect" ? c.transform : typeof(Transform).IsAssignableFrom(f.FieldType) ? null
+                            : c.gameObject.components.FirstOrDefault(o => o != c && f.FieldType.IsInstanceOfType(o));
+                        if (own != null && f.FieldType.IsInstanceOfType(own)) { f.SetValue(c, own); continue; }
                         var v = Blank(f.FieldType, f.Name, c.transform, c.GetType());
                         if (v != null) f.SetValue(c, v);
                     }
