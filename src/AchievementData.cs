@@ -127,12 +127,12 @@ namespace SydaTia.Game
             if (GetAchData().ContainsKey(id))
             {
                 TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCollectAchievement,id);
+                TDSelfAchievement data = TDSelfAchievementTable.GetData(id);
+                // The handler named in the table pays out the reward of the stage being collected,
+                // before the stage advances; a name with no registered handler fails here.
+                TSingleton<AchievementHandlerMgr>.S.GetHandlerByName(data.handlerName).handler(data, new object[] { id });
                 Dic_AchData[id].Collect();
                 SetDataDirty();
-                TDSelfAchievement data = TDSelfAchievementTable.GetData(id);
-                // The handler named in the table pays out the reward; a name with no registered
-                // handler fails here.
-                TSingleton<AchievementHandlerMgr>.S.GetHandlerByName(data.handlerName).handler(data, new object[] { id });
             }
         }
 
