@@ -579,6 +579,8 @@ namespace SydaTia.Game
             PlayMoneyEffect(UnlockOBJ.transform);
 
             TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            // As on the juice line, updates resume a second after the unlock.
+            new ProcessFunction(1f, () => { IsCanUpdate = true; });
         }
 
         public override void CheckUpdate()

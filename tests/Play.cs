@@ -27,6 +27,7 @@ public class Play : IDisposable
 
     public static string Station(int n) { return "GamingPanel/FactoryRoot/Factry_Profab(Clone)" + (n > 1 ? "#" + (n - 1) : ""); }
     public static string Machine(int n) { return Station(n) + "/JuiceBox_Clone(Clone)/0"; }
+    public static string CoffeeMachine(int n) { return Station(n) + "/CoffeeBox_Clone(Clone)/0"; }
     public static string LevelUp(int n) { return Station(n) + "/Coffee_Tips(Clone)"; }
     public static string Curtain(int n) { return Station(n) + "/Unlock(Clone)"; }
     public void Wait(float seconds) { Host.Execute("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
