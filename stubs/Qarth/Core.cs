@@ -180,7 +180,6 @@ namespace Qarth
     {
         public static ResLoader Allocate(string name = null, object listener = null) { return new ResLoader(); }
         public UnityEngine.Object LoadSync(string name) { return Resources.Load(name); }
-        public void ReleaseAllRes() { }
     }
 
     public class PoolObjectComponent : MonoBehaviour { }

@@ -79,9 +79,6 @@ namespace Qarth
         string Cell { get { var row = m_Rows[m_Row]; return m_Col < row.Length ? row[m_Col].Trim() : ""; } }
         public string ReadString() { return Cell; }
         public int ReadInt() { return Cell.Length == 0 ? 0 : int.Parse(Cell); }
-        public long ReadLong() { return Cell.Length == 0 ? 0 : long.Parse(Cell); }
-        public float ReadFloat() { return Cell.Length == 0 ? 0 : float.Parse(Cell, System.Globalization.CultureInfo.InvariantCulture); }
-        public bool ReadBool() { return Cell == "1" || Cell.Equals("true", StringComparison.OrdinalIgnoreCase); }
     }
 
     /// <summary>An int kept masked in memory.</summary>
@@ -121,14 +118,12 @@ namespace Qarth
     public static class TDConstTable
     {
         static readonly TDKeyValueTable s_Table = new TDKeyValueTable("Const");
-        static readonly Dictionary<int, string> s_Arrays = new Dictionary<int, string>();
         public static TDTableMetaData metaData { get { return s_Table.metaData; } }
-        /// <summary>Binds each name of the enum to its row.</summary>
+        /// <summary>Checks that each name of the enum has its row.</summary>
         public static void InitArrays(Type enumType)
         {
-            foreach (var v in Enum.GetValues(enumType)) s_Arrays[Convert.ToInt32(v)] = s_Table.Get(v.ToString());
+            foreach (var v in Enum.GetValues(enumType)) if (s_Table.Get(v.ToString()) == null) Log.w("Missing const " + v);
         }
-        public static string Get(int key) { return s_Arrays.TryGetValue(key, out var v) ? v : null; }
     }
 
     public static class TDLanguageTable

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
-        public void SetFloat(string n, float v) { }
         public void SetTextureOffset(string n, Vector2 v) { mainTextureOffset = v; }
     }
     public class Renderer : Component
@@ -29,14 +28,12 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
     public class Animator : Behaviour
     {
         public string state { get; private set; }
         public float normalizedTime { get; private set; }
         public void Play(string s, int layer = 0, float time = 0) { state = s; normalizedTime = time; }
-        public void SetTrigger(string s) { state = s; }
     }
 
     public static class Application
@@ -52,12 +49,10 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static bool isEditor { get { return false; } }
         public static event Action quitting;
         /// <summary>What the host calls when the player quits.</summary>
         public static void Quit() { quitting?.Invoke(); }
         internal static void ClearQuitting() { quitting = null; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class PlayerPrefs
@@ -81,7 +76,6 @@ namespace UnityEngine
         public static void SetInt(string key, int v) { Values[key] = v.ToString(); Save(); }
         public static string GetString(string key, string def = "") { return Values.TryGetValue(key, out var v) ? v : def; }
         public static void SetString(string key, string v) { Values[key] = v; Save(); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 

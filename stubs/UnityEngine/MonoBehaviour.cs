@@ -50,10 +50,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(routine)) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
         public void Invoke(string method, float delay) { Engine.Later(delay, () => { if (this) Call(method); }); }
-        public void CancelInvoke() { }
-        public static void print(object o) { Debug.Log(o); }
     }
 
     public class YieldInstruction { }
@@ -103,7 +100,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
@@ -114,13 +110,10 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKey(KeyCode k) { return down.Contains(k); }
     }
 
     public static class Debug
     {
         public static void Log(object o) { Console.WriteLine(o); }
-        public static void LogWarning(object o) { Console.WriteLine("warning: " + o); }
-        public static void LogError(object o) { Console.Error.WriteLine("error: " + o); }
     }
 }

@@ -113,8 +113,6 @@ namespace UnityEngine
             if (t > 0) { Engine.Later(t, () => Destroy(obj)); return; }
             Engine.pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var r in Engine.roots.ToList()) foreach (var g in r.Subtree()) { var c = g.Find<T>(); if (c != null) return c; }
@@ -153,6 +151,5 @@ namespace UnityEngine
                     mb.Call(value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 }

@@ -34,7 +34,6 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
         public void SetNativeSize() { }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
@@ -48,7 +47,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; }
     }
 
     public class Selectable : MonoBehaviour
@@ -79,7 +77,6 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : MonoBehaviour
     {
-        public Vector2 cellSize { get; set; }
         public Vector2 spacing { get; set; }
     }
 }
