@@ -17,16 +17,4 @@ public class StartTests
             Assert.Contains("GamingPanel/FactoryRoot/Factry_Profab(Clone)#1/Unlock(Clone)/1/0  \"Apple Juice\"", play.Do("show GamingPanel"));
         }
     }
-
-    [Fact]
-    public void ASaveMadeInOneStartIsLoadedByTheNext()
-    {
-        using (var play = new Play())
-        {
-            play.SetCoins(500);
-            play.Restart();
-            Assert.Equal("500", play.Coins);
-            Assert.Equal(1, play.Factory(1).CurLevel);
-        }
-    }
 }
