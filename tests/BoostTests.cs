@@ -7,12 +7,6 @@ public class BoostTests
 {
     const string FirstRow = "AdditivePanel/m_ChildRoot/UI_Additive(Clone)";
 
-    static void ToLevel(Play play, int station, int level)
-    {
-        play.Do("key V");
-        while (play.Factory(station).CurLevel < level) play.Tap(Play.LevelUp(station));
-    }
-
     [Fact]
     public void AnAdditiveDoublesAnUnlockedStationsIncomeAndIsSortedLast()
     {
@@ -53,7 +47,8 @@ public class BoostTests
     {
         using (var play = new Play())
         {
-            ToLevel(play, 1, 30);
+            play.Do("key V");
+            play.LevelUpTo(1, 30);
             play.Tap(Play.LevelUp(1) + "/4");
             play.Tap("UpgradeJuiceBoxPanel/btn_Back");
             Assert.Null(UIMgr.S.FindPanel(UIID.UpgradeJuiceBoxPanel));
@@ -117,7 +112,7 @@ public class BoostTests
             play.Do("key V");
             play.Tap(Play.Curtain(2));
             play.Wait(1.5f);
-            ToLevel(play, 2, 8);
+            play.LevelUpTo(2, 8);
             Assert.NotNull(UIMgr.S.FindPanel(UIID.MyGuidePanel));
             play.Tap("GamingPanel/BelowButtonList3");
             Assert.Null(UIMgr.S.FindPanel(UIID.MyGuidePanel));
@@ -136,8 +131,8 @@ public class BoostTests
             play.Do("key V");
             play.Tap(Play.Curtain(2));
             play.Wait(1.5f);
-            ToLevel(play, 2, 15);
-            ToLevel(play, 1, 5);
+            play.LevelUpTo(2, 15);
+            play.LevelUpTo(1, 5);
             play.Restart();
             play.SetCoins(0);
             var perSecond = GameCtrl.S.GetRweorldPerSecond();

@@ -34,14 +34,14 @@ public class GamingScreenTests
             Assert.Contains("\"lv.2\"", play.Show(Play.LevelUp(1) + "/2"));
 
             play.Do("key V");
-            while (play.Factory(1).CurLevel < 30) play.Tap(Play.LevelUp(1));
+            play.LevelUpTo(1, 30);
             Assert.Contains("not interactable", play.Do("tap " + Play.LevelUp(1)));
             play.Factory(1).m_MachineBox.NextLevel(0);
             EventSystem.S.Send(EventID.OnJuiceUpGrade, 1);
             Assert.Equal(31, play.Factory(1).CurLevel);
-            while (play.Factory(1).CurLevel < 60) play.Tap(Play.LevelUp(1));
+            play.LevelUpTo(1, 60);
             EventSystem.S.Send(EventID.OnJuiceUpGrade, 1);
-            while (play.Factory(1).CurLevel < 90) play.Tap(Play.LevelUp(1));
+            play.LevelUpTo(1, 90);
             Assert.True(play.Factory(1).Tips.transform.GetChild(5).gameObject.activeSelf);
             Assert.Contains("not interactable", play.Do("tap " + Play.LevelUp(1)));
         }

@@ -5,20 +5,6 @@ using Xunit;
 
 public class LineTests
 {
-    static void UnlockCoffee(Play play)
-    {
-        play.Do("key V");
-        play.Tap(Play.Curtain(GameplayMgr.S.GetABTest_Data_UnlockCoffee()));
-        play.Wait(1.5f);
-    }
-
-    static void Switch(Play play)
-    {
-        play.Tap("GamingPanel/TitelButtonList3");
-        play.Tap("ChangePanel/btn_Goto");
-        play.Wait(1.5f);
-    }
-
     [Fact]
     public void CoffeeIsLockedUntilItsJuiceStationIsUnlocked()
     {
@@ -40,7 +26,7 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
+            play.UnlockCoffee();
             play.Tap(Play.LevelUp(1));
             var juiceCoins = play.Coins;
             play.Tap("GamingPanel/TitelButtonList3");
@@ -53,7 +39,7 @@ public class LineTests
             Assert.IsType<UI_Factory_Coffee>(play.Factory(1));
             Assert.Contains("\"Americano\"", play.Show(Play.Curtain(2)));
             Assert.Contains("GamingPanel/TitelTextList0  \"0\"", play.Show("GamingPanel/TitelTextList0"));
-            Switch(play);
+            play.Switch();
             Assert.Equal(0, GameCtrl.S.FactoryType);
             Assert.Equal(juiceCoins, play.Coins);
             Assert.Equal(2, play.Factory(1).CurLevel);
@@ -66,8 +52,8 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
-            Switch(play);
+            play.UnlockCoffee();
+            play.Switch();
             var value = play.Factory(1).EveryGlassValue();
             play.Tap(Play.CoffeeMachine(1));
             play.Wait(6);
@@ -88,8 +74,8 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
-            Switch(play);
+            play.UnlockCoffee();
+            play.Switch();
             play.Data.AddDoubleTime(100);
             play.Data.AddCoin(10, 5);
             Assert.Equal("20", play.Data.GetCoin(5));
@@ -101,20 +87,20 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
+            play.UnlockCoffee();
             play.Tap(Play.LevelUp(5));
-            Switch(play);
+            play.Switch();
             play.Data.lastJuiceTimeString = DateTime.Now.AddMinutes(-10).ToString();
-            Switch(play);
+            play.Switch();
             Assert.NotNull(UIMgr.S.FindPanel(UIID.WelcomePanel));
             var offer = GameCtrl.S.GetRweorldPerSecond() * 20;
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Get");
             Assert.Equal(offer.ToString(), play.Coins);
 
-            Switch(play);
+            play.Switch();
             play.Data.lastJuiceTimeString = DateTime.Now.AddHours(-5).ToString();
-            Switch(play);
+            play.Switch();
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Doublei");
             play.Wait(0.1f);
@@ -127,9 +113,9 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
-            Switch(play);
-            Switch(play);
+            play.UnlockCoffee();
+            play.Switch();
+            play.Switch();
             Assert.Null(UIMgr.S.FindPanel(UIID.WelcomePanel));
         }
     }
@@ -139,12 +125,12 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
+            play.UnlockCoffee();
             play.Tap(Play.Curtain(3));
-            while (play.Factory(3).CurLevel < 15) play.Tap(Play.LevelUp(3));
-            Switch(play);
+            play.LevelUpTo(3, 15);
+            play.Switch();
             play.Data.lastJuiceTimeString = DateTime.Now.AddMinutes(-10).ToString();
-            Switch(play);
+            play.Switch();
             play.Tap("WelcomePanel/btn_Get");
             Assert.NotNull(UIMgr.S.FindPanel(UIID.VIPPanel));
         }
@@ -183,11 +169,11 @@ public class LineTests
     {
         using (var play = new Play())
         {
-            UnlockCoffee(play);
+            play.UnlockCoffee();
             play.Data.SetPigShow();
-            Switch(play);
-            Switch(play);
-            while (play.Factory(1).CurLevel < 5) play.Tap(Play.LevelUp(1));
+            play.Switch();
+            play.Switch();
+            play.LevelUpTo(1, 5);
             for (int i = 0; i < 40 && !play.Show("GamingPanel").Contains("GamingPanel/Pig"); i++) play.Wait(1);
             var before = play.Data.statisticsData.FlyPig_ClickCount;
             play.Tap("GamingPanel/Pig");

@@ -39,6 +39,23 @@ public class Play : IDisposable
     public string Coins { get { return Data.GetCoin(GameCtrl.S.FactoryCoin); } }
     public void SetCoins(long amount) { Data.RestCoin(GameCtrl.S.FactoryCoin); Data.AddCoin(amount, GameCtrl.S.FactoryCoin, false); }
     public UI_Factory Factory(int index) { return GameCtrl.S.FactoryList[index - 1]; }
+    public void LevelUpTo(int station, int level) { while (Factory(station).CurLevel < level) Tap(LevelUp(station)); }
+
+    /// <summary>Coins from the V key, then the juice station that opens the coffee line.</summary>
+    public void UnlockCoffee()
+    {
+        Do("key V");
+        Tap(Curtain(GameplayMgr.S.GetABTest_Data_UnlockCoffee()));
+        Wait(1.5f);
+    }
+
+    /// <summary>The map button, then Go: the other line is built.</summary>
+    public void Switch()
+    {
+        Tap("GamingPanel/TitelButtonList3");
+        Tap("ChangePanel/btn_Goto");
+        Wait(1.5f);
+    }
 
     public void Dispose()
     {

@@ -33,7 +33,7 @@ public class StoreTests
             play.Do("key V");
             play.Tap(Play.Curtain(3));
             play.Wait(1.5f);
-            while (play.Factory(3).CurLevel < 15) play.Tap(Play.LevelUp(3));
+            play.LevelUpTo(3, 15);
             play.Tap("GamingPanel/TitleIconBtnList0");
             play.Tap("VIPPanel/m_BuyBtn");
             Assert.False(play.Data.isBuyVIP);
@@ -61,7 +61,7 @@ public class StoreTests
             Assert.Null(UIMgr.S.FindPanel(UIID.JuiceManPanel));
             play.Wait(5);
             Assert.Equal(1, play.Data.JuiceManData.GetJuiceManData(1).lv);
-            while (play.Factory(1).CurLevel < 30) play.Tap(Play.LevelUp(1));
+            play.LevelUpTo(1, 30);
             Assert.Equal(31, play.Factory(1).CurLevel);
         }
     }
@@ -72,16 +72,10 @@ public class StoreTests
         using (var play = new Play())
         {
             StorePays("p5");
-            play.Do("key V");
-            play.Tap(Play.Curtain(GameplayMgr.S.GetABTest_Data_UnlockCoffee()));
-            play.Wait(1.5f);
-            play.Tap("GamingPanel/TitelButtonList3");
-            play.Tap("ChangePanel/btn_Goto");
-            play.Wait(1.5f);
+            play.UnlockCoffee();
+            play.Switch();
             play.Data.lastJuiceTimeString = DateTime.Now.AddMinutes(-10).ToString();
-            play.Tap("GamingPanel/TitelButtonList3");
-            play.Tap("ChangePanel/btn_Goto");
-            play.Wait(1.5f);
+            play.Switch();
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Get");
             Assert.Equal((GameCtrl.S.GetRweorldPerSecond() * 40).ToString(), play.Coins);
