@@ -17,6 +17,7 @@ public class ShopVisitorTests
         for (int i = 0; i < 300 && !visitor.IsReady; i++) play.Wait(1);
         Assert.True(visitor.IsReady);
         Assert.Equal(Color.white, GameObject.Find("TitleIconBtnList1").transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().color);
+        Assert.Contains("Tap the visitor to collect the order", play.Show(Play.Station(1) + "/ShopMan(Clone)/GuideHand(Clone)/m_wordsText"));
         return visitor;
     }
 
