@@ -123,8 +123,8 @@ namespace SydaTia.Game
         public void Collect(int id)
         {
             // OnCollectAchievement is sent before the stage advances, so listeners see the stage
-            // that was collected.
-            if (GetAchData().ContainsKey(id))
+            // that was collected; a stage that is not ready to collect pays nothing.
+            if (GetAchData().ContainsKey(id) && Dic_AchData[id].IsCanCollect)
             {
                 TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCollectAchievement,id);
                 TDSelfAchievement data = TDSelfAchievementTable.GetData(id);

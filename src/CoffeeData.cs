@@ -174,11 +174,12 @@ namespace SydaTia.Game
             }
             else
             {
-                // This path leaves Maxlv and LevelIndex at 0, unlike AddFactoryLv.
                 CoffeeFactoryData item = new CoffeeFactoryData();
                 item.SetDirtyRecorder(m_Recorder);
                 item.id = id;
                 item.lv = 0;//表示还没有等级且未解锁，消除则需要从1级开始
+                item.Maxlv = 90;
+                item.LevelIndex = (id - 1) * 90;
                 item.unlock = true;
                 GetCoffeeFactoryData().Add(id, item);
                 CoffeeFactoryDataLists.Add(item);

@@ -188,12 +188,12 @@ namespace SydaTia.Game
             }
             else
             {
-                // A record created here sets no Maxlv or LevelIndex, so both stay 0 and AddLv
-                // keeps it at level 0.
                 FruitsFactoryData fruitsFactoryData = new FruitsFactoryData();
                 fruitsFactoryData.SetDirtyRecorder(m_Recorder);
                 fruitsFactoryData.id = id;
                 fruitsFactoryData.lv = 0;
+                fruitsFactoryData.Maxlv = 90;
+                fruitsFactoryData.LevelIndex = (id - 1) * 90;
                 fruitsFactoryData.unlock = true;
                 GetFruitsFactoryData().Add(id, fruitsFactoryData);
                 FruitsFactoryDataLists.Add(fruitsFactoryData);

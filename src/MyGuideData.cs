@@ -65,7 +65,7 @@ namespace SydaTia.Game
         public void SetMyGuideFinish(int id)
         {
 
-            // An unknown id is added as unfinished; only an existing step is marked finished.
+            // An unknown id is added as a finished step.
             if (GetMyGuideData().ContainsKey(id))
             {
                 Dict_MyGuideData[id].m_isFinish = true;
@@ -76,7 +76,7 @@ namespace SydaTia.Game
                 MyGuideStepData guideStepData = new MyGuideStepData();
                 guideStepData.SetDirtyRecorder(m_Recorder);
                 guideStepData.m_id = id;
-                guideStepData.m_isFinish = false;
+                guideStepData.m_isFinish = true;
                 GetMyGuideData().Add(id, guideStepData);
                 lstMyGudieStepData.Add(guideStepData);
             }

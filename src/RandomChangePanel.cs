@@ -37,10 +37,12 @@ namespace SydaTia.Game
             btn_GetX3.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
             txt_Name.text = TDLanguageTable.Get("RandomPanel_Titel");
             rec_Value.GetComponent<Text>().text = TDLanguageTable.Get("RandomPanel_Introduction");
-            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")
+            // The hidden title marks the Chinese layout as done, so a later open of the same panel
+            // does not move the texts again.
+            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh" && txt_Name.gameObject.activeSelf)
             {
                 // Chinese layout moves the value text left 108 and its first child right 295, and
-                // hides the title and multiplier. The offsets add up again on each open.
+                // hides the title and multiplier.
                 rec_Value.localPosition = rec_Value.localPosition - new Vector3(108, 0, 0);
                 rec_Value.GetChild(0).localPosition = rec_Value.GetChild(0).localPosition + new Vector3(295, 0, 0);
                 txt_Name.gameObject.SetActive(false);
@@ -103,9 +105,11 @@ namespace SydaTia.Game
                 Bei = 2;
                 Bei = DataClassHandler<GameData>.data.GetPigAdsValue();
                 txt_BeiValue.text = "Get it x" + Bei;
-                // Listeners are added on every open and never removed, so reopening stacks them
-                // and one tap pays several times.
+                // Taken off before they are added, so a later open of the same panel keeps one of
+                // each and one tap pays once.
+                btn_Obtain.onClick.RemoveListener(GetValueNorma);
                 btn_Obtain.onClick.AddListener(GetValueNorma);
+                btn_GetX3.onClick.RemoveListener(GetValueMore);
                 btn_GetX3.onClick.AddListener(GetValueMore);
                 txt_GetValue.text = "$" + StringHelper.FormatBigMoney(data.CompeteValue);
                 txt_NeedCount.text ="x"+ data.txt_All.text;

@@ -77,6 +77,7 @@ public class AchievementTests
                 play.Data.AchievementData.Collect(5);
             }
             Assert.True(data.IsOver);
+            play.Data.AchievementData.Collect(5);
             Assert.Equal("35", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
             play.Data.AchievementData.AddAchievementCount(5);
             Assert.Equal(20, data.CurDur);

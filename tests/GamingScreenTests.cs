@@ -64,6 +64,8 @@ public class GamingScreenTests
             play.Tap(Play.Machine(2));
             play.Wait(6);
             Assert.Equal((84 + play.Factory(2).EveryGlassValue().ToDouble()).ToString(), play.Coins);
+            play.Data.FruitData.UnlockFactory(9);
+            Assert.Equal(1, play.Data.FruitData.AddFactoryLv(9));
         }
     }
 
@@ -87,6 +89,8 @@ public class GamingScreenTests
             play.Tap(Play.Curtain(2));
             play.Wait(1.5f);
             Assert.True(play.Data.Tips_UnlockNewJuiceBox);
+            play.Data.myGuideData.SetMyGuideFinish(7);
+            Assert.True(play.Data.myGuideData.GetMyGuideData(7).m_isFinish);
             play.Restart();
             Assert.DoesNotContain("GuideHand", play.Show("GamingPanel"));
         }

@@ -66,6 +66,8 @@ public class LineTests
             play.Wait(1.5f);
             Assert.True(play.Factory(2).IsCanUpdate);
             Assert.NotNull(play.Factory(2).m_WorkerMan);
+            play.Data.CoffeeData.UnlockFactory(9);
+            Assert.Equal(1, play.Data.CoffeeData.AddFactoryLv(9));
         }
     }
 

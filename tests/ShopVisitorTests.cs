@@ -31,6 +31,7 @@ public class ShopVisitorTests
             play.Tap("GamingPanel/TitleIconBtnList1");
             play.Wait(1);
             Assert.NotNull(UIMgr.S.FindPanel(UIID.RandomChangePanel));
+            play.Tap(Play.Station(1) + "/ShopMan(Clone)/btn_Open");
             var coins = new BigInteger(play.Coins);
             play.Tap("RandomChangePanel/btn_Obtain");
             Assert.Equal(coins + value, new BigInteger(play.Coins));
@@ -41,6 +42,9 @@ public class ShopVisitorTests
             Assert.Equal(0, visitor.IsShowTime);
             play.Wait(2);
             Assert.Equal(1, visitor.IsShowTime);
+            for (int i = 0; i < 300 && !visitor.IsReady; i++) play.Wait(1);
+            play.Tap(Play.Station(1) + "/ShopMan(Clone)/btn_Open");
+            Assert.Equal(3, play.Data.statisticsData.RandomChange_FinshCount);
         }
     }
 
