@@ -85,10 +85,9 @@ namespace SydaTia.Game
         {
             Listindex += index;
 
-            // Abs before the modulo keeps the index non-negative, but left presses past 0 mirror
-            // rather than wrap: with three icons, -1 shows 1.
-            TempListindex = System.Math.Abs(Listindex);
-            TempListindex = TempListindex % List_Factoryicon.Count;
+            // The index wraps both ways: with three icons, -1 shows 2.
+            TempListindex = Listindex % List_Factoryicon.Count;
+            TempListindex = (TempListindex + List_Factoryicon.Count) % List_Factoryicon.Count;
 
             string text = null;
             btn_Goto.gameObject.SetActive(true);

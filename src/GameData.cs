@@ -421,8 +421,8 @@ namespace SydaTia.Game
                     {
                         price = new BigInteger(this.AddtiveData.GetAddtivePanelData(i).Buy);
                         BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
-                        // Strictly greater: holding exactly the price does not count as enough.
-                        if (temp > price)
+                        // Holding exactly the price is enough, as for the purchase itself.
+                        if (temp >= price)
                         {
                             enough = true;
                         }
@@ -432,7 +432,7 @@ namespace SydaTia.Game
                     {
                         price = new BigInteger(this.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i).Buy);
                         BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
-                        if (temp > price)
+                        if (temp >= price)
                         {
                             enough = true;
                         }

@@ -135,9 +135,8 @@ namespace SydaTia.Game
 			TitleIconBtnList[0].transform.GetChild(1).gameObject.SetActive(!GameData.data.isBuyVIP);
 			TitleIconBtnList[2].transform.GetChild(1).gameObject.SetActive( GameData.data.wheelData.lastSpinTimeString == "-1" );
 
-			// This overwrites the wheel red dot set just above, so only Tips_AddLevelUp decides
-			// whether it shows.
-			TitleIconBtnList[2].transform.GetChild(1).gameObject.SetActive( GameData.data.Tips_AddLevelUp );
+			// The wheel red dot shows only once the level-up tip is done, while a spin is free.
+			TitleIconBtnList[2].transform.GetChild(1).gameObject.SetActive( GameData.data.Tips_AddLevelUp && GameData.data.wheelData.lastSpinTimeString == "-1" );
 
 
 			string soundSpiteName = TMonoSingleton<AudioMgr>.S.isMusicEnable ? "titleicon_6" : "titleicon_7";
@@ -274,6 +273,7 @@ namespace SydaTia.Game
 
 			//每1.5s检查是否满足售卖红点的条件，满足就将isSellRedPoint置为true
 			isSellRedPoint = false;
+			TMonoSingleton<Timer>.S.Cancel (Timer_CheckSellRedPoint_ID);
 			Timer_CheckSellRedPoint_ID = TMonoSingleton<Timer>.S.Post2Scale (CheckSellRedPoint, 1.5f, -1);
 			TSingleton<EventSystem>.S.Send (EventID.FreshShopManColor, 0);
 		}

@@ -70,7 +70,7 @@ namespace SydaTia.Game
         {
             // This only whitens the button. Greying happens once, in First or NoFirst, when the
             // panel opens.
-            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin)) > m_JuiceMan.Cost)
+            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin)) >= m_JuiceMan.Cost)
                 btn_CostCoin.gameObject.GetComponent<Image>().color = Color.white;
         }
 

@@ -29,8 +29,12 @@ namespace SydaTia.Game
             m_ArrowImg.transform.localRotation = Quaternion.Euler(GetVec(data.arrowangle));
             m_wordsText.text = TDLanguageTable.Get(TDGuideWordsTable.GetData(id).languageContent);
             // Any MyGuideDel broadcast finishes this hint, whatever id it carries, and that id is
-            // what gets marked done.
+            // what gets marked done. A hint destroyed another way stops listening in OnDestroy.
             MyGuideMgr.S.MyGuideDel += GuideFinish;
+        }
+        void OnDestroy()
+        {
+            MyGuideMgr.S.MyGuideDel -= GuideFinish;
         }
         void GuideFinish(int id)
         {

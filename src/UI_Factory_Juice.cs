@@ -553,7 +553,7 @@ namespace SydaTia.Game
                 WelcomePanel welcomePanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.WelcomePanel) as WelcomePanel;
                 // While the welcome panel is open, the battle guide is put off until a later
                 // level-up.
-                if (welcomePanel != null) return;
+                if (welcomePanel == null)
                 {
                     GamingPanel gamePanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel) as GamingPanel;
                     if (gamePanel != null)

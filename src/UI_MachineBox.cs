@@ -37,7 +37,6 @@ namespace SydaTia.Game
         private float ShowGlassCD;
         private float MoveSpeed = 135f;
         private float FruitDur;
-        private float Costtime;
         private ResLoader m_FruitPiceLoader;
         private ResLoader m_GlassLoader;
         private ResLoader m_WaterLoader;
@@ -473,8 +472,9 @@ namespace SydaTia.Game
             Glass.GetComponent<RectTransform>().localPosition = s_pos;
             Glass.transform.localScale = Vector3.one * 0.82f;
             Glass.SetActive(true);
-            // Travel time for 500 units. For example, MoveSpeed 159 gives about 3.14 s.
-            Costtime = 500f / MoveSpeed;
+            // Travel time for 500 units, this glass's own. For example, MoveSpeed 159 gives about
+            // 3.14 s.
+            float Costtime = 500f / MoveSpeed;
             if (uv_Zhazhi)
             {
                 uv_Zhazhi.gameObject.SetActive(true);
@@ -527,8 +527,6 @@ namespace SydaTia.Game
                         {
                             if (MainFactory.ui_ShopMan.Index == MainFactory.DataIndex)
                             {
-                                // Costtime is a field shared by all glasses, so this shortening
-                                // carries over to later glasses as well. It can shrink repeatedly.
                                 Costtime = Costtime * 0.45f;
                             }
                         }

@@ -351,7 +351,7 @@ namespace SydaTia.Game
         {
             // Each part is checked on its own, so End can run after some UI objects have already
             // been destroyed.
-            if (this.btn_Open.gameObject != null)
+            if (this.btn_Open != null)
             {
                 this.btn_Open.enabled = false;
             }
