@@ -52,7 +52,7 @@ namespace SydaTia.Game
                 {
                     // Clears the flag on GameCtrl before closing, which lets another notice be
                     // shown.
-                    GameCtrl.S.Ising = false;
+                    GameCtrl.S.IsShowingAchTips = false;
                     Back();
                 });
             });

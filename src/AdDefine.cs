@@ -33,7 +33,7 @@ namespace SydaTia.Game
         public static string AD_TAG_PIGPANEL = "PigPanel";
         public static string AD_TAG_JUICEMANPANEL = "JuiceManPanel";
         public static string AD_TAG_RANDOMCHANGE = "RandomChangePanel";
-        public static string AD_UPGRADEJUCIEBOXPANEL = "UpgradeJuiceBoxPanel";
+        public static string AD_UPGRADEJUICEBOXPANEL = "UpgradeJuiceBoxPanel";
         /// <summary>
         /// The DATA_ keys name analytics events rather than ad placements.
         /// </summary>

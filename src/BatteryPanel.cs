@@ -123,7 +123,7 @@ namespace SydaTia.Game
         {
             // The gem price of 15 is checked before any change. If gems fall short, the store
             // opens only where in-app purchase is enabled.
-            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryDaimond)) < new BigInteger(15))
+            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryDiamond)) < new BigInteger(15))
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
@@ -134,7 +134,7 @@ namespace SydaTia.Game
             // Gems are spent before the time is added. Both refresh events let other screens
             // update.
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(5);
-            DataClassHandler<GameData>.data.CostCoin(new BigInteger(15), GameCtrl.S.FactoryDaimond);
+            DataClassHandler<GameData>.data.CostCoin(new BigInteger(15), GameCtrl.S.FactoryDiamond);
             DataClassHandler<GameData>.data.AddDoubleTime(BatterTime);
             doubletime = DataClassHandler<GameData>.data.GetDoubleTime();
             LastSaveTime = Time.time;

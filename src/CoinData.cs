@@ -21,7 +21,7 @@ namespace SydaTia.Game
         /// 获取金币数据
         /// </summary>
         /// <returns></returns>
-        public Dictionary<int, CoinBaseData> GetAllTypeCoinlData()
+        public Dictionary<int, CoinBaseData> GetAllTypeCoinData()
         {
             // The lookup is built lazily from the saved list, with the recorder reattached.
             if (Dict_AllTypeCoinData == null)
@@ -48,12 +48,12 @@ namespace SydaTia.Game
         /// </summary>
         /// <param name="id">类型ID</param>
         /// <returns></returns>
-        public CoinBaseData GetAllTypeCoinlData(int id)
+        public CoinBaseData GetAllTypeCoinData(int id)
         {
             // Asking for an unknown currency creates an empty pile and sends OnCoinFresh, so this
             // getter never returns null.
             CoinBaseData data = null;
-            GetAllTypeCoinlData().TryGetValue(id, out data);
+            GetAllTypeCoinData().TryGetValue(id, out data);
             if (data == null)
             {
                 data = UnlockNewTypeCoin(id);
@@ -74,7 +74,7 @@ namespace SydaTia.Game
         {
             // Ids 1 and 2 are seeded; 2 is CURRENCY_MEDAL in Define, although the comment calls it
             // diamonds.
-            if (!GetAllTypeCoinlData().ContainsKey(1))//是否有金币类型
+            if (!GetAllTypeCoinData().ContainsKey(1))//是否有金币类型
             {
                 CoinBaseData item = new CoinBaseData
                 {
@@ -82,11 +82,11 @@ namespace SydaTia.Game
                     id = 1
                 };
                 item.SetDirtyRecorder(m_Recorder);
-                GetAllTypeCoinlData().Add(item.id, item);
+                GetAllTypeCoinData().Add(item.id, item);
                 AllTypeCoinDataList.Add(item);
             }
 
-            if (!GetAllTypeCoinlData().ContainsKey(2))//是否有钻石类型
+            if (!GetAllTypeCoinData().ContainsKey(2))//是否有钻石类型
             {
                 CoinBaseData item1 = new CoinBaseData
                 {
@@ -94,7 +94,7 @@ namespace SydaTia.Game
                     id = 2
                 };
                 item1.SetDirtyRecorder(m_Recorder);
-                GetAllTypeCoinlData().Add(item1.id, item1);
+                GetAllTypeCoinData().Add(item1.id, item1);
                 AllTypeCoinDataList.Add(item1);
             }
             SetDataDirty();
@@ -115,7 +115,7 @@ namespace SydaTia.Game
                 Count = "0"
             };
             item.SetDirtyRecorder(m_Recorder);
-            GetAllTypeCoinlData().Add(id, item);
+            GetAllTypeCoinData().Add(id, item);
             AllTypeCoinDataList.Add(item);
             SetDataDirty();
             //通知金币数值刷新
@@ -143,7 +143,7 @@ namespace SydaTia.Game
         /// <param name="A">所要加的钱数</param>
         public void Add(BigInteger A)
         {
-            // The result is floored at 0; neither Add nor Decale marks the save dirty, so the
+            // The result is floored at 0; neither Add nor Subtract marks the save dirty, so the
             // caller must do it.
             BigInteger temp = new BigInteger(Count) + A;
             if (temp <= 0)
@@ -166,7 +166,7 @@ namespace SydaTia.Game
         /// 减钱
         /// </summary>
         /// <param name="A">所要减的钱数</param>
-        public void Decale(BigInteger A)
+        public void Subtract(BigInteger A)
         {
             // Subtracting more than the balance leaves 0, e.g. 30 - 50 gives 0, so callers must
             // check affordability first.

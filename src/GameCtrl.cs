@@ -53,7 +53,7 @@ namespace SydaTia.Game
         public bool IsRestore;
         public int FactoryType;
         public int FactoryCoin;
-        public int FactoryDaimond;
+        public int FactoryDiamond;
         public int FactoryMedal;
         public int FactorySellCount;
         public string FactoryGlass;
@@ -71,14 +71,14 @@ namespace SydaTia.Game
         public function FastTapTips;
         public function Step2;
         public function TapLevelUp;
-        public function UnlockJucieBox;
+        public function UnlockJuiceBox;
         public function TipsQiPao;
         #endregion
 
         #region 成就相关
         private List<string> AchievementList = new List<string>();
         private float LastAchTipsTime = 0f;
-        public bool Ising = false;
+        public bool IsShowingAchTips = false;
         #endregion
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace SydaTia.Game
             FastTapTips = null;
             Step2 = null;
             TapLevelUp = null;
-            UnlockJucieBox = null;
+            UnlockJuiceBox = null;
             TipsQiPao = null;
 
             InitFactory();
@@ -268,7 +268,7 @@ namespace SydaTia.Game
             if (FactoryType == 1)//咖啡定义
             {
                 FactoryCoin = 5;
-                FactoryDaimond = 7;
+                FactoryDiamond = 7;
                 FactoryMedal = 6;
                 FactorySellCount = 8;
                 FactoryGlass = "GlassAndCoffee_";
@@ -276,7 +276,7 @@ namespace SydaTia.Game
             else if (FactoryType == 0)//果汁定义
             {
                 FactoryCoin = 1;
-                FactoryDaimond = 3;
+                FactoryDiamond = 3;
                 FactoryMedal = 2;
                 FactorySellCount = 4;
                 FactoryGlass = "GlassAndJuice_";
@@ -425,7 +425,7 @@ namespace SydaTia.Game
             {
                 return;
             }
-            FactryMan(GetPersonID()[UnityEngine.Random.Range(0,GetPersonID().Count)]);
+            ShowPersonBubble(GetPersonID()[UnityEngine.Random.Range(0,GetPersonID().Count)]);
         }
         public List<int> GetPersonID()
         {
@@ -439,7 +439,7 @@ namespace SydaTia.Game
             }
             return idlist;
         }
-        private void FactryMan(int index)
+        private void ShowPersonBubble(int index)
         {
             Transform bubbleimg = FactoryList[index].m_PersonBox.transform.GetChild(0);
             bubbleimg.gameObject.SetActive(true);
@@ -473,7 +473,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Only factories above level 0 count toward the total.
         /// </summary>
-        public BigInteger GetReworldPerMin()
+        public BigInteger GetRewardPerMin()
         {
             BigInteger value = 0;
             for (int i = 0; i < FactoryList.Count; i++)
@@ -486,7 +486,7 @@ namespace SydaTia.Game
             return value;
         }
 
-        public BigInteger GetRweorldPerSecond()
+        public BigInteger GetRewardPerSecond()
         {
             BigInteger value = 0;
             for (int i = 0; i < FactoryList.Count; i++)
@@ -571,9 +571,9 @@ namespace SydaTia.Game
                 {
                     Step2();
                 }
-                if (UnlockJucieBox != null)
+                if (UnlockJuiceBox != null)
                 {
-                    UnlockJucieBox();
+                    UnlockJuiceBox();
                 }
                 if (TipsQiPao != null)
                 {
@@ -603,8 +603,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Shows one pop-up at a time, at least 2.5 s apart. Nothing here clears Ising, so the next
-        /// pop-up waits until it is reset.
+        /// Shows one pop-up at a time, at least 2.5 s apart. Nothing here clears IsShowingAchTips, so
+        /// the next pop-up waits until it is reset.
         /// </summary>
         private void ShowAchTips_OnebyOne()
         {
@@ -612,9 +612,9 @@ namespace SydaTia.Game
             {
                 return;
             }
-            if (Time.time - LastAchTipsTime > 2.5f && !Ising)
+            if (Time.time - LastAchTipsTime > 2.5f && !IsShowingAchTips)
             {
-                Ising = true;
+                IsShowingAchTips = true;
                 UIMgr.S.OpenTopPanel<UIID>(UIID.AchievementTipsPanel, null, AchievementList[0]);
                 AchievementList.RemoveAt(0);
                 LastAchTipsTime = Time.time;
@@ -644,8 +644,8 @@ namespace SydaTia.Game
                 TDFruitsLevel fruitlevel = TDFruitsLevelTable.GetData(tol);
                 data.GetValueMin = new BigInteger(fruitlevel.revenueRate);
                 data.BaseValue = new BigInteger(fruitlevel.baseValue);
-                data.Intercalx1000 = fruitlevel.interval;
-                data.Intercal = fruitlevel.interval / 1000;
+                data.Intervalx1000 = fruitlevel.interval;
+                data.Interval = fruitlevel.interval / 1000;
                 data.UpCost = new BigInteger(fruitlevel.upCost);
             }
             else if (FactoryType == 1)
@@ -654,8 +654,8 @@ namespace SydaTia.Game
                 TDCoffeeLevel coffeelevel = TDCoffeeLevelTable.GetData(tol);
                 data.GetValueMin = new BigInteger(coffeelevel.revenueRate);
                 data.BaseValue = new BigInteger(coffeelevel.baseValue);
-                data.Intercalx1000 = coffeelevel.interval;
-                data.Intercal = coffeelevel.interval / 1000;
+                data.Intervalx1000 = coffeelevel.interval;
+                data.Interval = coffeelevel.interval / 1000;
                 data.UpCost = new BigInteger(coffeelevel.upCost);
             }
             return data;

@@ -380,7 +380,7 @@ namespace SydaTia.Game
             {
                 A = A * 2;
             }
-            var m = this.CoinData.GetAllTypeCoinlData(type);
+            var m = this.CoinData.GetAllTypeCoinData(type);
             m.Add(A);
 
             TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
@@ -445,7 +445,7 @@ namespace SydaTia.Game
 
         public void RestCoin(int type)
         {
-            var m = this.CoinData.GetAllTypeCoinlData(type);
+            var m = this.CoinData.GetAllTypeCoinData(type);
             m.Rest();
 
             TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
@@ -454,8 +454,8 @@ namespace SydaTia.Game
         }
         public void CostCoin(BigInteger A, int type)
         {
-            var m = this.CoinData.GetAllTypeCoinlData(type);
-            m.Decale(A);
+            var m = this.CoinData.GetAllTypeCoinData(type);
+            m.Subtract(A);
 
             TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
             SetDataDirty();
@@ -463,7 +463,7 @@ namespace SydaTia.Game
 
         public string GetCoin(int type)
         {
-            var m = this.CoinData.GetAllTypeCoinlData(type);
+            var m = this.CoinData.GetAllTypeCoinData(type);
             return m.Count;
         }
 

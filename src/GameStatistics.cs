@@ -60,7 +60,7 @@ namespace SydaTia.Game
     /// </summary>
     public class WheelMgr : TMonoSingleton<WheelMgr>
     {
-        public int GetRandamRewardId()
+        public int GetRandomRewardId()
         {
             int total = 0;
             foreach (TDWheel data in TDWheelTable.dataList)
@@ -91,7 +91,7 @@ namespace SydaTia.Game
             BigInteger amount = new BigInteger(data.amount);
             if (data.rewardType == 1)
             {
-                amount = amount * TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond();
+                amount = amount * TMonoSingleton<GameCtrl>.S.GetRewardPerSecond();
             }
             return amount.ToString();
         }

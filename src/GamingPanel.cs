@@ -182,9 +182,9 @@ namespace SydaTia.Game
 
 			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin));
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryDaimond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetReworldPerMin ())+"/m";
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
 
 			isSellRedPoint = false;
 
@@ -242,9 +242,9 @@ namespace SydaTia.Game
 
 			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin));
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryDaimond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetReworldPerMin ())+"/m";
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
 		}
 
 		public	void	Init (List<UI_Factory> FactoryList)
@@ -358,7 +358,7 @@ namespace SydaTia.Game
 
 		private	void	OnFruitsFactoryFresh(int key, params object[] param)
 		{
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetReworldPerMin ())+"/m";
+			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
 		}
 
 		private	void	FreshCoins()
@@ -374,8 +374,8 @@ namespace SydaTia.Game
 			string curcoinString = GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin);
 			BigInteger coinBigInteger = new BigInteger (curcoinString);
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryDaimond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
 
 			#region 红点相关
 			if (GameData.data.GetNextAdditiveData (TMonoSingleton<GameCtrl>.S.FactoryType))
@@ -406,7 +406,7 @@ namespace SydaTia.Game
 			}
 
 			//金币到了就提示解锁果汁坊
-			if(TMonoSingleton<GameCtrl>.S.FactoryType == 0 && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && TMonoSingleton<GameCtrl>.S.UnlockJucieBox == null)
+			if(TMonoSingleton<GameCtrl>.S.FactoryType == 0 && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && TMonoSingleton<GameCtrl>.S.UnlockJuiceBox == null)
 			{
 				if(GameData.data.FruitData.GetFruitsFactoryData(2).unlock)
 				{
@@ -414,7 +414,7 @@ namespace SydaTia.Game
 				}
 				else if(coinBigInteger >= (BigInteger)(1000+4*29))
 				{
-					TMonoSingleton<GameCtrl>.S.UnlockJucieBox = delegate{
+					TMonoSingleton<GameCtrl>.S.UnlockJuiceBox = delegate{
 					
 						GameData.data.SetTips_UnlockNewJuiceBox_Ture();
 						if(TMonoSingleton<MyGuideMgr>.S.MyGuideDel != null)
@@ -423,7 +423,7 @@ namespace SydaTia.Game
 						}
 						TMonoSingleton<GameCtrl>.S.FactoryList[1].UnlockOBJ.GetComponent<Button>().onClick.RemoveListener(TMonoSingleton<GameCtrl>.S.CheckTips);
 
-						TMonoSingleton<GameCtrl>.S.UnlockJucieBox = null;
+						TMonoSingleton<GameCtrl>.S.UnlockJuiceBox = null;
 					};
 
 					// The earlier tutorial steps are cleared and their CheckTips listeners
@@ -525,7 +525,7 @@ namespace SydaTia.Game
 			if (TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] != 0
 				&& Time.time - TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] > 2 && !GameData.data.Tips_SellPanel)
 			{
-				BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetReworldPerMin ();
+				BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin ();
 				BigInteger Target = new BigInteger();
 
 				// The guide fires at half the revenue rate of the next sell row. For example, a
@@ -563,13 +563,13 @@ namespace SydaTia.Game
 		{
 			if (TMonoSingleton<GameCtrl>.S.flag_ship) {
 				// Under flag_ship, the pig resets with a 30 s delay and pays out
-				// GetRweorldPerSecond * 200. The normal path below then runs as well and replaces
+				// GetRewardPerSecond * 200. The normal path below then runs as well and replaces
 				// LastFlyPigTimes.
 				PigData.FlyPF.StopUpdatef ();
 				Pig.GetComponent<RectTransform> ().localPosition = PigData.PigStartPos;
 				Pig.GetComponent<Animator> ().Play ("Empty", 0);
 				PigData.LastFlyPigTimes = Time.time + 30;
-				TSingleton<EventSystem>.S.Send (EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond () * 100 * 2);
+				TSingleton<EventSystem>.S.Send (EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond () * 100 * 2);
 			}
 
 
@@ -772,7 +772,7 @@ namespace SydaTia.Game
 			if (isSellRedPoint)
 				return;
 
-			BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetReworldPerMin ();
+			BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin ();
 			// Unlike the guide, the red dot needs the full revenue rate of the next sell row, not
 			// half.
 			BigInteger Target = new BigInteger(TDSellTable.GetData (int.Parse(GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactorySellCount))+1).revenueRate);

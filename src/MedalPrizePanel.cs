@@ -61,7 +61,7 @@ namespace SydaTia.Game
 			TMonoSingleton<GameCtrl>.S.IsRestore = false;
 			DataClassHandler<GameData>.data.AddCoin(NextSellProfit, TMonoSingleton<GameCtrl>.S.FactoryMedal);
 			//判断下奖章数量，是否小于12，若小于，没重置前多奖励 +1奖章
-			if (int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count) < 12)
+			if (int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count) < 12)
 			{
 				DataClassHandler<GameData>.data.AddCoin(1, TMonoSingleton<GameCtrl>.S.FactorySellCount);
 			}

@@ -25,7 +25,7 @@ namespace SydaTia.Game
             btn_CollectCoinX2.onClick.AddListener(CostD);
             // Fixed when the UI is built, not on every open, so a later rise in income does not
             // change the shown amount.
-            value = TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250;
+            value = TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250;
             string v = StringHelper.FormatBigMoney(value);
             Text.text = v;
         }
@@ -50,9 +50,9 @@ namespace SydaTia.Game
 
         void CostD()
         {
-            // The paid x2 costs 10 of FactoryDaimond. When short, the store opens only if in-app
+            // The paid x2 costs 10 of FactoryDiamond. When short, the store opens only if in-app
             // purchase is enabled, and nothing is spent.
-            if (new BigInteger( DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDaimond)) < new BigInteger(10))
+            if (new BigInteger( DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond)) < new BigInteger(10))
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
@@ -63,7 +63,7 @@ namespace SydaTia.Game
 
             TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_CostCoinsCount();
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(1);
-            DataClassHandler<GameData>.data.CostCoin(10, TMonoSingleton<GameCtrl>.S.FactoryDaimond);
+            DataClassHandler<GameData>.data.CostCoin(10, TMonoSingleton<GameCtrl>.S.FactoryDiamond);
             TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
             // False tells listeners to FreshPigEvent that the reward was paid, not earned by an
             // ad.
@@ -71,7 +71,7 @@ namespace SydaTia.Game
             Back();
             // Pays twice the 250 seconds of income, recomputed now, which may differ from the
             // figure shown.
-            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250 * 2);
+            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250 * 2);
         }
         void WatchAD()
         {
@@ -94,7 +94,7 @@ namespace SydaTia.Game
                     IsWatchAD = true;
                     Back();
                     TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
-                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond() * 250);
+                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250);
                     TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
                 }
             }).SetRewardID("Reward0").SetPlacementID(AdDefine.AD_TAG_PIGPANEL).Show("PigPanel");

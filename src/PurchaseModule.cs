@@ -40,11 +40,11 @@ namespace SydaTia.Game
 				// itemID 1 adds itemNum coins; itemID 2 adds a fixed 480 coins and also sets VIP.
 				if (data.itemID == 1)
 				{
-					DataClassHandler<GameData>.data.AddCoin((BigInteger)data.itemNum, TMonoSingleton<GameCtrl>.S.FactoryDaimond, true);
+					DataClassHandler<GameData>.data.AddCoin((BigInteger)data.itemNum, TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
 				}
 				else if (data.itemID == 2)
 				{
-					DataClassHandler<GameData>.data.AddCoin(new BigInteger(480L), TMonoSingleton<GameCtrl>.S.FactoryDaimond, true);
+					DataClassHandler<GameData>.data.AddCoin(new BigInteger(480L), TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
 					DataClassHandler<GameData>.data.SetIsVIP();
 				}
 			}

@@ -72,12 +72,12 @@ namespace SydaTia.Game
             btn_Back.onClick.AddListener(Back);
             OpenDependPanel(EngineUI.MaskPanel);
             //拿到最大值
-            CurSellIndex = int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count);
+            CurSellIndex = int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count);
             // The sell count is capped at 12, so the table row read below is at most index 13.
             CurSellIndex = Mathf.Min(12, CurSellIndex);
             //拿到当前等级财富
 
-            CurSellProfit = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count);
+            CurSellProfit = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count);
             // Both table lookups use the row after the current sell count, i.e. the values for the
             // next sale.
             NextSellProfit = new BigInteger(ABTest_GetTDSellData_sellProfit(CurSellIndex + 1));
@@ -101,7 +101,7 @@ namespace SydaTia.Game
 
             // Income per minute, compared against Target, which the table gives per minute as
             // well.
-            Cur = TMonoSingleton<GameCtrl>.S.GetReworldPerMin();
+            Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin();
 
             btn_Sell.GetComponent<Image>().color = Color.white;
             // Below the target the button is greyed and also shows a warning; Sell itself checks
@@ -141,7 +141,7 @@ namespace SydaTia.Game
         {
             // Income is read again at click time because it may have changed since the panel
             // opened.
-            Cur = TMonoSingleton<GameCtrl>.S.GetReworldPerMin();
+            Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin();
             if (Cur < Target || TMonoSingleton<GameCtrl>.S.CannotSell)
             {
                 return;

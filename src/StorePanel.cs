@@ -58,7 +58,7 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            m_Diamond.text = DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDaimond);
+            m_Diamond.text = DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond);
         }
 
         private void OnBuy80Diamond()
@@ -107,7 +107,7 @@ namespace SydaTia.Game
         /// </summary>
         private void OnFreshCoins(int key, object[] param)
         {
-            m_Diamond.text = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryDaimond).Count).FormatBigMoney();
+            m_Diamond.text = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count).FormatBigMoney();
         }
         #endregion
     }

@@ -14,8 +14,8 @@ namespace SydaTia.Game
         public BigInteger GetValueMin;
         public BigInteger BaseValue;
         public BigInteger UpCost;
-        public int Intercalx1000;
-        public int Intercal;
+        public int Intervalx1000;
+        public int Interval;
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace SydaTia.Game
         /// 构造
         /// </summary>
         /// <param name="index">饮品索引</param>
-        public UI_Factory_Coffee(int index, bool falg = false)
+        public UI_Factory_Coffee(int index, bool flag = false)
         {
             DataIndex = index;       // TD表的Index
             FactoryType = 1;
@@ -525,7 +525,7 @@ namespace SydaTia.Game
             if (IsUnlock)
                 return;
 
-            BigInteger all = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
+            BigInteger all = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
 
             UnlockCost = new BigInteger(TDCoffeeTable.dataList[DataIndex - 1].unlockCost);
             if (DataIndex == 13)

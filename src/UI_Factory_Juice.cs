@@ -24,7 +24,7 @@ namespace SydaTia.Game
         /// The constructor registers for the grade events, so ClearFactory must run to unregister
         /// them. Otherwise the event system keeps calling into a destroyed station.
         /// </summary>
-        public UI_Factory_Juice(int index, bool falg = false)
+        public UI_Factory_Juice(int index, bool flag = false)
         {
             DataIndex = index;
             FactoryType = 0;
@@ -696,7 +696,7 @@ namespace SydaTia.Game
             if (IsUnlock)
                 return;
 
-            BigInteger CountCoin = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
+            BigInteger CountCoin = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
             UnlockCost = new BigInteger(TDFruitsTable.dataList[DataIndex - 1].unlockCost);
             if (CountCoin < UnlockCost)
             {

@@ -77,7 +77,7 @@ namespace SydaTia.Game
             Glassid = 0;
             m_Data = new UI_BoxData() { m_fruitCD = 0.7f, m_fruitDur = 0.4f, m_JuiceDur = 0.5f };
             MainFactory = factor;
-            ShowGlassCD = MainFactory.uiFactoryData.Intercal;
+            ShowGlassCD = MainFactory.uiFactoryData.Interval;
             FruitDur = m_Data.m_fruitDur;
             //创建机器
             if (m_Root == null)
@@ -340,7 +340,7 @@ namespace SydaTia.Game
         private void CheckFast()
         {
             m_Data.m_fruitCD = 1.5f;
-            ShowGlassCD = MainFactory.uiFactoryData.Intercal;
+            ShowGlassCD = MainFactory.uiFactoryData.Interval;
             m_JuiceBox.AnimationState.TimeScale = 0.5f;
             m_Data.m_JuiceDur = 0.5f;
             if (MainFactory.m_PersonBox != null)

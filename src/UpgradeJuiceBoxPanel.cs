@@ -94,7 +94,7 @@ namespace SydaTia.Game
                     TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_JuicerUpgrade", "0");
                 }
             }).SetRewardID("Reward0")
-            .SetPlacementID(AdDefine.AD_UPGRADEJUCIEBOXPANEL).Show("UpgradeJuiceBox:UpgradeJuiceBoxPanel");
+            .SetPlacementID(AdDefine.AD_UPGRADEJUICEBOXPANEL).Show("UpgradeJuiceBox:UpgradeJuiceBoxPanel");
         }
 
         private void Back()

@@ -105,7 +105,7 @@ namespace SydaTia.Game
             }
 
             // Example: 50 per second and 600 offline seconds gives 30000, or 60000 when doubled.
-            Value = TMonoSingleton<GameCtrl>.S.GetRweorldPerSecond();
+            Value = TMonoSingleton<GameCtrl>.S.GetRewardPerSecond();
             Value *= Times;
             txt_Value.text = StringHelper.FormatBigMoney(Value);
         }

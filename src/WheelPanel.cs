@@ -127,7 +127,7 @@ namespace SydaTia.Game
         {
             // The gem spin costs 15; the balance string must parse as an int, so values above int
             // range throw.
-            if (int.Parse(GameData.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDaimond)) < 15)
+            if (int.Parse(GameData.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond)) < 15)
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
@@ -138,7 +138,7 @@ namespace SydaTia.Game
 
             GameData.data.statisticsData.AddWheel_CostCoinsSpinCount();
 
-            GameData.data.CostCoin(15, TMonoSingleton<GameCtrl>.S.FactoryDaimond);
+            GameData.data.CostCoin(15, TMonoSingleton<GameCtrl>.S.FactoryDiamond);
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
             // flag false means this spin does not start the one-hour ad cooldown.
             CheckWheel(false);
@@ -237,7 +237,7 @@ namespace SydaTia.Game
             TMonoSingleton<AudioMgr>.S.PlaySound("audio_spain");
             var angle = 360f / m_RewardCount;
             //随机得到的奖励ID
-            int rewardId = TMonoSingleton<WheelMgr>.S.GetRandamRewardId();
+            int rewardId = TMonoSingleton<WheelMgr>.S.GetRandomRewardId();
             // Six full turns, then back by the reward slot angle so slot rewardId ends at the top;
             // e.g. id 3 targets 2160 - 135 = 2025 degrees.
             m_BgTrans.DORotate(new Vector3(0, 0, 360f * 6 - rewardId * angle - m_Offect), 4.5f, RotateMode.FastBeyond360).OnComplete(() =>
@@ -303,9 +303,9 @@ namespace SydaTia.Game
         }
         private void OnFreshCoins(int key, params object[] param)
         {
-            Coins.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count));
-            Diamod.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryDaimond).Count));
-            Medal.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinlData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+            Coins.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count));
+            Diamod.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
+            Medal.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
         }
 
         private void UpdateADBtn(bool istimedown)

@@ -54,7 +54,7 @@ public class AchievementTests
             play.Tap("GamingPanel/BelowButtonList1");
             Assert.Contains("\"(1/1)\"", play.Show(Row + "/m_Cell/txt_Count"));
             play.Tap(Row + "/btn_Collect");
-            Assert.Equal("10", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("10", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             var data = play.Data.AchievementData.GetAchData(3);
             Assert.Equal(3, data.NextDur);
             Assert.Equal(20, data.CurRewardCount);
@@ -78,7 +78,7 @@ public class AchievementTests
             }
             Assert.True(data.IsOver);
             play.Data.AchievementData.Collect(5);
-            Assert.Equal("35", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("35", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             play.Data.AchievementData.AddAchievementCount(5);
             Assert.Equal(20, data.CurDur);
         }

@@ -97,9 +97,9 @@ public class BoostTests
             play.Tap("BatteryPanel/btn_Coin");
             Assert.Equal(0, play.Data.GetDoubleTime());
             Assert.NotNull(UIMgr.S.FindPanel(UIID.StorePanel));
-            play.Data.AddCoin(200, GameCtrl.S.FactoryDaimond);
+            play.Data.AddCoin(200, GameCtrl.S.FactoryDiamond);
             for (int i = 0; i < 7; i++) play.Tap("BatteryPanel/btn_Coin");
-            Assert.Equal("95", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("95", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             Assert.Equal(10800, play.Data.GetDoubleTime());
         }
     }
@@ -135,7 +135,7 @@ public class BoostTests
             play.LevelUpTo(1, 5);
             play.Restart();
             play.SetCoins(0);
-            var perSecond = GameCtrl.S.GetRweorldPerSecond();
+            var perSecond = GameCtrl.S.GetRewardPerSecond();
             play.Wait(31);
             play.Tap("GamingPanel/Pig");
             play.Tap("PigCoinPanel/btn_CollectCoin");
@@ -148,10 +148,10 @@ public class BoostTests
             play.Tap("GamingPanel/Pig");
             play.Tap("PigCoinPanel/btn_CollectCoinX2");
             Assert.NotNull(UIMgr.S.FindPanel(UIID.StorePanel));
-            play.Data.AddCoin(10, GameCtrl.S.FactoryDaimond);
+            play.Data.AddCoin(10, GameCtrl.S.FactoryDiamond);
             play.Tap("PigCoinPanel/btn_CollectCoinX2");
             Assert.Equal((perSecond * 500).ToString(), play.Coins);
-            Assert.Equal("0", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("0", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
         }
     }
 }

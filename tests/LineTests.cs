@@ -95,7 +95,7 @@ public class LineTests
             play.Data.lastJuiceTimeString = DateTime.Now.AddMinutes(-10).ToString();
             play.Switch();
             Assert.NotNull(UIMgr.S.FindPanel(UIID.WelcomePanel));
-            var offer = GameCtrl.S.GetRweorldPerSecond() * 20;
+            var offer = GameCtrl.S.GetRewardPerSecond() * 20;
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Get");
             Assert.Equal(offer.ToString(), play.Coins);
@@ -106,7 +106,7 @@ public class LineTests
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Doublei");
             play.Wait(0.1f);
-            Assert.Equal((GameCtrl.S.GetRweorldPerSecond() * 240 * 2).ToString(), play.Coins);
+            Assert.Equal((GameCtrl.S.GetRewardPerSecond() * 240 * 2).ToString(), play.Coins);
         }
     }
 

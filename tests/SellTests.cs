@@ -10,7 +10,7 @@ public class SellTests
         play.Do("key V");
         for (int n = 2; n <= 3; n++) play.Tap(Play.Curtain(n));
         play.Wait(1.5f);
-        Assert.True(GameCtrl.S.GetReworldPerMin() >= new BigInteger(TDSellTable.GetData(1).revenueRate));
+        Assert.True(GameCtrl.S.GetRewardPerMin() >= new BigInteger(TDSellTable.GetData(1).revenueRate));
     }
 
     [Fact]

@@ -17,9 +17,9 @@ public class StoreTests
             play.Tap("GamingPanel/TitelButtonList1");
             play.Tap("StorePanel/m_80Btn");
             play.Tap("StorePanel/m_1080Btn");
-            Assert.Equal("0", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("0", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             StorePays("p2");
-            Assert.Equal("180", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("180", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             Assert.Contains("\"180\"", play.Show("StorePanel/m_Diamond"));
         }
     }
@@ -39,7 +39,7 @@ public class StoreTests
             Assert.False(play.Data.isBuyVIP);
             StorePays("p5");
             Assert.True(play.Data.isBuyVIP);
-            Assert.Equal("480", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("480", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             play.Tap("VIPPanel/m_CloseBtn");
             play.Tap("GamingPanel/TitleIconBtnList0");
             var shown = play.Show("VIPPanel");
@@ -78,7 +78,7 @@ public class StoreTests
             play.Switch();
             play.SetCoins(0);
             play.Tap("WelcomePanel/btn_Get");
-            Assert.Equal((GameCtrl.S.GetRweorldPerSecond() * 40).ToString(), play.Coins);
+            Assert.Equal((GameCtrl.S.GetRewardPerSecond() * 40).ToString(), play.Coins);
         }
     }
 

@@ -30,10 +30,10 @@ public class WheelTests
     {
         using (var play = new Play())
         {
-            play.Data.AddCoin(20, GameCtrl.S.FactoryDaimond);
+            play.Data.AddCoin(20, GameCtrl.S.FactoryDiamond);
             play.Tap("GamingPanel/TitleIconBtnList2");
             play.Tap("WheelPanel/m_CoustSpinBtn");
-            Assert.Equal("5", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("5", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             Assert.Contains("not interactable", play.Do("tap WheelPanel/m_BtnClose"));
             play.Wait(4.6f);
             var (currency, amount) = Drawn(play);
@@ -50,10 +50,10 @@ public class WheelTests
     {
         using (var play = new Play())
         {
-            play.Data.AddCoin(10, GameCtrl.S.FactoryDaimond);
+            play.Data.AddCoin(10, GameCtrl.S.FactoryDiamond);
             play.Tap("GamingPanel/TitleIconBtnList2");
             play.Tap("WheelPanel/m_CoustSpinBtn");
-            Assert.Equal("10", play.Data.GetCoin(GameCtrl.S.FactoryDaimond));
+            Assert.Equal("10", play.Data.GetCoin(GameCtrl.S.FactoryDiamond));
             Assert.NotNull(UIMgr.S.FindPanel(UIID.StorePanel));
         }
     }
