@@ -72,7 +72,7 @@ namespace SydaTia.Game
         public function Step2;
         public function TapLevelUp;
         public function UnlockJuiceBox;
-        public function TipsQiPao;
+        public function ShopManTips;
         #endregion
 
         #region 成就相关
@@ -100,7 +100,7 @@ namespace SydaTia.Game
             Step2 = null;
             TapLevelUp = null;
             UnlockJuiceBox = null;
-            TipsQiPao = null;
+            ShopManTips = null;
 
             InitFactory();
             InitRes();
@@ -575,9 +575,9 @@ namespace SydaTia.Game
                 {
                     UnlockJuiceBox();
                 }
-                if (TipsQiPao != null)
+                if (ShopManTips != null)
                 {
-                    TipsQiPao();
+                    ShopManTips();
                 }
             }
         }

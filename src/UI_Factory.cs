@@ -75,7 +75,7 @@ namespace SydaTia.Game
         public GameObject UnlockOBJ;
         public GameObject Tips;
         public Button LevelUpBtn;
-        public SkeletonGraphic lianmu;
+        public SkeletonGraphic Curtain;
         public SkeletonGraphic m_PersonBox;
         public UI_MachineBox m_MachineBox;
         public UI_WorkerMan m_WorkerMan;

@@ -118,9 +118,9 @@ namespace SydaTia.Game
             UnlockOBJ.transform.GetChild(1).GetChild(4).gameObject.SetActive(DataIndex == 8);
             UnlockOBJ.SetActive(!IsUnLock);
 
-            lianmu = UnlockOBJ.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>();
-            lianmu.AnimationState.SetAnimation(0, "lm_jz", false);
-            lianmu.Initialize(true);
+            Curtain = UnlockOBJ.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>();
+            Curtain.AnimationState.SetAnimation(0, "lm_jz", false);
+            Curtain.Initialize(true);
 
             // A locked station builds only the unlock overlay. Tips, the machine and the staff are
             // built by CreatRes once it is unlocked, so the other methods check Tips for null.
@@ -447,7 +447,7 @@ namespace SydaTia.Game
                 m_MachineBox.Reset();
             }
             UnlockOBJ.SetActive(!IsUnLock);
-            lianmu.AnimationState.SetAnimation(0, "lm_jz", false);
+            Curtain.AnimationState.SetAnimation(0, "lm_jz", false);
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(!IsUnLock);
             UnlockOBJ.gameObject.transform.SetSiblingIndex(m_RectTransform.childCount - 1);
             CheckCoinUnlock();
@@ -563,7 +563,7 @@ namespace SydaTia.Game
 
             CurLevel = DataClassHandler<GameData>.data.CoffeeData.AddFactoryLv(DataIndex);
 
-            lianmu.AnimationState.SetAnimation(0, "lm_open", false);
+            Curtain.AnimationState.SetAnimation(0, "lm_open", false);
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(false);
 
             // uiFactoryData must hold the level-1 data before CreatRes reads UpCost from it.

@@ -120,11 +120,11 @@ namespace SydaTia.Game
 
             UnlockOBJ.SetActive(!IsUnLock);
 
-            lianmu = UnlockOBJ.transform.GetChild(0).GetComponent<SkeletonGraphic>();
+            Curtain = UnlockOBJ.transform.GetChild(0).GetComponent<SkeletonGraphic>();
             // The closed-curtain pose is set before Initialize. UnlockFactory later plays
             // "lm_open" on the same track.
-            lianmu.AnimationState.SetAnimation(0, "lm_jz", false);
-            lianmu.Initialize(true);
+            Curtain.AnimationState.SetAnimation(0, "lm_jz", false);
+            Curtain.Initialize(true);
 
             if (!IsUnlock)
                 return;
@@ -634,7 +634,7 @@ namespace SydaTia.Game
                 m_MachineBox.Reset();
             }
             UnlockOBJ.SetActive(!IsUnLock);
-            lianmu.AnimationState.SetAnimation(0, "lm_jz", false);
+            Curtain.AnimationState.SetAnimation(0, "lm_jz", false);
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(!IsUnLock);
             // The overlay is moved to the top so it draws over the machine and worker.
             UnlockOBJ.gameObject.transform.SetSiblingIndex(m_RectTransform.childCount - 1);
@@ -727,7 +727,7 @@ namespace SydaTia.Game
             DataClassHandler<GameData>.data.FruitData.UnlockFactory(DataIndex);
             // Unlocking also grants level 1, so the income checks stop returning 0.
             CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级
-            lianmu.AnimationState.SetAnimation(0, "lm_open", false);
+            Curtain.AnimationState.SetAnimation(0, "lm_open", false);
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(false);
             uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel);
             CreatRes();

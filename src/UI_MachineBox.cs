@@ -21,7 +21,7 @@ namespace SydaTia.Game
         public RectTransform m_RectTransform;
         public RectTransform JuicBoxRoot;
         public SkeletonGraphic m_JuiceBox;
-        public GameObject uv_Zhazhi;
+        public GameObject JuiceStream;
         public GameObject WaterRoot;
         /// <summary>
         /// Not read anywhere in this class.
@@ -128,12 +128,12 @@ namespace SydaTia.Game
                 }
                 if (MainFactory.FactoryType == 0)
                 {
-                    // WaterRoot and uv_Zhazhi are only created for the juice machine, so this
+                    // WaterRoot and JuiceStream are only created for the juice machine, so this
                     // branch must stay limited to FactoryType 0.
-                    uv_Zhazhi.SetActive(false);
+                    JuiceStream.SetActive(false);
                     // CurLevel is 1 to 3, and WaterRoot needs at least three children for this
                     // lookup.
-                    uv_Zhazhi = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
+                    JuiceStream = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
                 }
 
 
@@ -179,7 +179,7 @@ namespace SydaTia.Game
                         WaterRoot.transform.GetChild(i).GetChild(j).GetComponent<Image>().sprite = m_WaterLoader.FindSprite("juiceAtlasSpritesData", "j_" + str);
                     }
                 }
-                uv_Zhazhi = WaterRoot.transform.GetChild(0).gameObject;
+                JuiceStream = WaterRoot.transform.GetChild(0).gameObject;
                 LoadMove = m_Root.transform.GetChild(1).GetComponent<uvmove>();
                 // Conveyor texture scroll speed. For example, factory level 30 gives 0.25 + 0.1 =
                 // 0.35 before the AB multiplier, which is applied again below.
@@ -301,16 +301,16 @@ namespace SydaTia.Game
             PlayAni(0, MainFactory.MashineName + "1_jz", false);
             if (MainFactory.FactoryType == 0)
             {
-                uv_Zhazhi.gameObject.SetActive(false);
-                uv_Zhazhi = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
+                JuiceStream.gameObject.SetActive(false);
+                JuiceStream = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
             }
         }
         public void Clear()
         {
             IsCanUpdate = false;
-            if (uv_Zhazhi)
+            if (JuiceStream)
             {
-                uv_Zhazhi.gameObject.SetActive(false);
+                JuiceStream.gameObject.SetActive(false);
             }
             // Stops every tweening glass and fruit and returns the objects to their pools. The
             // dictionaries are not emptied, so a later Clear would recycle them again.
@@ -419,7 +419,7 @@ namespace SydaTia.Game
                 {
                     WaterRoot.transform.GetChild(i).gameObject.SetActive(false);
                 }
-                uv_Zhazhi = WaterRoot.transform.GetChild(0).gameObject;
+                JuiceStream = WaterRoot.transform.GetChild(0).gameObject;
             }
             IsCanUpdate = true;
             m_Root.gameObject.SetActive(IsCanUpdate);
@@ -475,9 +475,9 @@ namespace SydaTia.Game
             // Travel time for 500 units, this glass's own. For example, MoveSpeed 159 gives about
             // 3.14 s.
             float Costtime = 500f / MoveSpeed;
-            if (uv_Zhazhi)
+            if (JuiceStream)
             {
-                uv_Zhazhi.gameObject.SetActive(true);
+                JuiceStream.gameObject.SetActive(true);
             }
             if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
             {
@@ -515,9 +515,9 @@ namespace SydaTia.Game
                 }
             }, () =>
             {
-                if (uv_Zhazhi)
+                if (JuiceStream)
                 {
-                    uv_Zhazhi.gameObject.SetActive(false);
+                    JuiceStream.gameObject.SetActive(false);
                 }
                 if (MainFactory.ui_ShopMan != null)
                 {
@@ -609,9 +609,9 @@ namespace SydaTia.Game
             // Pauses spawning and payout during the roughly 1 s swap; it is re-enabled when the
             // slide-in ends.
             IsCanUpdate = false;
-            if (uv_Zhazhi)
+            if (JuiceStream)
             {
-                uv_Zhazhi.gameObject.SetActive(false);
+                JuiceStream.gameObject.SetActive(false);
             }
             // temppos is assigned but never read.
             float temppos2 = 0;
@@ -649,10 +649,10 @@ namespace SydaTia.Game
                         new Vector3(-230f, JuicBoxRoot.localPosition.y, 0), a);
                 }, () =>
                 {
-                    if (uv_Zhazhi)
+                    if (JuiceStream)
                     {
                         // The stream only switches when one exists, i.e. on the juice machine.
-                        uv_Zhazhi = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
+                        JuiceStream = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
                     }
                     IsCanUpdate = true;
                 });

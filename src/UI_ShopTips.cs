@@ -150,7 +150,7 @@ namespace SydaTia.Game
                     {
                         GameCtrl.S.ShowTips(this.m_Rect, new Vector3(20, 80, 0), 3);
 
-                        GameCtrl.S.TipsQiPao = () =>
+                        GameCtrl.S.ShopManTips = () =>
                         {
                             if (MyGuideMgr.S.MyGuideDel != null)
                             {
@@ -186,9 +186,9 @@ namespace SydaTia.Game
                 return;
             }
 
-            if(GameData.data.Tips_ShopMan == false && GameCtrl.S.TipsQiPao != null)
+            if(GameData.data.Tips_ShopMan == false && GameCtrl.S.ShopManTips != null)
             {
-                GameCtrl.S.TipsQiPao();
+                GameCtrl.S.ShopManTips();
             }
 
 
