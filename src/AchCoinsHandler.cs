@@ -11,9 +11,9 @@ namespace SydaTia.Game
             // param[0] is the achievement index. Its reward count is read from saved progress, not
             // from the table row.
             int index = int.Parse(param[0].ToString());
-            int skinCoinsCount = Qarth.DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
+            int skinCoinsCount = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
             Log.e("Index : " + index + "    Count : " + skinCoinsCount);
-            Qarth.DataClassHandler<GameData>.data.AddCoin(new BigInteger(skinCoinsCount), TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(skinCoinsCount), TMonoSingleton<GameCtrl>.S.FactoryCoin);
         }
     }
 }

@@ -9,8 +9,8 @@ namespace SydaTia.Game
         {
             // Diamonds are granted through AddCoin with the diamond currency id.
             int index = int.Parse(param[0].ToString());
-            int diamond = Qarth.DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
-            Qarth.DataClassHandler<GameData>.data.AddCoin(new BigInteger(diamond), TMonoSingleton<GameCtrl>.S.FactoryDiamond);
+            int diamond = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(diamond), TMonoSingleton<GameCtrl>.S.FactoryDiamond);
         }
     }
 }

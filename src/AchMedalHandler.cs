@@ -11,9 +11,9 @@ namespace SydaTia.Game
             // param[0] is the achievement index. Medals are granted through AddCoin with the medal
             // currency id.
             int index = int.Parse(param[0].ToString());
-            int medalCount = Qarth.DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
+            int medalCount = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
             Log.e("Index : " + index + "    Count : " + medalCount);
-            Qarth.DataClassHandler<GameData>.data.AddCoin(new BigInteger(medalCount), TMonoSingleton<GameCtrl>.S.FactoryMedal);          
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(medalCount), TMonoSingleton<GameCtrl>.S.FactoryMedal);          
         }
     }
 }

@@ -99,7 +99,7 @@ namespace SydaTia.Game
             CloseSelfPanel();
             this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
             // Refreshes the red dot on the gaming panel so collecting here clears it after close.
-            UIMgr.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().CheckAchievementRedPoint();
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().CheckAchievementRedPoint();
             // Unregistered here so a hidden panel stops reacting to achievement events.
             EventSystem.S.UnRegister(EventID.OnAddAchievement, OnAddAchievement);
         }

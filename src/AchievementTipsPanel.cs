@@ -61,9 +61,9 @@ namespace SydaTia.Game
         void OpenAchievement()
         {
             // Opens the list only if it is not already open, so repeated taps do not stack it.
-            if (!UIMgr.S.FindPanel<UIID>(UIID.AchievementPanel))
+            if (!UIMgr.S.FindPanel(UIID.AchievementPanel))
             {
-                UIMgr.S.OpenTopPanel<UIID>(UIID.AchievementPanel);
+                UIMgr.S.OpenTopPanel(UIID.AchievementPanel);
             }
         }
 

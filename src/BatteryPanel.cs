@@ -127,7 +127,7 @@ namespace SydaTia.Game
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
-                    UIMgr.S.OpenTopPanel<UIID>(UIID.StorePanel);
+                    UIMgr.S.OpenTopPanel(UIID.StorePanel);
                 }
                 return;
             }

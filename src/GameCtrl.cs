@@ -615,7 +615,7 @@ namespace SydaTia.Game
             if (Time.time - LastAchTipsTime > 2.5f && !IsShowingAchTips)
             {
                 IsShowingAchTips = true;
-                UIMgr.S.OpenTopPanel<UIID>(UIID.AchievementTipsPanel, null, AchievementList[0]);
+                UIMgr.S.OpenTopPanel(UIID.AchievementTipsPanel, null, AchievementList[0]);
                 AchievementList.RemoveAt(0);
                 LastAchTipsTime = Time.time;
             }

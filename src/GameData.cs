@@ -383,7 +383,7 @@ namespace SydaTia.Game
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Add(A);
 
-            TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
+            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
         }
 
@@ -448,7 +448,7 @@ namespace SydaTia.Game
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Rest();
 
-            TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
+            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
 
         }
@@ -457,7 +457,7 @@ namespace SydaTia.Game
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Subtract(A);
 
-            TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
+            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
         }
 

@@ -412,7 +412,7 @@ namespace SydaTia.Game
 				{
 					GameData.data.SetTips_UnlockNewJuiceBox_Ture();
 				}
-				else if(coinBigInteger >= (BigInteger)(1000+4*29))
+				else if(coinBigInteger >= 1000+4*29)
 				{
 					TMonoSingleton<GameCtrl>.S.UnlockJuiceBox = delegate{
 					

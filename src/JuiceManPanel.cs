@@ -85,7 +85,7 @@ namespace SydaTia.Game
                 return;
             DataClassHandler<GameData>.data.CostCoin(m_JuiceMan.Cost, TMonoSingleton<GameCtrl>.S.FactoryCoin);
             Back();
-            TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
+            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
             m_JuiceMan.Move2Pos();
             TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 1));
         }

@@ -65,7 +65,7 @@ namespace SydaTia.Game
 			{
 				DataClassHandler<GameData>.data.AddCoin(1, TMonoSingleton<GameCtrl>.S.FactorySellCount);
 			}
-			TSingleton<EventSystem>.S.Send<EventID>(EventID.OnCoinFresh);
+			TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
 
 		}
 

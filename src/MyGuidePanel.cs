@@ -30,7 +30,7 @@ namespace SydaTia.Game
            base.OnOpen();
             // The worded guide panel wins over this one. If it is already open, this panel closes
             // itself at once.
-            if (UIMgr.S.FindPanel<UIID>(UIID.OffeeWordsGuidPanel)!=null)
+            if (UIMgr.S.FindPanel(UIID.OffeeWordsGuidPanel)!=null)
             {
                 CloseSelfPanel();
             } 

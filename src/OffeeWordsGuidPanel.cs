@@ -45,7 +45,7 @@ namespace SydaTia.Game
         {
             base.OnOpen();
             // This panel replaces the arrow guide, so an open MyGuidePanel is closed first.
-            if (UIMgr.S.FindPanel<UIID>(UIID.MyGuidePanel) != null)
+            if (UIMgr.S.FindPanel(UIID.MyGuidePanel) != null)
                 UIMgr.S.ClosePanelAsUIID(UIID.MyGuidePanel);
         }
 
@@ -97,7 +97,7 @@ namespace SydaTia.Game
             actlist.Add(() => {
                 CloseSelfPanel();
                 // GamingPanel must be open, or FindPanel returns null and this throws.
-                TSingleton<GuideShowControl>.S.ShowGuideByButton(UIMgr.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().GetMapBtnRec(), 7);
+                TSingleton<GuideShowControl>.S.ShowGuideByButton(UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().GetMapBtnRec(), 7);
                 DataClassHandler<GameData>.data.SetTips_ClickMap_Ture();
             });
         }

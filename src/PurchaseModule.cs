@@ -40,7 +40,7 @@ namespace SydaTia.Game
 				// itemID 1 adds itemNum coins; itemID 2 adds a fixed 480 coins and also sets VIP.
 				if (data.itemID == 1)
 				{
-					DataClassHandler<GameData>.data.AddCoin((BigInteger)data.itemNum, TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
+					DataClassHandler<GameData>.data.AddCoin(data.itemNum, TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
 				}
 				else if (data.itemID == 2)
 				{

@@ -52,7 +52,7 @@ namespace SydaTia.Game
         }
         void GetValueNorma()
         {
-            UIMgr.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().CloseChangeIcon();
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().CloseChangeIcon();
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(2);
             OnClickClose();
             // Order matters: the icon, the shop state and the close come before the coin effect,
@@ -75,7 +75,7 @@ namespace SydaTia.Game
             {
                 if (isShowSuccess && isRewardSuccess)
                 {
-                    UIMgr.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().CloseChangeIcon();
+                    UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().CloseChangeIcon();
                     DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(2);
                     OnClickClose();
                     // Only the ad path resets the ad value data; the normal path adds to it

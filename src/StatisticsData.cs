@@ -49,7 +49,7 @@ namespace SydaTia.Game
             {
                 // Click rate rounded up to one decimal: 7 clicks in 20 appearances gives
                 // ceil(3.5)/10 = 0.4.
-                float value = Mathf.Ceil((float)FlyPig_ClickCount / (float)FlyPig_AppearCount * 10.0f) / 10.0f;
+                float value = Mathf.Ceil((float)FlyPig_ClickCount / FlyPig_AppearCount * 10.0f) / 10.0f;
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("PigClickRate_{0}", FlyPig_AppearCount), value.ToString());
             }
         }
@@ -61,7 +61,7 @@ namespace SydaTia.Game
             //精灵飞猪点击总次数，第10次开始每隔10次进行一次事件上报，终止次数为50次
             if (FlyPig_ClickCount % 10 == 0 && FlyPig_ClickCount <= 50)
             {
-                float value = Mathf.Ceil((float)FlyPig_WatchADCount / (float)FlyPig_ClickCount * 10.0f) / 10.0f;
+                float value = Mathf.Ceil((float)FlyPig_WatchADCount / FlyPig_ClickCount * 10.0f) / 10.0f;
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("PigFreeOpenRate_{0}", FlyPig_ClickCount), value.ToString());
                 // Sent only at the 20th click with a rate of 0.5 to 0.9. The name takes rate × 10,
                 // so 0.6 gives "..._20_06".
@@ -95,7 +95,7 @@ namespace SydaTia.Game
             if (RandomChange_FinshCount % 10 == 0 && RandomChange_FinshCount <= 50)
             {
                 // Double-reward rate, rounded up to a tenth like the pig rates.
-                float value = Mathf.Ceil((float)RandomChange_DoubleRewardCount / (float)RandomChange_FinshCount * 10.0f) / 10.0f;
+                float value = Mathf.Ceil((float)RandomChange_DoubleRewardCount / RandomChange_FinshCount * 10.0f) / 10.0f;
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("RandomTaskDoubleRate_{0}", RandomChange_FinshCount), value.ToString());
 
                 if (RandomChange_FinshCount == 20 && (value >= 0.5f && value <= 0.9f))

@@ -24,10 +24,10 @@ namespace SydaTia.Game
             FactoryType = 1;
 
             //监听果汁机升级
-            TSingleton<EventSystem>.S.Register((int)EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            TSingleton<EventSystem>.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
 
             //监听果汁机升级按钮被点击
-            TSingleton<EventSystem>.S.Register((int)EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            TSingleton<EventSystem>.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             SpineSkinID = TDCoffeeTable.GetData(DataIndex).spineSkinID;
 
@@ -706,7 +706,7 @@ namespace SydaTia.Game
             if (CurLevel > 0)
             {
                 BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
-                BigInteger medaladd = addvalue * (BigInteger)medal;
+                BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
                 if (m_WorkerMan != null && m_WorkerMan.CurLevel >= 1)
@@ -742,7 +742,7 @@ namespace SydaTia.Game
             if (CurLevel > 0)
             {
                 BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
-                BigInteger medaladd = addvalue * (BigInteger)medal;
+                BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
                 if (m_WorkerMan != null && m_WorkerMan.CurLevel >= 1)
@@ -774,7 +774,7 @@ namespace SydaTia.Game
                 // (x1.0) and 4 medals give 12 (x1.2). An odd count loses its half, so 3 medals
                 // give 11.
                 BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
-                BigInteger medaladd = addvalue * (BigInteger)medal;
+                BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
                 if (m_WorkerMan != null && m_WorkerMan.CurLevel >= 1)
@@ -840,9 +840,9 @@ namespace SydaTia.Game
             IsCanUpdate = false;
             // Removes the handlers registered in the constructor, so a cleared station no longer
             // reacts to upgrade events.
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
 
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            TSingleton<EventSystem>.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             if (m_MachineBox != null)
             {

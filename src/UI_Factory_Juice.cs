@@ -28,8 +28,8 @@ namespace SydaTia.Game
         {
             DataIndex = index;
             FactoryType = 0;
-            TSingleton<EventSystem>.S.Register((int)EventID.OnJuiceUpGrade, OnJuiceUpGrade);
-            TSingleton<EventSystem>.S.Register((int)EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            TSingleton<EventSystem>.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            TSingleton<EventSystem>.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             SpineSkinID = TDFruitsTable.GetData(DataIndex).spineSkinID;
             IconAtlas = "FruitsIcon";
@@ -62,7 +62,7 @@ namespace SydaTia.Game
             OnUpdateUIReward();
             CheckUpCost();
             CheckCoinUnlock();
-            TSingleton<EventSystem>.S.Send((int)EventID.OnFreshMinValue);
+            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace SydaTia.Game
             this.Tips.transform.GetChild(1).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(uiFactoryData.UpCost);
             this.Tips.transform.GetChild(2).GetComponent<Text>().text = "lv." + CurLevel;
             this.Tips.transform.GetChild(3).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(CheckMinValue()) + "/m";
-            TSingleton<EventSystem>.S.Send((int)EventID.OnFreshMinValue);
+            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
         }
         /// <summary>
         /// This is a one-shot guide hook: it advances guide step 1, marks the level-up tip as done,
@@ -498,12 +498,12 @@ namespace SydaTia.Game
             {
                 if (TMonoSingleton<GameCtrl>.S.flag_ship)
                 {
-                    TSingleton<EventSystem>.S.Send((int)EventID.OnJuiceUpGrade, DataIndex);
+                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                     return;
                 }
                 else if (DataClassHandler<GameData>.data.isBuyVIP)
                 {
-                    TSingleton<EventSystem>.S.Send((int)EventID.OnJuiceUpGrade, DataIndex);
+                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                     return;
                 }
 
@@ -563,7 +563,7 @@ namespace SydaTia.Game
                     }
                 }
             }
-			TSingleton<EventSystem>.S.Send((int)EventID.OnFreshMinValue);
+			TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
 		}
 
         /// <summary>
@@ -594,7 +594,7 @@ namespace SydaTia.Game
                 CheckLevelDur();
                 Tips.transform.GetChild(4).gameObject.SetActive(false);
                 Tips.GetComponent<Button>().enabled = true;
-				TSingleton<EventSystem>.S.Send((int)EventID.OnFreshMinValue);
+				TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
 			}
         }
 
@@ -614,7 +614,7 @@ namespace SydaTia.Game
             TMonoSingleton<AudioMgr>.S.PlaySound("s_Button");
             if (TMonoSingleton<GameCtrl>.S.flag_ship)
             {
-                TSingleton<EventSystem>.S.Send((int)EventID.OnJuiceUpGrade, DataIndex);
+                TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                 return;
             }
 
@@ -738,7 +738,7 @@ namespace SydaTia.Game
 
 
             PlayMoneyEffect(UnlockOBJ.transform);
-            TSingleton<EventSystem>.S.Send((int)EventID.OnFreshMinValue);
+            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
             ProcessFunction _executeFunc = new ProcessFunction(1f, () =>
             {
                 // && binds tighter than ||, so the rate-panel check applies only to station 12.
@@ -847,8 +847,8 @@ namespace SydaTia.Game
         {
             base.ClearFactory();
             IsCanUpdate = false;
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnJuiceUpGrade, OnJuiceUpGrade);
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            TSingleton<EventSystem>.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             if (m_MachineBox != null)
             {

@@ -564,7 +564,7 @@ namespace SydaTia.Game
                     {
                         // Payout is the per-glass value times the number of cups. It is skipped
                         // while the machine is paused, for example during a level change.
-                        Qarth.DataClassHandler<GameData>.data.AddCoin(MainFactory.EveryGlassValue() * TempCurLevel, TMonoSingleton<GameCtrl>.S.FactoryCoin, true);
+                        DataClassHandler<GameData>.data.AddCoin(MainFactory.EveryGlassValue() * TempCurLevel, TMonoSingleton<GameCtrl>.S.FactoryCoin, true);
                     }
                     if (MainFactory.ui_ShopMan != null)
                     {

@@ -170,7 +170,7 @@ namespace SydaTia.Game
 
             // AllCount is at least 30 times the machine level, so this divides by zero only if
             // that level is 0.
-            this.img_Dur.fillAmount = (float)CurCount / (float)AllCount;
+            this.img_Dur.fillAmount = (float)CurCount / AllCount;
             return flag;
         }
 

@@ -32,7 +32,7 @@ namespace SydaTia.Game
             OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
             // Clears the VIP red dot on the gaming panel; this assumes GamingPanel is already
             // loaded.
-            TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().OnVIPIconRedPoint();
+            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnVIPIconRedPoint();
             m_BuyBtn.gameObject.SetActive(!GameData.data.isBuyVIP);
             m_Owned.gameObject.SetActive(GameData.data.isBuyVIP);
         }

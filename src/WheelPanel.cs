@@ -117,7 +117,7 @@ namespace SydaTia.Game
             UpdateADBtn(m_wheelData.lastSpinTimeString != "-1");
             m_LightImg.transform.DORotate(new Vector3(0, 0, 90), 6, RotateMode.Fast).SetLoops(-1, LoopType.Incremental);
             OnFreshCoins(0, null);
-            TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GamingPanel).GetComponent<GamingPanel>().OnWheelRedPoint();
+            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnWheelRedPoint();
         }
 
         /// <summary>
