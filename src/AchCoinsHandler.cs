@@ -13,7 +13,7 @@ namespace SydaTia.Game
             int index = int.Parse(param[0].ToString());
             int skinCoinsCount = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
             Log.e("Index : " + index + "    Count : " + skinCoinsCount);
-            DataClassHandler<GameData>.data.AddCoin(new BigInteger(skinCoinsCount), TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(skinCoinsCount), GameCtrl.S.FactoryCoin);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace SydaTia.Game
             // Diamonds are granted through AddCoin with the diamond currency id.
             int index = int.Parse(param[0].ToString());
             int diamond = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
-            DataClassHandler<GameData>.data.AddCoin(new BigInteger(diamond), TMonoSingleton<GameCtrl>.S.FactoryDiamond);
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(diamond), GameCtrl.S.FactoryDiamond);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace SydaTia.Game
             int index = int.Parse(param[0].ToString());
             int medalCount = DataClassHandler<GameData>.data.AchievementData.GetAchData(index).CurRewardCount;
             Log.e("Index : " + index + "    Count : " + medalCount);
-            DataClassHandler<GameData>.data.AddCoin(new BigInteger(medalCount), TMonoSingleton<GameCtrl>.S.FactoryMedal);          
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(medalCount), GameCtrl.S.FactoryMedal);          
         }
     }
 }

@@ -8,7 +8,7 @@ namespace SydaTia.Game
         public void handler(TDSelfAchievement tdAchievement, params object[] param)
         {
             // Fixed reward from the table row; param is ignored.
-            DataClassHandler<GameData>.data.AddCoin(new BigInteger(tdAchievement.rewCount), TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.AddCoin(new BigInteger(tdAchievement.rewCount), GameCtrl.S.FactoryCoin);
         }
     }
 }

@@ -126,11 +126,11 @@ namespace SydaTia.Game
             // that was collected; a stage that is not ready to collect pays nothing.
             if (GetAchData().ContainsKey(id) && Dic_AchData[id].IsCanCollect)
             {
-                TSingleton<EventSystem>.S.Send(EventID.OnCollectAchievement,id);
+                EventSystem.S.Send(EventID.OnCollectAchievement,id);
                 TDSelfAchievement data = TDSelfAchievementTable.GetData(id);
                 // The handler named in the table pays out the reward of the stage being collected,
                 // before the stage advances; a name with no registered handler fails here.
-                TSingleton<AchievementHandlerMgr>.S.GetHandlerByName(data.handlerName).handler(data, new object[] { id });
+                AchievementHandlerMgr.S.GetHandlerByName(data.handlerName).handler(data, new object[] { id });
                 Dic_AchData[id].Collect();
                 SetDataDirty();
             }
@@ -172,11 +172,11 @@ namespace SydaTia.Game
                 CurDur = NextDur;
                 IsCanCollect = true;
                 string tips = string.Format(TDLanguageTable.Get(TDSelfAchievementTable.GetData(id).languageIntrduction), NextDur.ToString());
-                TMonoSingleton<GameCtrl>.S.AddAchievementTipsList(tips);
-                TSingleton<EventSystem>.S.Send(EventID.OnAchievementRedPoint);
+                GameCtrl.S.AddAchievementTipsList(tips);
+                EventSystem.S.Send(EventID.OnAchievementRedPoint);
             }
             SetDataDirty();
-            TSingleton<EventSystem>.S.Send(EventID.OnAddAchievement, id);
+            EventSystem.S.Send(EventID.OnAddAchievement, id);
             return CurDur;
         }
         /// <summary>
@@ -203,7 +203,7 @@ namespace SydaTia.Game
                     CurRewardCount = int.Parse(RewardCountStr.Split('|')[RewardCountIndex]);
                     NextDur = int.Parse(RankDurStr.Split('|')[CurRank]);
                     IsCanCollect = false;
-                    TSingleton<EventSystem>.S.Send(EventID.OnFreshAchievement, id);
+                    EventSystem.S.Send(EventID.OnFreshAchievement, id);
                 }
                 SetDataDirty();
             }

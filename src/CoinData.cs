@@ -119,7 +119,7 @@ namespace SydaTia.Game
             AllTypeCoinDataList.Add(item);
             SetDataDirty();
             //通知金币数值刷新
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh,id);
+            EventSystem.S.Send(EventID.OnCoinFresh,id);
             return item;
         }
     }

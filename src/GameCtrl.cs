@@ -109,7 +109,7 @@ namespace SydaTia.Game
             CheckGameTips();
             // Repeats every 25 scaled seconds with no end (-1). The id is kept so ChangePush can
             // cancel it before posting a new one.
-            Timer_CheckBubbleImg_ID = TMonoSingleton<Timer>.S.Post2Scale(CheckBubbleImg, 25, -1);
+            Timer_CheckBubbleImg_ID = Timer.S.Post2Scale(CheckBubbleImg, 25, -1);
 
         }
         /// <summary>
@@ -127,13 +127,13 @@ namespace SydaTia.Game
             TimeChecker.Add(TimeCheck.LastSellPanel, 1);
             // Pool names are FactoryGlass plus the cup level 1–3, and pools for both lines are
             // registered whichever line is active.
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndJuice_1", ResLoader.Allocate("GlassAndJuice_1", null).LoadSync("GlassAndJuice_1") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndJuice_2", ResLoader.Allocate("GlassAndJuice_2", null).LoadSync("GlassAndJuice_2") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndJuice_3", ResLoader.Allocate("GlassAndJuice_3", null).LoadSync("GlassAndJuice_3") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("Fruit", ResLoader.Allocate("Fruit", null).LoadSync("Fruit") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndCoffee_1", ResLoader.Allocate("GlassAndCoffee_1", null).LoadSync("GlassAndCoffee_1") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndCoffee_2", ResLoader.Allocate("GlassAndCoffee_2", null).LoadSync("GlassAndCoffee_2") as GameObject, 20, 3);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("GlassAndCoffee_3", ResLoader.Allocate("GlassAndCoffee_3", null).LoadSync("GlassAndCoffee_3") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndJuice_1", ResLoader.Allocate("GlassAndJuice_1", null).LoadSync("GlassAndJuice_1") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndJuice_2", ResLoader.Allocate("GlassAndJuice_2", null).LoadSync("GlassAndJuice_2") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndJuice_3", ResLoader.Allocate("GlassAndJuice_3", null).LoadSync("GlassAndJuice_3") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("Fruit", ResLoader.Allocate("Fruit", null).LoadSync("Fruit") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndCoffee_1", ResLoader.Allocate("GlassAndCoffee_1", null).LoadSync("GlassAndCoffee_1") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndCoffee_2", ResLoader.Allocate("GlassAndCoffee_2", null).LoadSync("GlassAndCoffee_2") as GameObject, 20, 3);
+            GameObjectPoolMgr.S.AddPool("GlassAndCoffee_3", ResLoader.Allocate("GlassAndCoffee_3", null).LoadSync("GlassAndCoffee_3") as GameObject, 20, 3);
 
             if (FactoryList[1].CurLevel >= 15)
             {
@@ -330,8 +330,8 @@ namespace SydaTia.Game
             InitRes();
             ((GamingPanel)UIMgr.S.FindPanel(UIID.GamingPanel)).Init(FactoryList);
             // Cancels the old bubble timer so that only one is ever running.
-            TMonoSingleton<Timer>.S.Cancel(Timer_CheckBubbleImg_ID);
-            Timer_CheckBubbleImg_ID = TMonoSingleton<Timer>.S.Post2Scale(CheckBubbleImg, 25, -1);
+            Timer.S.Cancel(Timer_CheckBubbleImg_ID);
+            Timer_CheckBubbleImg_ID = Timer.S.Post2Scale(CheckBubbleImg, 25, -1);
             IsRestore = false;
             EventSystem.S.Send(EventID.LoadingPanelDur, "InitFactoryData", 0.99f);
             yield return new WaitForSeconds(0.35f);
@@ -448,7 +448,7 @@ namespace SydaTia.Game
             bubbleimg.GetChild(0).GetComponent<Text>().text = TDLanguageTable.Get(TDContentTable.GetData(UnityEngine.Random.Range(7, 16)).languageIndex);
             bubbleimg.DOScale(1, 0.2f);
             // Shrinks and hides the bubble 5 scaled seconds later.
-            TMonoSingleton<Timer>.S.Post2Scale((Int32 a) =>
+            Timer.S.Post2Scale((Int32 a) =>
             {
                 bubbleimg.DOScale(0, 0.2f).OnComplete(delegate ()
                 {
@@ -464,7 +464,7 @@ namespace SydaTia.Game
         {
             TimeChecker[TimeCheck.LastShopMan] = Time.time;
             EventSystem.S.Send(EventID.FreshShopManColor, 0);
-            TMonoSingleton<GameCtrl>.S.CannotSell = false;
+            GameCtrl.S.CannotSell = false;
 
         }
         #endregion
@@ -508,7 +508,7 @@ namespace SydaTia.Game
             // ChangePush.
             this.IsRestore = true;
             RestData();
-            DataClassHandler<GameData>.data.RestCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.RestCoin(GameCtrl.S.FactoryCoin);
             IsCanUpdate = false;
             for (int i = 0; i < FactoryList.Count; i++)
             {
@@ -524,11 +524,11 @@ namespace SydaTia.Game
 
         public void RestData()
         {
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            if (GameCtrl.S.FactoryType == 1)
             {
                 DataClassHandler<GameData>.data.CoffeeData.ResetCoffeeData();
             }
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+            else if (GameCtrl.S.FactoryType == 0)
             {
                 DataClassHandler<GameData>.data.FruitData.ResetFruitsData();
             }
@@ -550,7 +550,7 @@ namespace SydaTia.Game
             // Steps are only handled while a guide delegate is set. During the fast-tap step, the
             // third tap finishes it. The return keeps other steps from running on those taps.
             // TapCount is not reset here.
-            if (TMonoSingleton<MyGuideMgr>.S.MyGuideDel != null)
+            if (MyGuideMgr.S.MyGuideDel != null)
             {
                 if (FastTapTips != null)
                 {
@@ -558,14 +558,14 @@ namespace SydaTia.Game
                     if (TapCount <= 0)
                     {
                         FastTapTips();
-                        TMonoSingleton<MyGuideMgr>.S.MyGuideDel(0);
+                        MyGuideMgr.S.MyGuideDel(0);
                     }
                     return;
                 }
                 if (TapLevelUp != null)
                 {
                     TapLevelUp();
-                    TMonoSingleton<MyGuideMgr>.S.MyGuideDel(1);
+                    MyGuideMgr.S.MyGuideDel(1);
                 }
                 if (Step2 != null)
                 {

@@ -145,7 +145,7 @@ namespace SydaTia.Game
             SetDataDirty();
 
             //首次登录
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("OnlyOnce_InLifetime", "0");
+            DataAnalysisMgr.S.CustomEvent("OnlyOnce_InLifetime", "0");
 
         }
 
@@ -370,20 +370,20 @@ namespace SydaTia.Game
 
 
             // During a restore, coins are not granted at all.
-            if (TMonoSingleton<GameCtrl>.S.IsRestore)
+            if (GameCtrl.S.IsRestore)
             {
                 return;
             }
 
             //如果双倍收益，则 当前产线的金币*2
-            if (DoubleCoinDurTime > 0 && type == TMonoSingleton<GameCtrl>.S.FactoryCoin && flag)
+            if (DoubleCoinDurTime > 0 && type == GameCtrl.S.FactoryCoin && flag)
             {
                 A = A * 2;
             }
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Add(A);
 
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
+            EventSystem.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
         }
 
@@ -420,7 +420,7 @@ namespace SydaTia.Game
                     if (type == 0 && !this.AddtiveData.GetAddtivePanelData(i).unlock)
                     {
                         price = new BigInteger(this.AddtiveData.GetAddtivePanelData(i).Buy);
-                        BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+                        BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
                         // Holding exactly the price is enough, as for the purchase itself.
                         if (temp >= price)
                         {
@@ -431,7 +431,7 @@ namespace SydaTia.Game
                     else if (type == 1 && !this.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i).unlock)
                     {
                         price = new BigInteger(this.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i).Buy);
-                        BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+                        BigInteger temp = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
                         if (temp >= price)
                         {
                             enough = true;
@@ -448,7 +448,7 @@ namespace SydaTia.Game
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Rest();
 
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
+            EventSystem.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
 
         }
@@ -457,7 +457,7 @@ namespace SydaTia.Game
             var m = this.CoinData.GetAllTypeCoinData(type);
             m.Subtract(A);
 
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
+            EventSystem.S.Send(EventID.OnCoinFresh);
             SetDataDirty();
         }
 

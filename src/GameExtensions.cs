@@ -31,8 +31,8 @@ namespace SydaTia.Game
         public static void FloatImg(int type, Transform parent, Vector3 targetpos, BigInteger count, bool useZeroNumber)
         {
             DataClassHandler<GameData>.data.AddCoin(count, type, useZeroNumber);
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("FloatImgCell", ResLoader.Allocate("FloatImgCell").LoadSync("FloatImgCell") as GameObject, 20, 5);
-            GameObject cell = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("FloatImgCell");
+            GameObjectPoolMgr.S.AddPool("FloatImgCell", ResLoader.Allocate("FloatImgCell").LoadSync("FloatImgCell") as GameObject, 20, 5);
+            GameObject cell = GameObjectPoolMgr.S.Allocate("FloatImgCell");
             cell.transform.SetParent(parent, false);
             cell.transform.localPosition = Vector3.zero;
             cell.GetComponent<FloatImgCell>().OnInit(type, targetpos, count);

@@ -22,9 +22,9 @@ namespace SydaTia.Game
 
         private void OnStartProcessFinish()
         {
-            TMonoSingleton<PlayerInfoMgr>.S.Init();
-            TMonoSingleton<GameplayMgr>.S.LanguageID = "en";
-            TMonoSingleton<GameCtrl>.S.InitMgr();
+            PlayerInfoMgr.S.Init();
+            GameplayMgr.S.LanguageID = "en";
+            GameCtrl.S.InitMgr();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace SydaTia.Game
 
         private void Report(string name, int count)
         {
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(name, count.ToString());
+            DataAnalysisMgr.S.CustomEvent(name, count.ToString());
         }
     }
 
@@ -91,7 +91,7 @@ namespace SydaTia.Game
             BigInteger amount = new BigInteger(data.amount);
             if (data.rewardType == 1)
             {
-                amount = amount * TMonoSingleton<GameCtrl>.S.GetRewardPerSecond();
+                amount = amount * GameCtrl.S.GetRewardPerSecond();
             }
             return amount.ToString();
         }

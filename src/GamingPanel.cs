@@ -53,22 +53,22 @@ namespace SydaTia.Game
 		{
 			base.OnUIInit ();
 
-			TSingleton<EventSystem>.S.Register (EventID.OnCoinFresh, OnFreshCoins);
-			TSingleton<EventSystem>.S.Register (EventID.FreshPigEvent, FreshPigEvent);
+			EventSystem.S.Register (EventID.OnCoinFresh, OnFreshCoins);
+			EventSystem.S.Register (EventID.FreshPigEvent, FreshPigEvent);
 
-			TSingleton<EventSystem>.S.Register (EventID.FreshShopManColor, FreshShopManColor);
-			TSingleton<EventSystem>.S.Register (EventID.FreshBatteryData, FreshBatteryData);
+			EventSystem.S.Register (EventID.FreshShopManColor, FreshShopManColor);
+			EventSystem.S.Register (EventID.FreshBatteryData, FreshBatteryData);
 
 			//货币数量刷新回调
-			TSingleton<EventSystem>.S.Register (EventID.OnFreshMinValue, OnFruitsFactoryFresh);
-			TSingleton<EventSystem>.S.Register (EventID.OnAddCoinsEffect, OnAddCoinsEffect);
+			EventSystem.S.Register (EventID.OnFreshMinValue, OnFruitsFactoryFresh);
+			EventSystem.S.Register (EventID.OnAddCoinsEffect, OnAddCoinsEffect);
 
 			m_ResLoader = ResLoader.Allocate ("GamingPanel");
 
-			if (TMonoSingleton<GameCtrl>.S.flag_ship)
+			if (GameCtrl.S.flag_ship)
 			{//飞船标记
 				this.TitelButtonList [0].onClick.AddListener(delegate {
-					GameData.data.AddCoin(new BigInteger(1000000000000000),TMonoSingleton<GameCtrl>.S.FactoryCoin,true);
+					GameData.data.AddCoin(new BigInteger(1000000000000000),GameCtrl.S.FactoryCoin,true);
 				});
 			}
 
@@ -77,26 +77,26 @@ namespace SydaTia.Game
 			this.BelowButtonList[2].onClick.AddListener(OpenSellPanel);
 			this.BelowButtonList[3].onClick.AddListener(OpenBatteryPanel);
 			this.TitelButtonList[2].onClick.AddListener(delegate {
-				TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.SellPanel);
+				UIMgr.S.OpenTopPanel(UIID.SellPanel);
 			});
 
 			this.TitelButtonList[3].onClick.AddListener(delegate {
-				TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.ChangePanel);
+				UIMgr.S.OpenTopPanel(UIID.ChangePanel);
 			});
 			this.TitelButtonList[1].onClick.AddListener(delegate {
 				if (UnityExtensions.InAppPurchase_Enable ())
 				{
-					TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.StorePanel);
+					UIMgr.S.OpenTopPanel(UIID.StorePanel);
 				}
 			});
 			this.TitleIconBtnList[0].onClick.AddListener(delegate {
-				TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.VIPPanel);
+				UIMgr.S.OpenTopPanel(UIID.VIPPanel);
 			});
 			this.TitleIconBtnList[1].transform.GetChild(1).gameObject.SetActive(false);
 			this.TitleIconBtnList[1].transform.GetChild(0).GetComponent<Image>().color = Color.gray;
 
 			this.TitleIconBtnList[2].onClick.AddListener(delegate {
-				TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.WheelPanel);
+				UIMgr.S.OpenTopPanel(UIID.WheelPanel);
 			});
 			this.TitleIconBtnList[3].onClick.AddListener(SetSound);
 
@@ -108,26 +108,26 @@ namespace SydaTia.Game
 				{
 					return;
 				}
-				if(TMonoSingleton<GameCtrl>.S.CurShopManID <= 0)
+				if(GameCtrl.S.CurShopManID <= 0)
 				{
 					return;
 				}
 
 				// Each shop-man ID moves the scroll by 6%. For example, ID 3 gives (3-1)*0.06 =
 				// 0.12, so the view scrolls to vertical position 0.88.
-				SetScrollVer( (TMonoSingleton<GameCtrl>.S.CurShopManID - 1) * 0.06f, delegate {
+				SetScrollVer( (GameCtrl.S.CurShopManID - 1) * 0.06f, delegate {
 					// The panel event is only sent once the shop man reports ready. This check
 					// runs after the scroll finishes and the 0.3 s delay in SetScrollVer has
 					// passed.
-					if(TMonoSingleton<GameCtrl>.S.ui_ShopMan.IsReady == false) return;
-					TSingleton<EventSystem>.S.Send (EventID.OnShopManShowPanel);
+					if(GameCtrl.S.ui_ShopMan.IsReady == false) return;
+					EventSystem.S.Send (EventID.OnShopManShowPanel);
 				});
 			});
 
 			// The VIP icon appears once factory 3 of the current factory type reaches level 15.
 			// FactoryType 0 reads fruit data and 1 reads coffee data.
-			if( (TMonoSingleton<GameCtrl>.S.FactoryType == 0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15)
-				|| (TMonoSingleton<GameCtrl>.S.FactoryType == 1 && GameData.data.CoffeeData.GetCoffeeFactoryData(3).lv >= 15))
+			if( (GameCtrl.S.FactoryType == 0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15)
+				|| (GameCtrl.S.FactoryType == 1 && GameData.data.CoffeeData.GetCoffeeFactoryData(3).lv >= 15))
 			{
 				TitleIconBtnList[0].gameObject.SetActive(true);
 			}
@@ -139,21 +139,21 @@ namespace SydaTia.Game
 			TitleIconBtnList[2].transform.GetChild(1).gameObject.SetActive( GameData.data.Tips_AddLevelUp && GameData.data.wheelData.lastSpinTimeString == "-1" );
 
 
-			string soundSpiteName = TMonoSingleton<AudioMgr>.S.isMusicEnable ? "titleicon_6" : "titleicon_7";
+			string soundSpiteName = AudioMgr.S.isMusicEnable ? "titleicon_6" : "titleicon_7";
 			TitleIconBtnList[3].transform.GetChild (0).GetComponent<Image> ().sprite = m_ResLoader.FindSprite ("TitleIconSpritesData", soundSpiteName);
 
 
-			TitleIconBtnList [1].GetComponent<Image> ().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Order_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+			TitleIconBtnList [1].GetComponent<Image> ().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Order_" + GameplayMgr.S.LanguageID);
 
-			TitleIconBtnList [2].GetComponent<Image> ().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Wheel_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+			TitleIconBtnList [2].GetComponent<Image> ().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Wheel_" + GameplayMgr.S.LanguageID);
 
-			TitleIconBtnList [3].GetComponent<Image> ().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Sound_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-			TitleIconBtnList [4].GetComponent<Image> ().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Map_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+			TitleIconBtnList [3].GetComponent<Image> ().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Sound_" + GameplayMgr.S.LanguageID);
+			TitleIconBtnList [4].GetComponent<Image> ().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite ("LanguagePanelSpritesData", "GamingPanel_Map_" + GameplayMgr.S.LanguageID);
 
 			// Music and sound are turned on every time the panel is set up. This runs after the
 			// sound icon was chosen from the previous music state.
-			TMonoSingleton<AudioMgr>.S.isMusicEnable = true;
-			TMonoSingleton<AudioMgr>.S.isSoundEnable = true;
+			AudioMgr.S.isMusicEnable = true;
+			AudioMgr.S.isSoundEnable = true;
 			IsOpenBatteryPanel = false;
 			DoubleTime = GameData.data.GetDoubleTime ();
 
@@ -180,16 +180,16 @@ namespace SydaTia.Game
 			}
 
 
-			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin));
+			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (GameCtrl.S.FactoryCoin));
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryMedal).Count));
+			this.txt_Value.text = StringHelper.FormatBigMoney (GameCtrl.S.GetRewardPerMin ())+"/m";
 
 			isSellRedPoint = false;
 
 			//每1.5s检查是否满足售卖红点的条件，满足就将isSellRedPoint置为true
-			Timer_CheckSellRedPoint_ID = TMonoSingleton<Timer>.S.Post2Scale (CheckSellRedPoint, 1.5f, -1);
+			Timer_CheckSellRedPoint_ID = Timer.S.Post2Scale (CheckSellRedPoint, 1.5f, -1);
 
 			// Without in-app purchase, the store and VIP buttons are hidden. Every title icon
 			// shifts up 135 units to fill the gap.
@@ -205,7 +205,7 @@ namespace SydaTia.Game
 
 			// Sending 0 starts the shop-man icon gray, so it cannot be clicked until a "1" is
 			// sent.
-			TSingleton<EventSystem>.S.Send (EventID.FreshShopManColor, 0);
+			EventSystem.S.Send (EventID.FreshShopManColor, 0);
 		}
 
 		public	RectTransform	GetRectRoot()
@@ -228,7 +228,7 @@ namespace SydaTia.Game
 
 			// The sell red-point timer is cancelled here and posted again in Init. This keeps two
 			// timers from running at once.
-			TMonoSingleton<Timer>.S.Cancel (Timer_CheckSellRedPoint_ID);
+			Timer.S.Cancel (Timer_CheckSellRedPoint_ID);
 
 			PigData = new data_FlyPig ();
 			PigData.IsPigFirstTimes = false;
@@ -240,11 +240,11 @@ namespace SydaTia.Game
 			}
 
 
-			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin));
+			BigInteger coinBigInteger = new BigInteger (GameData.data.GetCoin (GameCtrl.S.FactoryCoin));
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryMedal).Count));
+			this.txt_Value.text = StringHelper.FormatBigMoney (GameCtrl.S.GetRewardPerMin ())+"/m";
 		}
 
 		public	void	Init (List<UI_Factory> FactoryList)
@@ -273,9 +273,9 @@ namespace SydaTia.Game
 
 			//每1.5s检查是否满足售卖红点的条件，满足就将isSellRedPoint置为true
 			isSellRedPoint = false;
-			TMonoSingleton<Timer>.S.Cancel (Timer_CheckSellRedPoint_ID);
-			Timer_CheckSellRedPoint_ID = TMonoSingleton<Timer>.S.Post2Scale (CheckSellRedPoint, 1.5f, -1);
-			TSingleton<EventSystem>.S.Send (EventID.FreshShopManColor, 0);
+			Timer.S.Cancel (Timer_CheckSellRedPoint_ID);
+			Timer_CheckSellRedPoint_ID = Timer.S.Post2Scale (CheckSellRedPoint, 1.5f, -1);
+			EventSystem.S.Send (EventID.FreshShopManColor, 0);
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace SydaTia.Game
 
 		private	void	OpenAdditivePanel()
 		{
-			TMonoSingleton<UIMgr>.S.OpenPanel(UIID.AdditivePanel);
+			UIMgr.S.OpenPanel(UIID.AdditivePanel);
 		}
 
 		private	void	OpenBatteryPanel()
@@ -326,19 +326,19 @@ namespace SydaTia.Game
 			// The current countdown is saved before the battery panel opens, so the panel reads
 			// the latest remaining time. Saving pauses until FreshBatteryData runs.
 			GameData.data.SetDoubleTime((int)DoubleTime);
-			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.BatteryPanel);
+			UIMgr.S.OpenTopPanel(UIID.BatteryPanel);
 			IsOpenBatteryPanel = true;
 		}
 
 		private	void	OpenAchievementPanel()
 		{
-			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.AchievementPanel);
-			TSingleton<EventSystem>.S.Send(EventID.OnChooseGameBotton,1);
+			UIMgr.S.OpenTopPanel(UIID.AchievementPanel);
+			EventSystem.S.Send(EventID.OnChooseGameBotton,1);
 		}
 
 		private	void	OpenSellPanel()
 		{
-			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.SellPanel);
+			UIMgr.S.OpenTopPanel(UIID.SellPanel);
 			this.BelowButtonList [2].transform.GetChild (1).gameObject.SetActive (false);
 		}
 
@@ -358,27 +358,27 @@ namespace SydaTia.Game
 
 		private	void	OnFruitsFactoryFresh(int key, params object[] param)
 		{
-			this.txt_Value.text = StringHelper.FormatBigMoney (TMonoSingleton<GameCtrl>.S.GetRewardPerMin ())+"/m";
+			this.txt_Value.text = StringHelper.FormatBigMoney (GameCtrl.S.GetRewardPerMin ())+"/m";
 		}
 
 		private	void	FreshCoins()
 		{
 			// While GameCtrl blocks updates, nothing refreshes, and LastFreshCoinsTime is not
 			// moved either.
-			if(TMonoSingleton<GameCtrl>.S.IsCanUpdate == false)
+			if(GameCtrl.S.IsCanUpdate == false)
 				return;
 
 			LastFreshCoinsTime = Time.time;
 
 
-			string curcoinString = GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactoryCoin);
+			string curcoinString = GameData.data.GetCoin (GameCtrl.S.FactoryCoin);
 			BigInteger coinBigInteger = new BigInteger (curcoinString);
 			this.TitelTextList[0].text = StringHelper.FormatBigMoney (coinBigInteger);
-			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
-			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+			this.TitelTextList[1].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryDiamond).Count));
+			this.TitelTextList[2].text = StringHelper.FormatBigMoney (new BigInteger(GameData.data.CoinData.GetAllTypeCoinData (GameCtrl.S.FactoryMedal).Count));
 
 			#region 红点相关
-			if (GameData.data.GetNextAdditiveData (TMonoSingleton<GameCtrl>.S.FactoryType))
+			if (GameData.data.GetNextAdditiveData (GameCtrl.S.FactoryType))
 			{
 				if (BelowButtonList != null && BelowButtonList [0].gameObject != null)
 					this.BelowButtonList [0].transform.GetChild (1).gameObject.SetActive (true);
@@ -392,10 +392,10 @@ namespace SydaTia.Game
 
 			for (int i = 0; i < FactoryList.Count; ++i)
 			{
-				FactoryList [i].uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData (FactoryList[i].DataIndex,FactoryList[i].CurLevel,TMonoSingleton<GameCtrl>.S.FactoryType);
+				FactoryList [i].uiFactoryData = GameCtrl.S.GetUIData (FactoryList[i].DataIndex,FactoryList[i].CurLevel,GameCtrl.S.FactoryType);
 
-				if( (TMonoSingleton<GameCtrl>.S.FactoryType == 0 && !GameData.data.FruitData.GetFruitsFactoryData(i+1).unlock)
-					|| (TMonoSingleton<GameCtrl>.S.FactoryType == 1 && !GameData.data.CoffeeData.GetCoffeeFactoryData(i+1).unlock))
+				if( (GameCtrl.S.FactoryType == 0 && !GameData.data.FruitData.GetFruitsFactoryData(i+1).unlock)
+					|| (GameCtrl.S.FactoryType == 1 && !GameData.data.CoffeeData.GetCoffeeFactoryData(i+1).unlock))
 				{
 					FactoryList [i].CheckCoinUnlock();
 				}
@@ -406,7 +406,7 @@ namespace SydaTia.Game
 			}
 
 			//金币到了就提示解锁果汁坊
-			if(TMonoSingleton<GameCtrl>.S.FactoryType == 0 && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && TMonoSingleton<GameCtrl>.S.UnlockJuiceBox == null)
+			if(GameCtrl.S.FactoryType == 0 && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && GameCtrl.S.UnlockJuiceBox == null)
 			{
 				if(GameData.data.FruitData.GetFruitsFactoryData(2).unlock)
 				{
@@ -414,36 +414,36 @@ namespace SydaTia.Game
 				}
 				else if(coinBigInteger >= 1000+4*29)
 				{
-					TMonoSingleton<GameCtrl>.S.UnlockJuiceBox = delegate{
+					GameCtrl.S.UnlockJuiceBox = delegate{
 					
 						GameData.data.SetTips_UnlockNewJuiceBox_Ture();
-						if(TMonoSingleton<MyGuideMgr>.S.MyGuideDel != null)
+						if(MyGuideMgr.S.MyGuideDel != null)
 						{
-							TMonoSingleton<MyGuideMgr>.S.MyGuideDel.Invoke(2);
+							MyGuideMgr.S.MyGuideDel.Invoke(2);
 						}
-						TMonoSingleton<GameCtrl>.S.FactoryList[1].UnlockOBJ.GetComponent<Button>().onClick.RemoveListener(TMonoSingleton<GameCtrl>.S.CheckTips);
+						GameCtrl.S.FactoryList[1].UnlockOBJ.GetComponent<Button>().onClick.RemoveListener(GameCtrl.S.CheckTips);
 
-						TMonoSingleton<GameCtrl>.S.UnlockJuiceBox = null;
+						GameCtrl.S.UnlockJuiceBox = null;
 					};
 
 					// The earlier tutorial steps are cleared and their CheckTips listeners
 					// removed, so only the factory 2 unlock button leads the guide forward.
-					TMonoSingleton<GameCtrl>.S.FastTapTips = null;
-					TMonoSingleton<GameCtrl>.S.Step2 = null;
-					TMonoSingleton<GameCtrl>.S.TapLevelUp = null;
-					TMonoSingleton<GameCtrl>.S.FactoryList[0].m_MachineBox.m_RectTransform.GetChild(0).GetComponent<Button>().onClick.RemoveListener(TMonoSingleton<GameCtrl>.S.CheckTips);
-					TMonoSingleton<GameCtrl>.S.FactoryList[0].LevelUpBtn.onClick.RemoveListener(TMonoSingleton<GameCtrl>.S.CheckTips);
+					GameCtrl.S.FastTapTips = null;
+					GameCtrl.S.Step2 = null;
+					GameCtrl.S.TapLevelUp = null;
+					GameCtrl.S.FactoryList[0].m_MachineBox.m_RectTransform.GetChild(0).GetComponent<Button>().onClick.RemoveListener(GameCtrl.S.CheckTips);
+					GameCtrl.S.FactoryList[0].LevelUpBtn.onClick.RemoveListener(GameCtrl.S.CheckTips);
 
-					TMonoSingleton<GameCtrl>.S.FactoryList[1].UnlockOBJ.GetComponent<Button>().onClick.AddListener(TMonoSingleton<GameCtrl>.S.CheckTips);
+					GameCtrl.S.FactoryList[1].UnlockOBJ.GetComponent<Button>().onClick.AddListener(GameCtrl.S.CheckTips);
 
-					TMonoSingleton<GameCtrl>.S.ShowTips(TMonoSingleton<GameCtrl>.S.FactoryList[1].UnlockOBJ.GetComponent<RectTransform>(), new Vector3(80,0,0), 4);
+					GameCtrl.S.ShowTips(GameCtrl.S.FactoryList[1].UnlockOBJ.GetComponent<RectTransform>(), new Vector3(80,0,0), 4);
 				}
 			}
 		}
 
 		private	void	OnFreshCoins(int key, params object[] param)
 		{
-			TSingleton<EventSystem>.S.Send(EventID.OnFreshJuiceManPanel);
+			EventSystem.S.Send(EventID.OnFreshJuiceManPanel);
 
 			// Each coin event restarts a 0.2 s deferred refresh, so a burst of events ends with
 			// one final refresh.
@@ -484,19 +484,19 @@ namespace SydaTia.Game
 
 		void Update()
 		{
-			if (TMonoSingleton<GameCtrl>.S.IsCanUpdate == false)
+			if (GameCtrl.S.IsCanUpdate == false)
 				return;
 			CheckDoubleTime ();
 
 			CheckSellPanelGuid ();
 
 			// The pig never flies while flag_ship is set.
-			if (GameData.data.CanShowPig && !TMonoSingleton<GameCtrl>.S.flag_ship) {
+			if (GameData.data.CanShowPig && !GameCtrl.S.flag_ship) {
 				FlyPig ();
 			}
 
 			if (Input.GetKeyDown (KeyCode.V)) {
-				GameData.data.AddCoin (new BigInteger(10000000000000000),TMonoSingleton<GameCtrl>.S.FactoryCoin,true);
+				GameData.data.AddCoin (new BigInteger(10000000000000000),GameCtrl.S.FactoryCoin,true);
 			}
 		}
 
@@ -522,46 +522,46 @@ namespace SydaTia.Game
 		private	void	CheckSellPanelGuid()
 		{
 			//超过2s按键未弹出的话，就说明达到了UI显示条件，弹出提示
-			if (TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] != 0
-				&& Time.time - TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] > 2 && !GameData.data.Tips_SellPanel)
+			if (GameCtrl.S.GetTimeChecker () [TimeCheck.LastSellPanel] != 0
+				&& Time.time - GameCtrl.S.GetTimeChecker () [TimeCheck.LastSellPanel] > 2 && !GameData.data.Tips_SellPanel)
 			{
-				BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin ();
+				BigInteger Cur = GameCtrl.S.GetRewardPerMin ();
 				BigInteger Target = new BigInteger();
 
 				// The guide fires at half the revenue rate of the next sell row. For example, a
 				// rate of 1000 gives a target of 500 per minute.
-				Target = new BigInteger( TDSellTable.GetData (int.Parse(GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactorySellCount))+1).revenueRate) / new BigInteger("2");
+				Target = new BigInteger( TDSellTable.GetData (int.Parse(GameData.data.GetCoin (GameCtrl.S.FactorySellCount))+1).revenueRate) / new BigInteger("2");
 
-				WelcomePanel panel = TMonoSingleton<UIMgr>.S.FindPanel (UIID.WelcomePanel) as WelcomePanel;
+				WelcomePanel panel = UIMgr.S.FindPanel (UIID.WelcomePanel) as WelcomePanel;
 
 
 				// The sell guide is for fruit factories only, and it waits until the welcome panel
 				// is gone.
 				if (Cur >= Target && panel == null
-					&& TMonoSingleton<GameCtrl>.S.FactoryType == 0) {
+					&& GameCtrl.S.FactoryType == 0) {
 					SetEvent (delegate {
 						if(!GameData.data.Tips_SellPanel && Cur >= Target && panel == null)
 						{
 							GameData.data.SetTips_SellPanel_Ture();
-							TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] = Time.time;
+							GameCtrl.S.GetTimeChecker () [TimeCheck.LastSellPanel] = Time.time;
 						}
 					}, 2);
 					//新手教程打开售卖指引
-					TMonoSingleton<UIMgr>.S.OpenTopPanel (UIID.SellPointPanel);
+					UIMgr.S.OpenTopPanel (UIID.SellPointPanel);
 					// Setting the time to 0 stops the guide from reopening. The click handler set
 					// above puts a time back only if the tip is still unseen.
-					TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] = 0;
+					GameCtrl.S.GetTimeChecker () [TimeCheck.LastSellPanel] = 0;
 				} else {
 					// The conditions are not met yet, so the time is restarted and the check runs
 					// again in 2 s.
-					TMonoSingleton<GameCtrl>.S.GetTimeChecker () [TimeCheck.LastSellPanel] = Time.time;
+					GameCtrl.S.GetTimeChecker () [TimeCheck.LastSellPanel] = Time.time;
 				}
 			}
 		}
 			
 		private	void	OpenPigPanel()
 		{
-			if (TMonoSingleton<GameCtrl>.S.flag_ship) {
+			if (GameCtrl.S.flag_ship) {
 				// Under flag_ship, the pig resets with a 30 s delay and pays out
 				// GetRewardPerSecond * 200. The normal path below then runs as well and replaces
 				// LastFlyPigTimes.
@@ -569,12 +569,12 @@ namespace SydaTia.Game
 				Pig.GetComponent<RectTransform> ().localPosition = PigData.PigStartPos;
 				Pig.GetComponent<Animator> ().Play ("Empty", 0);
 				PigData.LastFlyPigTimes = Time.time + 30;
-				TSingleton<EventSystem>.S.Send (EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond () * 100 * 2);
+				EventSystem.S.Send (EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, GameCtrl.S.GetRewardPerSecond () * 100 * 2);
 			}
 
 
 			GameData.data.statisticsData.AddFly_ClickCount ();
-			TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_ClickCount ();
+			SingleStatisticsDataMgr.S.AddFlyPig_ClickCount ();
 
 			//飞行猪
 			PigData.FlyPF.StopUpdatef ();
@@ -583,7 +583,7 @@ namespace SydaTia.Game
 			// Setting LastFlyPigTimes in the future adds the cooldown on top of the usual wait in
 			// FlyPig.
 			PigData.LastFlyPigTimes = Time.time + PigData.PigFlyCD;
-			TMonoSingleton<UIMgr>.S.OpenTopPanel (UIID.PigCoinPanel);
+			UIMgr.S.OpenTopPanel (UIID.PigCoinPanel);
 
 		}
 
@@ -614,14 +614,14 @@ namespace SydaTia.Game
 				// The pig needs factory 1 at level 5 or higher, and only one flight runs at a time
 				// because FlyPF stays set while flying.
 				if (Time.time - PigData.LastFlyPigTimes > PigData.PigFlyFirstCD
-					&& TMonoSingleton<GameCtrl>.S.FactoryList [0].CurLevel >= 5
+					&& GameCtrl.S.FactoryList [0].CurLevel >= 5
 					&& PigData.FlyPF == null)
 				{
 					ShowPig ();
 				}
 			} else {
 				if (Time.time - PigData.LastFlyPigTimes > PigData.PigFlyCD
-					&& TMonoSingleton<GameCtrl>.S.FactoryList [0].CurLevel >= 5
+					&& GameCtrl.S.FactoryList [0].CurLevel >= 5
 					&& PigData.FlyPF == null) {
 					ShowPig ();
 				}
@@ -632,7 +632,7 @@ namespace SydaTia.Game
 		{
 			// Once the pig has shown, all later flights use PigFlyCD instead of PigFlyFirstCD.
 			PigData.IsPigFirstTimes = true;
-			TMonoSingleton<AudioMgr>.S.PlaySound ("s_PigShow");
+			AudioMgr.S.PlaySound ("s_PigShow");
 			GameData.data.statisticsData.AddFlyPig_AppearCount ();
 			// The animation is scrubbed by progress a from 0 to 1 over PigFlyDur. When it ends
 			// untapped, it counts as a miss.
@@ -714,9 +714,9 @@ namespace SydaTia.Game
 
 		private	void	SetSound()
 		{
-			TMonoSingleton<AudioMgr>.S.isMusicEnable = !TMonoSingleton<AudioMgr>.S.isMusicEnable;
-			TMonoSingleton<AudioMgr>.S.isSoundEnable = !TMonoSingleton<AudioMgr>.S.isSoundEnable;
-			string soundSpiteName = TMonoSingleton<AudioMgr>.S.isMusicEnable ? "titleicon_6" : "titleicon_7";
+			AudioMgr.S.isMusicEnable = !AudioMgr.S.isMusicEnable;
+			AudioMgr.S.isSoundEnable = !AudioMgr.S.isSoundEnable;
+			string soundSpiteName = AudioMgr.S.isMusicEnable ? "titleicon_6" : "titleicon_7";
 			TitleIconBtnList[3].transform.GetChild( 0).GetComponent<Image>().sprite = m_ResLoader.FindSprite("TitleIconSpritesData", soundSpiteName);
 		}
 
@@ -737,7 +737,7 @@ namespace SydaTia.Game
 
 		public	void	ShowChangeIcon(int id)
 		{
-			TMonoSingleton<GameCtrl>.S.CurShopManID = id;
+			GameCtrl.S.CurShopManID = id;
 			TitleIconBtnList[1].transform.GetChild(1).gameObject.SetActive(true);
 		}
 
@@ -772,10 +772,10 @@ namespace SydaTia.Game
 			if (isSellRedPoint)
 				return;
 
-			BigInteger Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin ();
+			BigInteger Cur = GameCtrl.S.GetRewardPerMin ();
 			// Unlike the guide, the red dot needs the full revenue rate of the next sell row, not
 			// half.
-			BigInteger Target = new BigInteger(TDSellTable.GetData (int.Parse(GameData.data.GetCoin (TMonoSingleton<GameCtrl>.S.FactorySellCount))+1).revenueRate);
+			BigInteger Target = new BigInteger(TDSellTable.GetData (int.Parse(GameData.data.GetCoin (GameCtrl.S.FactorySellCount))+1).revenueRate);
 			if (Cur >= Target && BelowButtonList.Count > 2 && BelowButtonList [2].transform.gameObject != null) 
 			{
 				
@@ -794,7 +794,7 @@ namespace SydaTia.Game
 		{
 			SetScrollVer (0.42f, delegate {
 
-			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.OffeeWordsGuidPanel, null, 0);
+			UIMgr.S.OpenTopPanel(UIID.OffeeWordsGuidPanel, null, 0);
 			});
 		}
 

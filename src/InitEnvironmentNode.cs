@@ -9,7 +9,7 @@ namespace SydaTia.Game
         public override void OnBegin()
         {
             Log.i("ExecuteNode:" + GetType().Name);
-            TMonoSingleton<ResMgr>.S.InitResMgr();
+            ResMgr.S.InitResMgr();
             AppConfig.S.InitAppConfig();
             // The cast keeps only the low 32 bits of the tick count, so the seed may be negative.
             RandomHelper.seed = (int) DateTime.Now.Ticks;

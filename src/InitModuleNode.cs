@@ -8,15 +8,15 @@ namespace SydaTia.Game
         public override void OnBegin()
         {
             Log.i("ExecuteNode:" + GetType().Name);
-            Timer timer = TMonoSingleton<Timer>.S;
-            TSingleton<AdsMgr>.S.InitAllAdData();
-            TSingleton<SecurityMgr>.S.DoSecurityChecker();
+            Timer timer = Timer.S;
+            AdsMgr.S.InitAllAdData();
+            SecurityMgr.S.DoSecurityChecker();
             GameMgr.S.AddCom<UIDataModule>();
             GameMgr.S.AddCom<InputModule>();
             GameMgr.S.AddCom<CommonResModule>();
-            TSingleton<ColorModule>.S.Init();
-            TSingleton<SignSystem>.S.InitSignSystem();
-            TSingleton<PurchaseModule>.S.Init();
+            ColorModule.S.Init();
+            SignSystem.S.InitSignSystem();
+            PurchaseModule.S.Init();
             isFinish = true;
         }
     }

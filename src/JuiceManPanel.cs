@@ -51,7 +51,7 @@ namespace SydaTia.Game
             base.OnUIInit();
             // While open, coin changes can re-colour the cost button. OnClose unregisters this
             // handler.
-            TSingleton<EventSystem>.S.Register<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+            EventSystem.S.Register<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
             // The mask opens with the panel and is closed again in OnPanelHideComplete.
             OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
             m_resloader = ResLoader.Allocate("JuiceManPanel");
@@ -63,14 +63,14 @@ namespace SydaTia.Game
             base.OnOpen();
             // The ad button art is per language, picked as "JuiceManPanel_AD_" plus the language
             // id.
-            btn_WatchAD.GetComponent<Image>().sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.m_LanguageLoader, "LanguagePanelSpritesData", "JuiceManPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            btn_WatchAD.GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "JuiceManPanel_AD_" + GameplayMgr.S.LanguageID);
         }
 
         private void CheckCoin(int key, object[] param)
         {
             // This only whitens the button. Greying happens once, in First or NoFirst, when the
             // panel opens.
-            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin)) >= m_JuiceMan.Cost)
+            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin)) >= m_JuiceMan.Cost)
                 btn_CostCoin.gameObject.GetComponent<Image>().color = Color.white;
         }
 
@@ -81,22 +81,22 @@ namespace SydaTia.Game
         /// </summary>
         private void CostC()
         {
-            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin)) < m_JuiceMan.Cost)
+            if (new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin)) < m_JuiceMan.Cost)
                 return;
-            DataClassHandler<GameData>.data.CostCoin(m_JuiceMan.Cost, TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.CostCoin(m_JuiceMan.Cost, GameCtrl.S.FactoryCoin);
             Back();
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
+            EventSystem.S.Send(EventID.OnCoinFresh);
             m_JuiceMan.Move2Pos();
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 1));
+            DataAnalysisMgr.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 1));
         }
 
         private void WatchAD()
         {
             // Readiness of "Reward0" is checked first. If it is not ready, only the float message
             // shows and the panel stays.
-            if (TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady == false)
+            if (AdsMgr.S.GetAdInterface("Reward0").isAdReady == false)
             {
-                TSingleton<FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
        
@@ -109,10 +109,10 @@ namespace SydaTia.Game
                     {
                         CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
                         Back();
-                        TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+                        EventSystem.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
                         m_JuiceMan.Move2Pos();
-                        TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 2));
-                        TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_FreeHire", "0");
+                        DataAnalysisMgr.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 2));
+                        DataAnalysisMgr.S.CustomEvent("MediaBuy_FreeHire", "0");
                     }
                 })
                 .SetRewardID("Reward0")
@@ -143,15 +143,15 @@ namespace SydaTia.Game
             if (args != null) m_JuiceMan = args[0] as UI_WorkerMan;
             // The child index under Man is the factory type, so the child order must match 0
             // juice, 1 coffee.
-            Spine_Man = Man.transform.GetChild(TMonoSingleton<GameCtrl>.S.FactoryType).GetComponent<Spine.Unity.SkeletonGraphic>();
+            Spine_Man = Man.transform.GetChild(GameCtrl.S.FactoryType).GetComponent<Spine.Unity.SkeletonGraphic>();
             Spine_Man.transform.gameObject.SetActive(true);
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == 0)
             {
                 // The skin is the table's juiceManID followed by the next level, e.g. id "a" at
                 // level 2 gives skin "a2".
                 Spine_Man.initialSkinName = TDFruitsTable.GetData(m_JuiceMan.Index).juiceManID + m_JuiceMan.NextLevel.ToString();
             }
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == 1)
             {
                 Spine_Man.initialSkinName = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceManID + m_JuiceMan.NextLevel.ToString();
             }
@@ -174,9 +174,9 @@ namespace SydaTia.Game
                     m_JuiceMan.Leave();
                 }
             });//返回按钮
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 5));
+            DataAnalysisMgr.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 5));
 
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == 0)
             {
                 Text_Profit.text = TDLanguageTable.Get("Profit_x") + TDJuiceManTable.GetData(m_JuiceMan.NextLevel).revenueRate;
                 Text_Intrduction.text = TDLanguageTable.Get("JuiceManEmploy" + m_JuiceMan.NextLevel);
@@ -191,7 +191,7 @@ namespace SydaTia.Game
                 // must match it.
                 m_levelImg.sprite = GameExtensions.FindSprite(m_resloader, "_JuiceManPanelSpritesData", string.Format("jucieman_levelstar{0}", m_JuiceMan.NextLevel));
             }
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == 1)
             {
                 Text_Profit.text = TDLanguageTable.Get("Profit_x") + TDCoffeeManTable.GetData(m_JuiceMan.NextLevel).revenueRate;
                 Text_Intrduction.text = TDLanguageTable.Get("CoffeeManEmploy" + m_JuiceMan.NextLevel);
@@ -215,7 +215,7 @@ namespace SydaTia.Game
             btn_CostCoin.gameObject.SetActive(true);
             btn_CostCoin.onClick.AddListener(CostC);//开销
             btn_CostCoin.transform.GetChild(0).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(m_JuiceMan.Cost);
-            BigInteger CurCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger CurCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             if (CurCoin < m_JuiceMan.Cost)
                 btn_CostCoin.gameObject.GetComponent<Image>().color = Color.gray;
             else
@@ -228,7 +228,7 @@ namespace SydaTia.Game
         /// </summary>
         void NoFirst()
         {
-            if(TMonoSingleton<GameplayMgr>.S.GetABTest_hire_man_cost())//测试1：看广告无消耗
+            if(GameplayMgr.S.GetABTest_hire_man_cost())//测试1：看广告无消耗
             {
                 IsFirst = false;
                 btn_CostCoin.gameObject.SetActive(false);
@@ -244,17 +244,17 @@ namespace SydaTia.Game
                 btn_WatchAD.onClick.AddListener(WatchAD);//看广告
                 btn_CostCoin.onClick.AddListener(CostC);//开销
                 btn_CostCoin.GetComponent<RectTransform>().localPosition = new Vector3(163, -256.9f, 0);
-                BigInteger CurCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+                BigInteger CurCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
                 string cost = null;
                 // For levels 2 and 3 the price is the third ';' field of the requirement, e.g.
                 // "a;b;5000" gives 5000. Other levels keep the Cost already set on the worker.
                 if (m_JuiceMan.NextLevel == 2)
                 {
-                    if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                    if (GameCtrl.S.FactoryType == 0)
                     {
                         cost = TDFruitsTable.GetData(m_JuiceMan.Index).juiceMan2UnlockRequirementB.Split(';')[2];
                     }
-                    else if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                    else if (GameCtrl.S.FactoryType == 1)
                     {
                         cost = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceMan2UnlockRequirementB.Split(';')[2];
                     }
@@ -262,11 +262,11 @@ namespace SydaTia.Game
                 }
                 else if (m_JuiceMan.NextLevel == 3)
                 {
-                    if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                    if (GameCtrl.S.FactoryType == 0)
                     {
                         cost = TDFruitsTable.GetData(m_JuiceMan.Index).juiceMan3UnlockRequirementB.Split(';')[2];
                     }
-                    else if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                    else if (GameCtrl.S.FactoryType == 1)
                     {
                         cost = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceMan3UnlockRequirementB.Split(';')[2];
                     }
@@ -285,7 +285,7 @@ namespace SydaTia.Game
         protected override void OnClose()
         {
             base.OnClose();
-            TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+            EventSystem.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
         }
 
         /// <summary>
@@ -317,11 +317,11 @@ namespace SydaTia.Game
             {
                 case 1:
                     {
-                        if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == 1)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name1;
                         }
-                        else if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == 0)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name1;
                         }
@@ -329,11 +329,11 @@ namespace SydaTia.Game
                     return name;
                 case 2:
                     {
-                        if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == 1)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name2;
                         }
-                        else if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == 0)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name2;
                         }
@@ -341,11 +341,11 @@ namespace SydaTia.Game
                     return name;
                 case 3:
                     {
-                        if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == 1)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name3;
                         }
-                        else if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == 0)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name3;
                         }

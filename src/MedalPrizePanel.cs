@@ -34,9 +34,9 @@ namespace SydaTia.Game
 			base.OnPanelShowComplete();
             // SellPanel is closed only once this panel is fully shown, so it stays covered until
             // then.
-            if (TMonoSingleton<UIMgr>.S.FindPanel(UIID.SellPanel) != null)
+            if (UIMgr.S.FindPanel(UIID.SellPanel) != null)
             {
-                TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.SellPanel);
+                UIMgr.S.ClosePanelAsUIID(UIID.SellPanel);
             }
         }
 
@@ -45,7 +45,7 @@ namespace SydaTia.Game
 		{
 			base.OnPanelHideComplete();
 			CloseSelfPanel();
-            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().SetScrollVer(0f);
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().SetScrollVer(0f);
         }
 
 		/// <summary>
@@ -55,17 +55,17 @@ namespace SydaTia.Game
 		void OnClickClose()
 		{
 			HideSelfWithAnim();
-			TMonoSingleton<GameCtrl>.S.FactoryList[0].m_MachineBox.IsCanUpdate = true;
-			TMonoSingleton<GameCtrl>.S.FactoryList[0].OnUpdateUIReward();
-			DataClassHandler<GameData>.data.RestCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin);
-			TMonoSingleton<GameCtrl>.S.IsRestore = false;
-			DataClassHandler<GameData>.data.AddCoin(NextSellProfit, TMonoSingleton<GameCtrl>.S.FactoryMedal);
+			GameCtrl.S.FactoryList[0].m_MachineBox.IsCanUpdate = true;
+			GameCtrl.S.FactoryList[0].OnUpdateUIReward();
+			DataClassHandler<GameData>.data.RestCoin(GameCtrl.S.FactoryCoin);
+			GameCtrl.S.IsRestore = false;
+			DataClassHandler<GameData>.data.AddCoin(NextSellProfit, GameCtrl.S.FactoryMedal);
 			//判断下奖章数量，是否小于12，若小于，没重置前多奖励 +1奖章
-			if (int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count) < 12)
+			if (int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactorySellCount).Count) < 12)
 			{
-				DataClassHandler<GameData>.data.AddCoin(1, TMonoSingleton<GameCtrl>.S.FactorySellCount);
+				DataClassHandler<GameData>.data.AddCoin(1, GameCtrl.S.FactorySellCount);
 			}
-			TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
+			EventSystem.S.Send(EventID.OnCoinFresh);
 
 		}
 

@@ -124,7 +124,7 @@ namespace SydaTia.Game
         public void PostMsg()
         {
             // The popup panel receives this cell as its open argument.
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopupPanel, this);
+            UIMgr.S.OpenPanel(UIID.PopupPanel, this);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace SydaTia.Game
         public void ShowGuideByButton(UnityEngine.RectTransform m_RealButton,int id =0)
         {
             // The guide opens as a top panel over the target rect, with id passed through.
-            TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.MyGuidePanel, null, m_RealButton.rectTransform(), id);
+            UIMgr.S.OpenTopPanel(UIID.MyGuidePanel, null, m_RealButton.rectTransform(), id);
 
             // Without a Button component the guide is not closed by this class.
             if(m_RealButton.GetComponent<UnityEngine.UI.Button>())
@@ -209,7 +209,7 @@ namespace SydaTia.Game
         /// </summary>
         void ButtonClickCall()
         {
-            TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.MyGuidePanel);
+            UIMgr.S.ClosePanelAsUIID(UIID.MyGuidePanel);
             m_Button.onClick.RemoveListener(ButtonClickCall);
         }
     }

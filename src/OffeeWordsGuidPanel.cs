@@ -72,7 +72,7 @@ namespace SydaTia.Game
             m_NextImg.gameObject.SetActive(false);
             // After 1s the next arrow shows by itself and its queued action is dropped. The
             // activeSelf check stops it being removed twice if a click already ran it.
-            TMonoSingleton<Timer>.S.Post2Scale((a) => {
+            Timer.S.Post2Scale((a) => {
                 if (m_NextImg!=null&&!m_NextImg.gameObject.activeSelf)
                 {
                     m_NextImg.gameObject.SetActive(true);
@@ -97,7 +97,7 @@ namespace SydaTia.Game
             actlist.Add(() => {
                 CloseSelfPanel();
                 // GamingPanel must be open, or FindPanel returns null and this throws.
-                TSingleton<GuideShowControl>.S.ShowGuideByButton(UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().GetMapBtnRec(), 7);
+                GuideShowControl.S.ShowGuideByButton(UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().GetMapBtnRec(), 7);
                 DataClassHandler<GameData>.data.SetTips_ClickMap_Ture();
             });
         }

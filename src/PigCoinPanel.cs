@@ -25,7 +25,7 @@ namespace SydaTia.Game
             btn_CollectCoinX2.onClick.AddListener(CostD);
             // Fixed when the UI is built, not on every open, so a later rise in income does not
             // change the shown amount.
-            value = TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250;
+            value = GameCtrl.S.GetRewardPerSecond() * 250;
             string v = StringHelper.FormatBigMoney(value);
             Text.text = v;
         }
@@ -33,12 +33,12 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_CollectCoinX2.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_x2_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_CollectCoin.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            img_BG.sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_BG_" + GameplayMgr.S.LanguageID);
+            btn_CollectCoinX2.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_x2_" + GameplayMgr.S.LanguageID);
+            btn_CollectCoin.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "PigPanel_AD_" + GameplayMgr.S.LanguageID);
             // The Chinese art needs both buttons 30 units lower. The offset is applied again on
             // every open.
-            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")
+            if (GameplayMgr.S.LanguageID == "zh")
             {
                 RectTransform rec = btn_CollectCoinX2.GetComponent<RectTransform>();
                 rec.localPosition = rec.localPosition - new Vector3(0,30,0);
@@ -52,7 +52,7 @@ namespace SydaTia.Game
         {
             // The paid x2 costs 10 of FactoryDiamond. When short, the store opens only if in-app
             // purchase is enabled, and nothing is spent.
-            if (new BigInteger( DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond)) < new BigInteger(10))
+            if (new BigInteger( DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryDiamond)) < new BigInteger(10))
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
@@ -61,26 +61,26 @@ namespace SydaTia.Game
                 return;
             }
 
-            TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_CostCoinsCount();
+            SingleStatisticsDataMgr.S.AddFlyPig_CostCoinsCount();
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(1);
-            DataClassHandler<GameData>.data.CostCoin(10, TMonoSingleton<GameCtrl>.S.FactoryDiamond);
-            TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
+            DataClassHandler<GameData>.data.CostCoin(10, GameCtrl.S.FactoryDiamond);
+            AudioMgr.S.PlaySound("s_GetPigReward");
             // False tells listeners to FreshPigEvent that the reward was paid, not earned by an
             // ad.
             IsWatchAD = false;
             Back();
             // Pays twice the 250 seconds of income, recomputed now, which may differ from the
             // figure shown.
-            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250 * 2);
+            EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, GameCtrl.S.GetRewardPerSecond() * 250 * 2);
         }
         void WatchAD()
         {
             // Counted before the ready check, so taps made while no ad is ready are counted too.
             DataClassHandler<GameData>.data.statisticsData.AddFly_WatchADCount();
-            TMonoSingleton<SingleStatisticsDataMgr>.S.AddFlyPig_WatchAdCount();
-            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            SingleStatisticsDataMgr.S.AddFlyPig_WatchAdCount();
+            if (!AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                TSingleton<FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
 
@@ -93,9 +93,9 @@ namespace SydaTia.Game
                     DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(1);
                     IsWatchAD = true;
                     Back();
-                    TMonoSingleton<AudioMgr>.S.PlaySound("s_GetPigReward");
-                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, TMonoSingleton<GameCtrl>.S.GetRewardPerSecond() * 250);
-                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                    AudioMgr.S.PlaySound("s_GetPigReward");
+                    EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, GameCtrl.S.GetRewardPerSecond() * 250);
+                    PlayInterVideo.S.RestartADTimeDown();
                 }
             }).SetRewardID("Reward0").SetPlacementID(AdDefine.AD_TAG_PIGPANEL).Show("PigPanel");
 
@@ -112,7 +112,7 @@ namespace SydaTia.Game
         protected override void OnPanelHideComplete()
         {
             base.OnPanelHideComplete();
-            TSingleton<EventSystem>.S.Send(EventID.FreshPigEvent,IsWatchAD);
+            EventSystem.S.Send(EventID.FreshPigEvent,IsWatchAD);
             CloseSelfPanel();
             this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
         }

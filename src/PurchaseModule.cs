@@ -24,9 +24,9 @@ namespace SydaTia.Game
 
 		public void Init()
 		{
-			TSingleton<EventSystem>.S.Register(SDKEventID.OnPurchaseSuccess, OnPurchaseSuccess);
-            TMonoSingleton<PurchaseMgr>.S.Init();
-			TMonoSingleton<PurchaseMgr>.S.InitPurchaseInfo();
+			EventSystem.S.Register(SDKEventID.OnPurchaseSuccess, OnPurchaseSuccess);
+            PurchaseMgr.S.Init();
+			PurchaseMgr.S.InitPurchaseInfo();
 		}
 
 		protected void OnPurchaseSuccess(int key, params object[] args)
@@ -40,11 +40,11 @@ namespace SydaTia.Game
 				// itemID 1 adds itemNum coins; itemID 2 adds a fixed 480 coins and also sets VIP.
 				if (data.itemID == 1)
 				{
-					DataClassHandler<GameData>.data.AddCoin(data.itemNum, TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
+					DataClassHandler<GameData>.data.AddCoin(data.itemNum, GameCtrl.S.FactoryDiamond, true);
 				}
 				else if (data.itemID == 2)
 				{
-					DataClassHandler<GameData>.data.AddCoin(new BigInteger(480L), TMonoSingleton<GameCtrl>.S.FactoryDiamond, true);
+					DataClassHandler<GameData>.data.AddCoin(new BigInteger(480L), GameCtrl.S.FactoryDiamond, true);
 					DataClassHandler<GameData>.data.SetIsVIP();
 				}
 			}
@@ -93,7 +93,7 @@ namespace SydaTia.Game
 				case 1000001:
 				case 1000002:
 				case 1000003:
-					TSingleton<FloatMessage>.S.ShowMsg(TDLanguageTable.Get("UI_PURCHASE_SUCCESS"));
+					FloatMessage.S.ShowMsg(TDLanguageTable.Get("UI_PURCHASE_SUCCESS"));
 					break;
 			}
         }

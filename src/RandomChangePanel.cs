@@ -32,14 +32,14 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_Obtain.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_Get_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_GetX3.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            img_BG.sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_BG_" + GameplayMgr.S.LanguageID);
+            btn_Obtain.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_Get_" + GameplayMgr.S.LanguageID);
+            btn_GetX3.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "RandomPanel_AD_" + GameplayMgr.S.LanguageID);
             txt_Name.text = TDLanguageTable.Get("RandomPanel_Titel");
             rec_Value.GetComponent<Text>().text = TDLanguageTable.Get("RandomPanel_Introduction");
             // The hidden title marks the Chinese layout as done, so a later open of the same panel
             // does not move the texts again.
-            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh" && txt_Name.gameObject.activeSelf)
+            if (GameplayMgr.S.LanguageID == "zh" && txt_Name.gameObject.activeSelf)
             {
                 // Chinese layout moves the value text left 108 and its first child right 295, and
                 // hides the title and multiplier.
@@ -57,18 +57,18 @@ namespace SydaTia.Game
             OnClickClose();
             // Order matters: the icon, the shop state and the close come before the coin effect,
             // which reads data.CompeteValue and data.m_Rect.
-            TMonoSingleton<GameCtrl>.S.ui_ShopMan.ShopEnd();
-            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, data.CompeteValue,false,data.m_Rect);
+            GameCtrl.S.ui_ShopMan.ShopEnd();
+            EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, data.CompeteValue,false,data.m_Rect);
             DataClassHandler<GameData>.data.AddAdsValueTimes();
         }
 
         void GetValueMore()
         {
             DataClassHandler<GameData>.data.statisticsData.AddRandomChange_DoubleRewardCount();
-            TMonoSingleton<SingleStatisticsDataMgr>.S.AddRandomChange_DoubleRewardCount();
-            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            SingleStatisticsDataMgr.S.AddRandomChange_DoubleRewardCount();
+            if (!AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                TSingleton<FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
             AdDisplayer.Builder().SetOnAdShowResultCallback((bool isShowSuccess, bool isRewardSuccess, string rewardID) =>
@@ -81,11 +81,11 @@ namespace SydaTia.Game
                     // Only the ad path resets the ad value data; the normal path adds to it
                     // instead.
                     DataClassHandler<GameData>.data.RestADSValueData();
-                    TMonoSingleton<GameCtrl>.S.ui_ShopMan.ShopEnd();
+                    GameCtrl.S.ui_ShopMan.ShopEnd();
                     // Bei comes from GetPigAdsValue when the panel opened, for example 1000 coins
                     // x3 = 3000.
-                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, data.CompeteValue * Bei);
-                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                    EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, data.CompeteValue * Bei);
+                    PlayInterVideo.S.RestartADTimeDown();
                 }
             }).SetRewardID("Reward0").SetPlacementID(AdDefine.AD_TAG_RANDOMCHANGE).Show("RandomChangePanel");
         }

@@ -36,8 +36,8 @@ namespace SydaTia.Game
             // register inner event
             m_EnableEventID = enableEvent.ToInt32(null);
             m_DisableEventID = disableEvent.ToInt32(null);
-            TSingleton<Qarth.EventSystem>.S.Register(m_EnableEventID, OnEnableCallback);
-            TSingleton<Qarth.EventSystem>.S.Register(m_DisableEventID, OnDisableCallback);
+            EventSystem.S.Register(m_EnableEventID, OnEnableCallback);
+            EventSystem.S.Register(m_DisableEventID, OnDisableCallback);
         }
 
         protected void OnDestroy()
@@ -49,12 +49,12 @@ namespace SydaTia.Game
         {
             if (m_EnableEventID >= 0)
             {
-                TSingleton<Qarth.EventSystem>.S.UnRegister(m_EnableEventID, OnEnableCallback);
+                EventSystem.S.UnRegister(m_EnableEventID, OnEnableCallback);
             }
 
             if (m_DisableEventID >= 0)
             {
-                TSingleton<Qarth.EventSystem>.S.UnRegister(m_DisableEventID, OnDisableCallback);
+                EventSystem.S.UnRegister(m_DisableEventID, OnDisableCallback);
             }
         }
 

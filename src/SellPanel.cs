@@ -61,9 +61,9 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            btn_Sell.GetComponent<Image>().sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.m_LanguageLoader, "LanguagePanelSpritesData", "SellPanel_Sell_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            img_BG.sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.m_LanguageLoader, "LanguagePanelSpritesData", "SellPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")//简体
+            btn_Sell.GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "SellPanel_Sell_" + GameplayMgr.S.LanguageID);
+            img_BG.sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "SellPanel_BG_" + GameplayMgr.S.LanguageID);
+            if (GameplayMgr.S.LanguageID == "zh")//简体
             {
                 // Shifts the middle block down 30 units for simplified Chinese only; this is
                 // cumulative, so each open moves it again.
@@ -72,12 +72,12 @@ namespace SydaTia.Game
             btn_Back.onClick.AddListener(Back);
             OpenDependPanel(EngineUI.MaskPanel);
             //拿到最大值
-            CurSellIndex = int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactorySellCount).Count);
+            CurSellIndex = int.Parse(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactorySellCount).Count);
             // The sell count is capped at 12, so the table row read below is at most index 13.
             CurSellIndex = Mathf.Min(12, CurSellIndex);
             //拿到当前等级财富
 
-            CurSellProfit = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count);
+            CurSellProfit = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryMedal).Count);
             // Both table lookups use the row after the current sell count, i.e. the values for the
             // next sale.
             NextSellProfit = new BigInteger(ABTest_GetTDSellData_sellProfit(CurSellIndex + 1));
@@ -101,7 +101,7 @@ namespace SydaTia.Game
 
             // Income per minute, compared against Target, which the table gives per minute as
             // well.
-            Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin();
+            Cur = GameCtrl.S.GetRewardPerMin();
 
             btn_Sell.GetComponent<Image>().color = Color.white;
             // Below the target the button is greyed and also shows a warning; Sell itself checks
@@ -125,11 +125,11 @@ namespace SydaTia.Game
         string ABTest_GetTDSellData_revenueRate(int index)  //单位是分钟
         {
             string revenueRate = null;
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == (int)EShopType.CoffeeShop)
+            if (GameCtrl.S.FactoryType == (int)EShopType.CoffeeShop)
             {
                 revenueRate = TDCoffeeSellTable.GetData(index).revenueRate;
             }
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == (int)EShopType.MilkTea)
+            else if (GameCtrl.S.FactoryType == (int)EShopType.MilkTea)
             {
                 revenueRate = TDSellTable.GetData(index).revenueRate;
             }
@@ -141,20 +141,20 @@ namespace SydaTia.Game
         {
             // Income is read again at click time because it may have changed since the panel
             // opened.
-            Cur = TMonoSingleton<GameCtrl>.S.GetRewardPerMin();
-            if (Cur < Target || TMonoSingleton<GameCtrl>.S.CannotSell)
+            Cur = GameCtrl.S.GetRewardPerMin();
+            if (Cur < Target || GameCtrl.S.CannotSell)
             {
                 return;
             }
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("SellShopRevenueRate", Cur.ToString());
+            DataAnalysisMgr.S.CustomEvent("SellShopRevenueRate", Cur.ToString());
             // The prize panel gets the multipliers and profit computed at open time, after the
             // factories are reset.
-            TMonoSingleton<GameCtrl>.S.RestAllFactory();
-            TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.MedalPrizePanel, null, CurBei, NextBei, NextSellProfit);
-            TSingleton<EventSystem>.S.Send(EventID.OnCoinFresh);
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            GameCtrl.S.RestAllFactory();
+            UIMgr.S.OpenTopPanel(UIID.MedalPrizePanel, null, CurBei, NextBei, NextSellProfit);
+            EventSystem.S.Send(EventID.OnCoinFresh);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
             DataClassHandler<GameData>.data.statisticsData.AddSellShopCount();
-            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().SetIsSellRedPoint();
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().SetIsSellRedPoint();
         }
 
         void Back()

@@ -36,7 +36,7 @@ namespace SydaTia.Game
             {
                 CloseSelfPanel();
 
-                TSingleton<GuideShowControl>.S.ShowGuideByButton(TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().GetBattleRect(2), 6);
+                GuideShowControl.S.ShowGuideByButton(UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().GetBattleRect(2), 6);
             });
         }
 
@@ -60,7 +60,7 @@ namespace SydaTia.Game
             // dropped, so the next click moves straight to the text step. Whether the arrow is
             // already showing is checked first, so a click that got there earlier does not also
             // remove an action.
-            TMonoSingleton<Timer>.S.Post2Scale((a) =>
+            Timer.S.Post2Scale((a) =>
             {
                 if (m_NextImg != null && !m_NextImg.gameObject.activeSelf)
                 {
@@ -71,9 +71,9 @@ namespace SydaTia.Game
 
             // The tutorial takes priority over the rating prompt; StarGuidePanel also closes
             // itself if this panel is open.
-            if (TMonoSingleton<UIMgr>.S.FindPanel(UIID.StarGuidePanel) != null)
+            if (UIMgr.S.FindPanel(UIID.StarGuidePanel) != null)
             {
-                TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.StarGuidePanel);
+                UIMgr.S.ClosePanelAsUIID(UIID.StarGuidePanel);
             }
 
         }

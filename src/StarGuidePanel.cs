@@ -25,7 +25,7 @@ namespace SydaTia.Game
             // The rating is marked as done on open, even if the player closes without picking a
             // star.
             DataClassHandler<GameData>.data.SetIsEvaluationStar();
-            if (TMonoSingleton<UIMgr>.S.FindPanel(UIID.SellPointPanel) != null)
+            if (UIMgr.S.FindPanel(UIID.SellPointPanel) != null)
             {
                 CloseSelfPanel();
             }
@@ -52,12 +52,12 @@ namespace SydaTia.Game
 
         private void ShowStar(int index)
         {
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("RateStar", index.ToString());
+            DataAnalysisMgr.S.CustomEvent("RateStar", index.ToString());
             // Only the fifth star (index 4) opens the store rating page; every choice is logged
             // and closes the panel.
             if (index == 4)
             {
-                TSingleton<SocialMgr>.S.OpenMarketRatePage();
+                SocialMgr.S.OpenMarketRatePage();
             }
             OnClosePanel();
         }

@@ -50,7 +50,7 @@ namespace SydaTia.Game
                 // Click rate rounded up to one decimal: 7 clicks in 20 appearances gives
                 // ceil(3.5)/10 = 0.4.
                 float value = Mathf.Ceil((float)FlyPig_ClickCount / FlyPig_AppearCount * 10.0f) / 10.0f;
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("PigClickRate_{0}", FlyPig_AppearCount), value.ToString());
+                DataAnalysisMgr.S.CustomEvent(string.Format("PigClickRate_{0}", FlyPig_AppearCount), value.ToString());
             }
         }
 
@@ -62,12 +62,12 @@ namespace SydaTia.Game
             if (FlyPig_ClickCount % 10 == 0 && FlyPig_ClickCount <= 50)
             {
                 float value = Mathf.Ceil((float)FlyPig_WatchADCount / FlyPig_ClickCount * 10.0f) / 10.0f;
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("PigFreeOpenRate_{0}", FlyPig_ClickCount), value.ToString());
+                DataAnalysisMgr.S.CustomEvent(string.Format("PigFreeOpenRate_{0}", FlyPig_ClickCount), value.ToString());
                 // Sent only at the 20th click with a rate of 0.5 to 0.9. The name takes rate × 10,
                 // so 0.6 gives "..._20_06".
                 if (FlyPig_ClickCount == 20 && (value >= 0.5f && value <= 0.9f))
                 {
-                    TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_PigFreeOpenRate_20_0{0}", value * 10f), "0");
+                    DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_PigFreeOpenRate_20_0{0}", value * 10f), "0");
                 }
             }
         }
@@ -80,10 +80,10 @@ namespace SydaTia.Game
             //飞猪免费加速次数，第10次开始每隔10次进行一次事件上报，终止次数为50次
             if (FlyPig_WatchADCount % 10 == 0 && FlyPig_WatchADCount <= 50)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_PigFreeOpenCount_{0}", FlyPig_WatchADCount), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_PigFreeOpenCount_{0}", FlyPig_WatchADCount), "0");
             }
             // Sent on every free open, alongside the milestone events above.
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_PigFreeOpen", "0");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_PigFreeOpen", "0");
         }
 
         public void AddRandomChange_FinshCount()
@@ -96,11 +96,11 @@ namespace SydaTia.Game
             {
                 // Double-reward rate, rounded up to a tenth like the pig rates.
                 float value = Mathf.Ceil((float)RandomChange_DoubleRewardCount / RandomChange_FinshCount * 10.0f) / 10.0f;
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("RandomTaskDoubleRate_{0}", RandomChange_FinshCount), value.ToString());
+                DataAnalysisMgr.S.CustomEvent(string.Format("RandomTaskDoubleRate_{0}", RandomChange_FinshCount), value.ToString());
 
                 if (RandomChange_FinshCount == 20 && (value >= 0.5f && value <= 0.9f))
                 {
-                    TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_RandomTaskDoubleRate_20_0{0}", value * 10f), "0");
+                    DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_RandomTaskDoubleRate_20_0{0}", value * 10f), "0");
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace SydaTia.Game
             RandomChange_DoubleRewardCount++;
             SetDataDirty();
             //随机换果翻倍领取次数
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_RandomTaskDouble", "0");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_RandomTaskDouble", "0");
         }
 
         public void AddWheel_WatchADSpinCount()
@@ -118,14 +118,14 @@ namespace SydaTia.Game
             Wheel_WatchADSpinCount++;
             SetDataDirty();
             //傻瓜转盘观看广告次数
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("WheelCountFree", Wheel_WatchADSpinCount.ToString());
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_FreeWheel", "0");
+            DataAnalysisMgr.S.CustomEvent("WheelCountFree", Wheel_WatchADSpinCount.ToString());
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_FreeWheel", "0");
 
             // Numbered events are sent only for the first five ad spins; the counters above are
             // sent every time.
             if (Wheel_WatchADSpinCount <= 5)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_VideoWheelCount_{0}", Wheel_WatchADSpinCount), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_VideoWheelCount_{0}", Wheel_WatchADSpinCount), "0");
             }
         }
         public void AddWheel_CostCoinsSpinCount()
@@ -133,19 +133,19 @@ namespace SydaTia.Game
             Wheel_CostCoinsSpinCount++;
             SetDataDirty();
             //傻瓜转盘消耗金币次数
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("WheelCountPay", Wheel_CostCoinsSpinCount.ToString());
+            DataAnalysisMgr.S.CustomEvent("WheelCountPay", Wheel_CostCoinsSpinCount.ToString());
         }
 
         public void AddFactory_UpGrade()
         {
             Factory_UpGrade++;
             SetDataDirty();
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("UpgradeCount", Factory_UpGrade.ToString());
+            DataAnalysisMgr.S.CustomEvent("UpgradeCount", Factory_UpGrade.ToString());
 
             // Milestone events are sent at 10, 20, 30, 40 and 50 upgrades only.
             if (Factory_UpGrade % 10 == 0 && Factory_UpGrade <= 50)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_JuicerUpgrade_{0}", Factory_UpGrade), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_JuicerUpgrade_{0}", Factory_UpGrade), "0");
             }
         }
 
@@ -154,25 +154,25 @@ namespace SydaTia.Game
             SellShopCount++;
             SetDataDirty();
             //废弃商店购买次数
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("SellShopCount", SellShopCount.ToString());
+            DataAnalysisMgr.S.CustomEvent("SellShopCount", SellShopCount.ToString());
             if (SellShopCount <= 5)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_SellShopCount_{0}", SellShopCount), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_SellShopCount_{0}", SellShopCount), "0");
             }
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_SellShop", "0");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_SellShop", "0");
         }
 
         public void AddBattery_ADCount()
         {
             Battery_ADCount++;
             SetDataDirty();
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("DoubleRevenueRateCount", Battery_ADCount.ToString());
+            DataAnalysisMgr.S.CustomEvent("DoubleRevenueRateCount", Battery_ADCount.ToString());
 
             if (Battery_ADCount <= 5)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_VideoDoubleCount_{0}", Battery_ADCount), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_VideoDoubleCount_{0}", Battery_ADCount), "0");
             }
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_FreeRevenueDouble", "0");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_FreeRevenueDouble", "0");
         }
 
         public void AddJuiceManADCount()
@@ -183,7 +183,7 @@ namespace SydaTia.Game
             //每5次上报一次
             if (JuiceManADCount % 5 == 0 && JuiceManADCount <= 25)
             {
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("MediaBuy_FreeHireCount{0}", JuiceManADCount), "0");
+                DataAnalysisMgr.S.CustomEvent(string.Format("MediaBuy_FreeHireCount{0}", JuiceManADCount), "0");
             }
         }
     }

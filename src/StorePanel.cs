@@ -39,11 +39,11 @@ namespace SydaTia.Game
         /// </summary>
         private void OnEnable()
         {
-            TSingleton<EventSystem>.S.Register(EventID.OnCoinFresh, OnFreshCoins);
+            EventSystem.S.Register(EventID.OnCoinFresh, OnFreshCoins);
         }
         private void OnDisable()
         {
-            TSingleton<EventSystem>.S.UnRegister(EventID.OnCoinFresh, OnFreshCoins);
+            EventSystem.S.UnRegister(EventID.OnCoinFresh, OnFreshCoins);
         }
         protected override void OnUIInit()
         {
@@ -58,7 +58,7 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            m_Diamond.text = DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond);
+            m_Diamond.text = DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryDiamond);
         }
 
         private void OnBuy80Diamond()
@@ -87,7 +87,7 @@ namespace SydaTia.Game
             {
                 return;
             }
-            TMonoSingleton<PurchaseMgr>.S.DoPurchase(m_Data);
+            PurchaseMgr.S.DoPurchase(m_Data);
         }
 
         protected override void OnPanelHideComplete()
@@ -107,7 +107,7 @@ namespace SydaTia.Game
         /// </summary>
         private void OnFreshCoins(int key, object[] param)
         {
-            m_Diamond.text = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count).FormatBigMoney();
+            m_Diamond.text = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryDiamond).Count).FormatBigMoney();
         }
         #endregion
     }

@@ -21,7 +21,7 @@ namespace SydaTia.Game
             };
 
             m_IsTableLoadFinish = false;
-            actor.StartCoroutine(TSingleton<TableMgr>.S.ReadAll(arr, OnLanguageSwitchLoadFinish));
+            actor.StartCoroutine(TableMgr.S.ReadAll(arr, OnLanguageSwitchLoadFinish));
         }
 
         private string FormatTableName(string rawName, string key)
@@ -34,7 +34,7 @@ namespace SydaTia.Game
             InitPreLoadTableMetaData();
             InitDelayLoadTableMetaData();
             m_IsTableLoadFinish = false;
-            actor.StartCoroutine(TSingleton<TableMgr>.S.PreReadAll(OnTableLoadFinish));
+            actor.StartCoroutine(TableMgr.S.PreReadAll(OnTableLoadFinish));
         }
 
         private void OnLanguageSwitchLoadFinish()

@@ -10,8 +10,8 @@ namespace SydaTia.Game
         /// </summary>
         public static void ShowFloatingMsg(string content)
         {
-            TMonoSingleton<UIMgr>.S.OpenPanel(EngineUI.FloatMessagePanel);
-            FloatMessagePanel panel = TMonoSingleton<UIMgr>.S.FindPanel(EngineUI.FloatMessagePanel) as FloatMessagePanel;
+            UIMgr.S.OpenPanel(EngineUI.FloatMessagePanel);
+            FloatMessagePanel panel = UIMgr.S.FindPanel(EngineUI.FloatMessagePanel) as FloatMessagePanel;
             panel.PlayFloatMessage(content, Vector3.zero, Vector3.zero);
         }
 

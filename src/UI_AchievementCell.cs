@@ -87,7 +87,7 @@ namespace SydaTia.Game
         {
             if (!m_data.IsOver && m_data.IsCanCollect)
             {
-                TMonoSingleton<AudioMgr>.S.PlaySound("GetDiamond");
+                AudioMgr.S.PlaySound("GetDiamond");
                 // Turned off at once so a second click cannot fire before the new cell has slid
                 // into place.
                 m_Parent.btn_Collect.interactable = false;
@@ -108,7 +108,7 @@ namespace SydaTia.Game
 
         private void SetDescriptionImg(string name)
         {
-            DescriptionImg.sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.m_LanguageLoader, "LanguagePanelSpritesData", "AchievementPanel_" + name + "_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            DescriptionImg.sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "AchievementPanel_" + name + "_" + GameplayMgr.S.LanguageID);
             DescriptionImg.SetNativeSize();
         }
 

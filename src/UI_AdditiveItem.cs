@@ -24,27 +24,27 @@ namespace SydaTia.Game
         /// </summary>
         public void Buy()
         {
-            BigInteger coinCount = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger coinCount = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             if (coinCount < BuyCost)
             {
                 return;
             }
-            TMonoSingleton<AudioMgr>.S.PlaySound("s_LeveUp_01", false, null);
+            AudioMgr.S.PlaySound("s_LeveUp_01", false, null);
 
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == (int)EShopType.MilkTea)
+            if (GameCtrl.S.FactoryType == (int)EShopType.MilkTea)
                 DataClassHandler<GameData>.data.AddtiveData.UnlockAdditive(ID);
 
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == (int)EShopType.CoffeeShop)
+            else if (GameCtrl.S.FactoryType == (int)EShopType.CoffeeShop)
                 DataClassHandler<GameData>.data.AddtiveCoffeeData.UnlockCoffeeAdditive(ID);
 
-            DataClassHandler<GameData>.data.CostCoin(BuyCost, TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.CostCoin(BuyCost, GameCtrl.S.FactoryCoin);
             // Factory list index is ID - 1, so IDs are expected to start at 1.
-            TMonoSingleton<GameCtrl>.S.FactoryList[ID - 1].OnUpdateUIReward();
+            GameCtrl.S.FactoryList[ID - 1].OnUpdateUIReward();
 
             PlayMoneyEffect(EffectParent);
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("AddictiveUse", ID.ToString());
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_AddictiveBuy", "0");
-            TSingleton<EventSystem>.S.Send(EventID.OnAdditiveFresh, ID);
+            DataAnalysisMgr.S.CustomEvent("AddictiveUse", ID.ToString());
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_AddictiveBuy", "0");
+            EventSystem.S.Send(EventID.OnAdditiveFresh, ID);
         }
 
         void PlayMoneyEffect(Transform parnt)

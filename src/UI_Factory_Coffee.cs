@@ -24,10 +24,10 @@ namespace SydaTia.Game
             FactoryType = 1;
 
             //监听果汁机升级
-            TSingleton<EventSystem>.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            EventSystem.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
 
             //监听果汁机升级按钮被点击
-            TSingleton<EventSystem>.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            EventSystem.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             SpineSkinID = TDCoffeeTable.GetData(DataIndex).spineSkinID;
 
@@ -57,7 +57,7 @@ namespace SydaTia.Game
             CheckUpCost();
             CheckCoinUnlock();
 
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
         }
 
 
@@ -83,7 +83,7 @@ namespace SydaTia.Game
             // stay 0 until it is levelled.
             if (CurLevel > 0)
             {
-                uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(index, CurLevel, Panel_Type.Coffee);
+                uiFactoryData = GameCtrl.S.GetUIData(index, CurLevel, Panel_Type.Coffee);
                 addvalue = 1;
                 if (DataClassHandler<GameData>.data.AddtiveCoffeeData.GetAddtiveCoffeePanelData(DataIndex).unlock)
                 {
@@ -114,7 +114,7 @@ namespace SydaTia.Game
 
             UnlockOBJ.transform.GetChild(1).GetChild(2).GetChild(0).GetComponent<Image>().sprite = GameExtensions.FindSprite(m_FactoryIconLoader, "FactoryIconSpritesData", string.Format("CoffeeIcon{0}", DataIndex));
             UnlockOBJ.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(UnlockCost);
-            UnlockOBJ.transform.GetChild(1).GetChild(4).GetComponent<Image>().sprite = GameExtensions.FindSprite(TMonoSingleton<GameplayMgr>.S.m_LanguageLoader, "LanguagePanelSpritesData", "Unlock_BeerTips_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            UnlockOBJ.transform.GetChild(1).GetChild(4).GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "Unlock_BeerTips_" + GameplayMgr.S.LanguageID);
             UnlockOBJ.transform.GetChild(1).GetChild(4).gameObject.SetActive(DataIndex == 8);
             UnlockOBJ.SetActive(!IsUnLock);
 
@@ -284,20 +284,20 @@ namespace SydaTia.Game
         /// </summary>
         private void LevelUp()
         {
-            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
 
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
 
             if (curcoin < uiFactoryData.UpCost)
                 return;
 
-            TMonoSingleton<Qarth.AudioMgr>.S.PlaySound("s_LeveUp_01");
+            AudioMgr.S.PlaySound("s_LeveUp_01");
 
-            DataClassHandler<GameData>.data.CostCoin(uiFactoryData.UpCost, TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.CostCoin(uiFactoryData.UpCost, GameCtrl.S.FactoryCoin);
 
             CurLevel = DataClassHandler<GameData>.data.CoffeeData.AddFactoryLv(DataIndex);
 
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
 
             m_MachineBox.ChangeJuiceRoadSpeed();
 
@@ -315,15 +315,15 @@ namespace SydaTia.Game
             {
                 // With flag_ship or VIP the gate is passed at once. The early return skips the
                 // money effect, the level-90 check and the staff check for this click.
-                if(TMonoSingleton<GameCtrl>.S.flag_ship)
+                if(GameCtrl.S.flag_ship)
                 {
-                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                    EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                     return;
                 }
 
                 if (DataClassHandler<GameData>.data.isBuyVIP)
                 {
-                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                    EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
 
                     return;
                 }
@@ -356,13 +356,13 @@ namespace SydaTia.Game
                 }
 
                 // The same shop-visitor rule applies when the offer is triggered by levelling up.
-                if(!m_WorkerMan.IsShow && m_WorkerMan.CurLevel == 0 && TMonoSingleton<GameCtrl>.S.ui_ShopMan.IsShowTime != DataIndex)
+                if(!m_WorkerMan.IsShow && m_WorkerMan.CurLevel == 0 && GameCtrl.S.ui_ShopMan.IsShowTime != DataIndex)
                 {
                     m_WorkerMan.Cost = new BigInteger(TDCoffeeTable.GetData(DataIndex).juiceMan1UnlockRequirement.Split(';')[2]);
                     m_WorkerMan.Init(this);
                 }
             }
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace SydaTia.Game
                 // This moves the station into the next animation stage.
                 CurLevel = DataClassHandler<GameData>.data.CoffeeData.AddFactoryLv(DataIndex);
 
-                uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
+                uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
 
                 m_MachineBox.ChangeJuiceRoadSpeed();
 
@@ -399,7 +399,7 @@ namespace SydaTia.Game
                 Tips.transform.GetChild(4).gameObject.SetActive(false);
                 Tips.GetComponent<Button>().enabled = true;
 
-                TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+                EventSystem.S.Send(EventID.OnFreshMinValue);
             }
         }
 
@@ -419,18 +419,18 @@ namespace SydaTia.Game
         /// </summary>
         private void OpenUpgradeJuicePanel()
         {
-            TMonoSingleton<Qarth.AudioMgr>.S.PlaySound("s_Button");
+            AudioMgr.S.PlaySound("s_Button");
 
-            if (TMonoSingleton<GameCtrl>.S.flag_ship)
+            if (GameCtrl.S.flag_ship)
             {
-                TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                 return;
             }
             // Medal level required for the stage upgrade. At level 30, (30+1)/30 = 1; at level 60,
             // (60+1)/30 = 2.
             int NeedMedalLevel = (CurLevel + 1) / 30;
 
-            TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.UpgradeJuiceBoxPanel, null, NeedMedalLevel, DataIndex);
+            UIMgr.S.OpenTopPanel(UIID.UpgradeJuiceBoxPanel, null, NeedMedalLevel, DataIndex);
         }
 
         /// <summary>
@@ -525,7 +525,7 @@ namespace SydaTia.Game
             if (IsUnlock)
                 return;
 
-            BigInteger all = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
+            BigInteger all = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryCoin).Count);
 
             UnlockCost = new BigInteger(TDCoffeeTable.dataList[DataIndex - 1].unlockCost);
             if (DataIndex == 13)
@@ -540,10 +540,10 @@ namespace SydaTia.Game
             if (DataIndex >= 2)
             {
                 // Analytics event names offset the station index by 16.
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("UnlockFruitLevel_{0}_{1}", DataIndex + 16, DataIndex - 1 + 16), TMonoSingleton<GameCtrl>.S.GetLevel(DataIndex - 1).ToString());
+                DataAnalysisMgr.S.CustomEvent(string.Format("UnlockFruitLevel_{0}_{1}", DataIndex + 16, DataIndex - 1 + 16), GameCtrl.S.GetLevel(DataIndex - 1).ToString());
             }
 
-            TMonoSingleton<Qarth.AudioMgr>.S.PlaySound("s_UnlockJuiceBox");
+            AudioMgr.S.PlaySound("s_UnlockJuiceBox");
             PlayHOHOEffect(0);
 
             IsUnlock = true;
@@ -555,7 +555,7 @@ namespace SydaTia.Game
 
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(3);
 
-            DataClassHandler<GameData>.data.CostCoin(UnlockCost, TMonoSingleton<GameCtrl>.S.FactoryCoin);
+            DataClassHandler<GameData>.data.CostCoin(UnlockCost, GameCtrl.S.FactoryCoin);
 
             // The station is marked unlocked first, and then its first level is added, which takes
             // it from 0 to 1.
@@ -567,7 +567,7 @@ namespace SydaTia.Game
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(false);
 
             // uiFactoryData must hold the level-1 data before CreatRes reads UpCost from it.
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel, Panel_Type.Coffee);
 
             CreatRes();
 
@@ -578,7 +578,7 @@ namespace SydaTia.Game
 
             PlayMoneyEffect(UnlockOBJ.transform);
 
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
             // As on the juice line, updates resume a second after the unlock.
             new ProcessFunction(1f, () => { IsCanUpdate = true; });
         }
@@ -601,7 +601,7 @@ namespace SydaTia.Game
         /// </summary>
         public override void CheckCoinUnlock()
         {
-            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             Color TextColor = Color.white;
 
             if (UnlockOBJ == null)
@@ -639,7 +639,7 @@ namespace SydaTia.Game
                 if (m_WorkerMan.CurLevel >= 0 && m_WorkerMan.CurLevel < 3 && !m_WorkerMan.IsShow)
                 {
                     // No offer appears while the shop visitor is shown at this same station.
-                    if (TMonoSingleton<GameCtrl>.S.ui_ShopMan.IsShowTime == DataIndex)
+                    if (GameCtrl.S.ui_ShopMan.IsShowTime == DataIndex)
                     {
                         return;
                     }
@@ -666,7 +666,7 @@ namespace SydaTia.Game
                     m_WorkerMan.TargetMachineLevel = int.Parse(CostData.Split(';')[1]);
                     m_WorkerMan.Cost = new BigInteger(CostData.Split(';')[2]);
 
-                    if (TMonoSingleton<GameCtrl>.S.CheckJuiceMan(m_WorkerMan.TargetMachineIndex, m_WorkerMan.TargetMachineLevel))
+                    if (GameCtrl.S.CheckJuiceMan(m_WorkerMan.TargetMachineIndex, m_WorkerMan.TargetMachineLevel))
                     {
                         m_WorkerMan.Init(this, true);
                     }
@@ -687,7 +687,7 @@ namespace SydaTia.Game
             {
                 return;
             }
-            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger curcoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             Color UpgradeColor = Color.white;
 
             // The level button is greyed out while the player cannot afford the next level. It is
@@ -705,7 +705,7 @@ namespace SydaTia.Game
 
             if (CurLevel > 0)
             {
-                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
+                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryMedal)) / 2;
                 BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
@@ -741,7 +741,7 @@ namespace SydaTia.Game
 
             if (CurLevel > 0)
             {
-                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
+                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryMedal)) / 2;
                 BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
@@ -773,7 +773,7 @@ namespace SydaTia.Game
                 // The medal factor is 10 plus half the medal count, in tenths: 0 medals give 10
                 // (x1.0) and 4 medals give 12 (x1.2). An odd count loses its half, so 3 medals
                 // give 11.
-                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
+                BigInteger medal = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryMedal)) / 2;
                 BigInteger medaladd = addvalue * medal;
                 BigInteger MagnesValue = 1;
 
@@ -814,7 +814,7 @@ namespace SydaTia.Game
 
             CheckLevelDur();
 
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
         }
 
         public override void FallBackWorkerMan()
@@ -840,9 +840,9 @@ namespace SydaTia.Game
             IsCanUpdate = false;
             // Removes the handlers registered in the constructor, so a cleared station no longer
             // reacts to upgrade events.
-            TSingleton<EventSystem>.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            EventSystem.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
 
-            TSingleton<EventSystem>.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            EventSystem.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             if (m_MachineBox != null)
             {

@@ -28,8 +28,8 @@ namespace SydaTia.Game
         {
             DataIndex = index;
             FactoryType = 0;
-            TSingleton<EventSystem>.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
-            TSingleton<EventSystem>.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            EventSystem.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            EventSystem.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             SpineSkinID = TDFruitsTable.GetData(DataIndex).spineSkinID;
             IconAtlas = "FruitsIcon";
@@ -62,7 +62,7 @@ namespace SydaTia.Game
             OnUpdateUIReward();
             CheckUpCost();
             CheckCoinUnlock();
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace SydaTia.Game
             uiFactoryData = new UIFactoryData { UpCost = 0, GetValueMin = 0 };
             if (CurLevel > 0)
             {
-                uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(index, CurLevel);
+                uiFactoryData = GameCtrl.S.GetUIData(index, CurLevel);
                 addvalue = 1;
                 if (DataClassHandler<GameData>.data.AddtiveData.GetAddtivePanelData(DataIndex).unlock)
                 {
@@ -113,10 +113,10 @@ namespace SydaTia.Game
             UnlockCost = new BigInteger(TDFruitsTable.dataList[DataIndex - 1].unlockCost);
             UnlockOBJ.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(UnlockCost);
 
-            UnlockOBJ.transform.GetChild(1).GetChild(3).GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "Unlock_CoffeeTips_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            UnlockOBJ.transform.GetChild(1).GetChild(3).GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "Unlock_CoffeeTips_" + GameplayMgr.S.LanguageID);
             // The coffee hint shows only on the station picked by the AB test, and only until the
             // map tip has been clicked.
-            UnlockOBJ.transform.GetChild(1).GetChild(3).gameObject.SetActive(DataIndex == TMonoSingleton<GameplayMgr>.S.GetABTest_Data_UnlockCoffee() && !DataClassHandler<GameData>.data.Tips_ClickMap);
+            UnlockOBJ.transform.GetChild(1).GetChild(3).gameObject.SetActive(DataIndex == GameplayMgr.S.GetABTest_Data_UnlockCoffee() && !DataClassHandler<GameData>.data.Tips_ClickMap);
 
             UnlockOBJ.SetActive(!IsUnLock);
 
@@ -139,7 +139,7 @@ namespace SydaTia.Game
 
             // This only swaps the unlock plate sprite between the "true" and "false" states;
             // clicking is still checked again in UnlockFactory.
-            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
 
             Color nameColor = Color.white;
             Color iconColor = Color.white;
@@ -178,7 +178,7 @@ namespace SydaTia.Game
             {
                 // Each medal adds 5%. BigInteger division floors, so an odd medal count loses half
                 // a medal.
-                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
+                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryMedal)) / 2;
 
                 BigInteger addvalueX = addvalue * addAwardValue;
                 BigInteger playerValue = 1;
@@ -236,7 +236,7 @@ namespace SydaTia.Game
             checkSecondValue = 0;
             if (CurLevel > 0)
             {
-                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryMedal)) / 2;
+                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryMedal)) / 2;
 
                 BigInteger addvalueX = addvalue * addAwardValue;
                 BigInteger playerValue = 1;
@@ -271,7 +271,7 @@ namespace SydaTia.Game
             this.Tips.transform.GetChild(1).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(uiFactoryData.UpCost);
             this.Tips.transform.GetChild(2).GetComponent<Text>().text = "lv." + CurLevel;
             this.Tips.transform.GetChild(3).GetComponent<Text>().text = "$" + StringHelper.FormatBigMoney(CheckMinValue()) + "/m";
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
         }
         /// <summary>
         /// This is a one-shot guide hook: it advances guide step 1, marks the level-up tip as done,
@@ -279,9 +279,9 @@ namespace SydaTia.Game
         /// </summary>
         void Check()
         {
-            if (TMonoSingleton<MyGuideMgr>.S.MyGuideDel != null)
+            if (MyGuideMgr.S.MyGuideDel != null)
             {
-                TMonoSingleton<MyGuideMgr>.S.MyGuideDel(1);
+                MyGuideMgr.S.MyGuideDel(1);
                 DataClassHandler<GameData>.data.Tips_AddLevelUp = true;
                 LevelUpBtn.onClick.RemoveListener(Check);
 
@@ -297,7 +297,7 @@ namespace SydaTia.Game
             
             if (!IsUnlock || Tips == null)
                 return;
-            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
+            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             Color normalColor = Color.white;
             Color selectColor = Color.white;
             Color noClickColor = Color.white;
@@ -308,7 +308,7 @@ namespace SydaTia.Game
             } else if (DataIndex == 1 && !DataClassHandler<GameData>.data.Tips_AddLevelUp && !IsDir && DataClassHandler<GameData>.data.Tips_JuicFast)
             {
                 IsDir = true;
-                TMonoSingleton<GameCtrl>.S.ShowTips(Tips.GetComponent<RectTransform>(), new Vector3(30f, 0f, 0f), 2);
+                GameCtrl.S.ShowTips(Tips.GetComponent<RectTransform>(), new Vector3(30f, 0f, 0f), 2);
                 LevelUpBtn.onClick.AddListener(Check);
             }
             Tips.GetComponent<Image>().color = normalColor;
@@ -326,17 +326,17 @@ namespace SydaTia.Game
 
             LevelUpBtn = Tips.GetComponent<Button>();
             LevelUpBtn.onClick.AddListener(LevelUp);
-            Tips.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "GamingPanel_Upgrade_" +
-                TMonoSingleton<GameplayMgr>.S.LanguageID);
+            Tips.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "GamingPanel_Upgrade_" +
+                GameplayMgr.S.LanguageID);
             Tips.GetComponent<RectTransform>().SetParent(m_RectTransform);
             Tips.GetComponent<RectTransform>().localPosition = new Vector3(197f, -107f, 0f);
             Tips.GetComponent<RectTransform>().localScale = Vector3.one;
             Tips.transform.GetChild(4).gameObject.GetComponent<Button>().onClick.AddListener(OpenUpgradeJuicePanel);
-            Tips.transform.GetChild(4).GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite
-                ("LanguagePanelSpritesData", "GamingPanel_Grade_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            Tips.transform.GetChild(4).GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite
+                ("LanguagePanelSpritesData", "GamingPanel_Grade_" + GameplayMgr.S.LanguageID);
 
-            Tips.transform.GetChild(5).GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite
-                ("LanguagePanelSpritesData", "GamingPanel_Max_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            Tips.transform.GetChild(5).GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite
+                ("LanguagePanelSpritesData", "GamingPanel_Max_" + GameplayMgr.S.LanguageID);
 
             // At 30 and 60, normal level-up is blocked until a grade step is bought, so the grade
             // button (child 4) takes over.
@@ -463,18 +463,18 @@ namespace SydaTia.Game
         /// </summary>
         void LevelUp()
         {
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_JuicerExpand", "0");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_JuicerExpand", "0");
 
-            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryCoin));
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel);
+            BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel);
             if (NowCoin < uiFactoryData.UpCost)
             {
                 return;
             }
-            TMonoSingleton<AudioMgr>.S.PlaySound("s_LeveUp_01");
+            AudioMgr.S.PlaySound("s_LeveUp_01");
             DataClassHandler<GameData>.data.CostCoin(uiFactoryData.UpCost, 1);
             CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel);
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel);
             // This local hides the field, so the value read here does not update the station's
             // addvalue.
             int addvalue = 1; //当前加倍
@@ -496,14 +496,14 @@ namespace SydaTia.Game
             // this method is skipped, including the money effect and worker and guide checks.
             if (CurLevel == 30 || CurLevel == 60)
             {
-                if (TMonoSingleton<GameCtrl>.S.flag_ship)
+                if (GameCtrl.S.flag_ship)
                 {
-                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                    EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                     return;
                 }
                 else if (DataClassHandler<GameData>.data.isBuyVIP)
                 {
-                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                    EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                     return;
                 }
 
@@ -529,7 +529,7 @@ namespace SydaTia.Game
                 {
                     InitWorkerMan();
                 }
-                if (!m_WorkerMan.IsShow && m_WorkerMan.CurLevel == 0 && TMonoSingleton<GameCtrl>.S.ui_ShopMan.IsShowTime != DataIndex)
+                if (!m_WorkerMan.IsShow && m_WorkerMan.CurLevel == 0 && GameCtrl.S.ui_ShopMan.IsShowTime != DataIndex)
                 {
                     m_WorkerMan.Cost = new BigInteger(TDFruitsTable.GetData(DataIndex).juiceMan1UnlockRequirement.Split(';')[2]);
                     m_WorkerMan.Init(this, false);
@@ -540,7 +540,7 @@ namespace SydaTia.Game
             if (!IsShowedVIP && DataIndex == 3 && CurLevel >= 15)
             {
                 IsShowedVIP = true;
-                TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnShowVipIcon();
+                UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnShowVipIcon();
             }
 
             if (!DataClassHandler<GameData>.data.CanShowPig && DataIndex == 2 && CurLevel >= 15)
@@ -550,20 +550,20 @@ namespace SydaTia.Game
 
             if (!DataClassHandler<GameData>.data.Tips_BattlePanel && DataIndex == 2 && CurLevel >= 8)
             {
-                WelcomePanel welcomePanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.WelcomePanel) as WelcomePanel;
+                WelcomePanel welcomePanel = UIMgr.S.FindPanel(UIID.WelcomePanel) as WelcomePanel;
                 // While the welcome panel is open, the battle guide is put off until a later
                 // level-up.
                 if (welcomePanel == null)
                 {
-                    GamingPanel gamePanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel) as GamingPanel;
+                    GamingPanel gamePanel = UIMgr.S.FindPanel(UIID.GamingPanel) as GamingPanel;
                     if (gamePanel != null)
                     {
-                        TSingleton<GuideShowControl>.S.ShowGuideByButton(gamePanel.GetBattleRect(3), 5);
+                        GuideShowControl.S.ShowGuideByButton(gamePanel.GetBattleRect(3), 5);
                         gamePanel.SetEvent((delegate () { if (!DataClassHandler<GameData>.data.Tips_BattlePanel) { DataClassHandler<GameData>.data.Tips_BattlePanel = true; }; }), 3);
                     }
                 }
             }
-			TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+			EventSystem.S.Send(EventID.OnFreshMinValue);
 		}
 
         /// <summary>
@@ -575,10 +575,10 @@ namespace SydaTia.Game
             if (DataIndex == int.Parse(param[0].ToString()))
             {
                 m_MachineBox.NextLevel(0);
-                TMonoSingleton<Timer>.S.Post2Scale(PlayHOHOEffect, 1f);
+                Timer.S.Post2Scale(PlayHOHOEffect, 1f);
                 DataClassHandler<GameData>.data.statisticsData.AddFactory_UpGrade();
                 CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级
-                uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel);
+                uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel);
                 // This local also hides the field, so the additive value is not stored.
                 int addvalue = 1; //当前加倍
                 if (DataClassHandler<GameData>.data.AddtiveData.GetAddtivePanelData(DataIndex).unlock)
@@ -594,7 +594,7 @@ namespace SydaTia.Game
                 CheckLevelDur();
                 Tips.transform.GetChild(4).gameObject.SetActive(false);
                 Tips.GetComponent<Button>().enabled = true;
-				TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+				EventSystem.S.Send(EventID.OnFreshMinValue);
 			}
         }
 
@@ -611,17 +611,17 @@ namespace SydaTia.Game
 
         void OpenUpgradeJuicePanel()
         {
-            TMonoSingleton<AudioMgr>.S.PlaySound("s_Button");
-            if (TMonoSingleton<GameCtrl>.S.flag_ship)
+            AudioMgr.S.PlaySound("s_Button");
+            if (GameCtrl.S.flag_ship)
             {
-                TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
                 return;
             }
 
             // This is the grade tier being bought: level 30 gives (31)/30 = 1, and level 60 gives
             // 2.
             int maxLevel = (CurLevel + 1) / 30;
-            TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.UpgradeJuiceBoxPanel, null, maxLevel, DataIndex);
+            UIMgr.S.OpenTopPanel(UIID.UpgradeJuiceBoxPanel, null, maxLevel, DataIndex);
         }
         //重置
         public override void RestFactory()
@@ -696,7 +696,7 @@ namespace SydaTia.Game
             if (IsUnlock)
                 return;
 
-            BigInteger CountCoin = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count);
+            BigInteger CountCoin = new BigInteger(DataClassHandler<GameData>.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryCoin).Count);
             UnlockCost = new BigInteger(TDFruitsTable.dataList[DataIndex - 1].unlockCost);
             if (CountCoin < UnlockCost)
             {
@@ -710,17 +710,17 @@ namespace SydaTia.Game
             if (DataIndex >= 2)
             {
                 //果树解锁
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(string.Format("UnlockFruitLevel_{0}_{1}", DataIndex, DataIndex - 1), TMonoSingleton<GameCtrl>.S.GetLevel(DataIndex - 1).ToString());
+                DataAnalysisMgr.S.CustomEvent(string.Format("UnlockFruitLevel_{0}_{1}", DataIndex, DataIndex - 1), GameCtrl.S.GetLevel(DataIndex - 1).ToString());
             }
 
             if (DataIndex >= 7)
             {
                 string str = string.Format("MediaBuy_UnlockFruit_{0}", DataIndex);
-                TMonoSingleton<DataAnalysisMgr>.S.CustomEvent(str, "0");
+                DataAnalysisMgr.S.CustomEvent(str, "0");
             }
 
-            TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_UnlockFruit", "0");
-            TMonoSingleton<AudioMgr>.S.PlaySound("s_UnlockJuiceBox");
+            DataAnalysisMgr.S.CustomEvent("MediaBuy_UnlockFruit", "0");
+            AudioMgr.S.PlaySound("s_UnlockJuiceBox");
             PlayHOHOEffect(0);
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(3);
             DataClassHandler<GameData>.data.CostCoin(UnlockCost, 1);
@@ -729,7 +729,7 @@ namespace SydaTia.Game
             CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级
             Curtain.AnimationState.SetAnimation(0, "lm_open", false);
             UnlockOBJ.transform.GetChild(1).gameObject.SetActive(false);
-            uiFactoryData = TMonoSingleton<GameCtrl>.S.GetUIData(DataIndex, CurLevel);
+            uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel);
             CreatRes();
             // The curtain is kept on top while "lm_open" plays. It is hidden one second later in
             // the callback.
@@ -738,7 +738,7 @@ namespace SydaTia.Game
 
 
             PlayMoneyEffect(UnlockOBJ.transform);
-            TSingleton<EventSystem>.S.Send(EventID.OnFreshMinValue);
+            EventSystem.S.Send(EventID.OnFreshMinValue);
             ProcessFunction _executeFunc = new ProcessFunction(1f, () =>
             {
                 // && binds tighter than ||, so the rate-panel check applies only to station 12.
@@ -746,17 +746,17 @@ namespace SydaTia.Game
                 {
                     if (!DataClassHandler<GameData>.data.IsFinishStarGuide)
                     {
-                        TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.StarGuidePanel, null);
+                        UIMgr.S.OpenTopPanel(UIID.StarGuidePanel, null);
                     }
 
                 }
 
                 if (DataIndex == 4 && !DataClassHandler<GameData>.data.Tips_OffeeFive2Eight)
-                    TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().ShowCoffeeFive2Eight();
+                    UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().ShowCoffeeFive2Eight();
 
-                if (DataIndex == TMonoSingleton<GameplayMgr>.S.GetABTest_Data_UnlockCoffee() && !DataClassHandler<GameData>.data.Tips_ClickMap)
+                if (DataIndex == GameplayMgr.S.GetABTest_Data_UnlockCoffee() && !DataClassHandler<GameData>.data.Tips_ClickMap)
                 {
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.OffeeWordsGuidPanel, null, 1);
+                    UIMgr.S.OpenTopPanel(UIID.OffeeWordsGuidPanel, null, 1);
                     DataClassHandler<GameData>.data.SetUnlockCoffee();
                 }
 
@@ -791,7 +791,7 @@ namespace SydaTia.Game
             if (Time.time - LastJuiceManTime > NextJuiceManTime && m_WorkerMan.CurLevel >= 0 &&
                 m_WorkerMan.CurLevel < 3 && !m_WorkerMan.IsShow)
             {
-                if (TMonoSingleton<GameCtrl>.S.ui_ShopMan.IsShowTime == DataIndex)
+                if (GameCtrl.S.ui_ShopMan.IsShowTime == DataIndex)
                 {
                     return;
                 }
@@ -813,7 +813,7 @@ namespace SydaTia.Game
                 m_WorkerMan.TargetMachineIndex = int.Parse(condition.Split(';')[0]);
                 m_WorkerMan.TargetMachineLevel = int.Parse(condition.Split(';')[1]);
                 m_WorkerMan.Cost = new BigInteger(condition.Split(';')[2]);
-                if (TMonoSingleton<GameCtrl>.S.CheckJuiceMan(m_WorkerMan.TargetMachineIndex, m_WorkerMan.TargetMachineLevel))
+                if (GameCtrl.S.CheckJuiceMan(m_WorkerMan.TargetMachineIndex, m_WorkerMan.TargetMachineLevel))
                 {
                     m_WorkerMan.Init(this, true);
                 }
@@ -847,8 +847,8 @@ namespace SydaTia.Game
         {
             base.ClearFactory();
             IsCanUpdate = false;
-            TSingleton<EventSystem>.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
-            TSingleton<EventSystem>.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
+            EventSystem.S.UnRegister(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
+            EventSystem.S.UnRegister(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
             if (m_MachineBox != null)
             {

@@ -211,8 +211,8 @@ namespace SydaTia.Game
             m_RectTransform.gameObject.SetActive(MainFactory.IsUnLock);
             // Glass speed in UI units per second. For example, level 10 gives 135 + 24 = 159
             // before the multiplier.
-            MoveSpeed = (135f + MainFactory.CurLevel * 2.4f) * TMonoSingleton<GameplayMgr>.S.GetABTest_Data_CoffeeSpeed();
-            LoadMove.Speed = (0.25f + MainFactory.CurLevel / 300f) * TMonoSingleton<GameplayMgr>.S.GetABTest_Data_CoffeeSpeed();
+            MoveSpeed = (135f + MainFactory.CurLevel * 2.4f) * GameplayMgr.S.GetABTest_Data_CoffeeSpeed();
+            LoadMove.Speed = (0.25f + MainFactory.CurLevel / 300f) * GameplayMgr.S.GetABTest_Data_CoffeeSpeed();
         }
         public void CheckUpdate()
         {
@@ -249,11 +249,11 @@ namespace SydaTia.Game
                 ScalePF.StopUpdatef();
                 ScalePF = null;
             }
-            if (GetJuiceManInPos() || TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            if (GetJuiceManInPos() || GameCtrl.S.FactoryType == 1)
             {
                 string animStr = "";
                 animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
-                if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == 1)
                 {
                     animStr = MainFactory.MashineName + CurLevel.ToString();
                 }
@@ -266,7 +266,7 @@ namespace SydaTia.Game
                 // only the latest tap's idle plays.
                 AnimPF = new ProcessFunction(1, delegate ()
                 {
-                    if (GetJuiceManInPos() || TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                    if (GetJuiceManInPos() || GameCtrl.S.FactoryType == 1)
                     {
                         PlayAni(0, MainFactory.MashineName + MainFactory.GetAnimLevel().ToString() + "_jz", false);
                     }
@@ -282,7 +282,7 @@ namespace SydaTia.Game
 
             if (Time.time - LastTapTime > LastTapCD)
             {
-                TMonoSingleton<AudioMgr>.S.PlaySound("TapClassJuic");
+                AudioMgr.S.PlaySound("TapClassJuic");
                 LastTapTime = Time.time;
                 // Setting IsJuicing blocks the timed spawn in UpdateJuicGlass until this glass
                 // finishes filling.
@@ -324,7 +324,7 @@ namespace SydaTia.Game
                 {
                     TempData.Value.GlassPF.StopUpdatef();
                 }
-                TMonoSingleton<GameObjectPoolMgr>.S.Recycle(TempData.Value.PoolName, TempData.Value.Obj);
+                GameObjectPoolMgr.S.Recycle(TempData.Value.PoolName, TempData.Value.Obj);
             }
             foreach (var TempData in Dic_FruitPF)
             {
@@ -334,7 +334,7 @@ namespace SydaTia.Game
                     TempData.Value.FruitPF.StopUpdatef();
 
                 }
-                TMonoSingleton<GameObjectPoolMgr>.S.Recycle(TempData.Value.PoolName, TempData.Value.Obj);
+                GameObjectPoolMgr.S.Recycle(TempData.Value.PoolName, TempData.Value.Obj);
             }
         }
         private void CheckFast()
@@ -365,7 +365,7 @@ namespace SydaTia.Game
                 {
                     Fruitid++;
                     lastFruitTime = Time.time;
-                    GameObject tempObj = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("Fruit");
+                    GameObject tempObj = GameObjectPoolMgr.S.Allocate("Fruit");
                     if (tempObj == null)
                     {
                         return;
@@ -391,7 +391,7 @@ namespace SydaTia.Game
                 fruit.GetComponent<RectTransform>().localPosition = temppos;
             }, () =>
             {
-                TMonoSingleton<GameObjectPoolMgr>.S.Recycle(PoolName, fruit);
+                GameObjectPoolMgr.S.Recycle(PoolName, fruit);
                 string tempKey = "Fruit_" + ID;
                 if (Dic_FruitPF.ContainsKey(tempKey))
                 {
@@ -439,8 +439,8 @@ namespace SydaTia.Game
         #region 改变商店小人和果汁车生成速度
         public void ChangeJuiceRoadSpeed()
         {
-            MoveSpeed = (135f + MainFactory.CurLevel * 2.4f) * TMonoSingleton<GameplayMgr>.S.GetABTest_Data_CoffeeSpeed();
-            LoadMove.Speed = (0.25f + MainFactory.CurLevel / 300f) * TMonoSingleton<GameplayMgr>.S.GetABTest_Data_CoffeeSpeed();
+            MoveSpeed = (135f + MainFactory.CurLevel * 2.4f) * GameplayMgr.S.GetABTest_Data_CoffeeSpeed();
+            LoadMove.Speed = (0.25f + MainFactory.CurLevel / 300f) * GameplayMgr.S.GetABTest_Data_CoffeeSpeed();
         }
         #endregion
 
@@ -454,8 +454,8 @@ namespace SydaTia.Game
             Glassid++;
             // The pool name is the factory glass prefix plus level, so each level has its own
             // glass prefab pool.
-            GlassTypeid = TMonoSingleton<GameCtrl>.S.FactoryGlass + CurLevel;
-            GameObject tempObj = TMonoSingleton<GameObjectPoolMgr>.S.Allocate(GlassTypeid);
+            GlassTypeid = GameCtrl.S.FactoryGlass + CurLevel;
+            GameObject tempObj = GameObjectPoolMgr.S.Allocate(GlassTypeid);
             if (tempObj == null)
             {
                 return;
@@ -479,7 +479,7 @@ namespace SydaTia.Game
             {
                 JuiceStream.gameObject.SetActive(true);
             }
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            if (GameCtrl.S.FactoryType == 1)
             {
                 string animStr = "";
                 animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
@@ -490,7 +490,7 @@ namespace SydaTia.Game
             // amount.
             for (int i = 0; i < TempCurLevel; i++)
             {
-                if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                if (GameCtrl.S.FactoryType == 0)
                 {
                     Glass.transform.GetChild(i).GetComponent<Image>().sprite = m_GlassLoader.FindSprite("GlassAndJuiceSpritesData",
                     "-" + MainFactory.DataIndex + "-" + CurLevel);
@@ -508,7 +508,7 @@ namespace SydaTia.Game
             {
                 for (int i = 0; i < TempCurLevel; i++)
                 {
-                    if (Glass != null && TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+                    if (Glass != null && GameCtrl.S.FactoryType == 0)
                     {
                         Glass.transform.GetChild(i).GetComponent<Image>().fillAmount = a;
                     }
@@ -535,7 +535,7 @@ namespace SydaTia.Game
                 lastJuiceTime = Time.time;
                 IsJuicing = false;
                 float RoadDis = 0;
-                if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == 1)
                 {
                     MainFactory.GetAnimString_value();
                     var Animstr = MainFactory.AnimString;
@@ -564,7 +564,7 @@ namespace SydaTia.Game
                     {
                         // Payout is the per-glass value times the number of cups. It is skipped
                         // while the machine is paused, for example during a level change.
-                        DataClassHandler<GameData>.data.AddCoin(MainFactory.EveryGlassValue() * TempCurLevel, TMonoSingleton<GameCtrl>.S.FactoryCoin, true);
+                        DataClassHandler<GameData>.data.AddCoin(MainFactory.EveryGlassValue() * TempCurLevel, GameCtrl.S.FactoryCoin, true);
                     }
                     if (MainFactory.ui_ShopMan != null)
                     {
@@ -581,7 +581,7 @@ namespace SydaTia.Game
                     {
                         Dic_GlassPF.Remove(key);
                     }
-                    TMonoSingleton<GameObjectPoolMgr>.S.Recycle(m_PoolName, Glass);
+                    GameObjectPoolMgr.S.Recycle(m_PoolName, Glass);
                 });
                 Data.GlassPF = GlassPF;
                 string key2 = m_PoolName + "_" + m_Glassid;
@@ -616,12 +616,12 @@ namespace SydaTia.Game
             // temppos is assigned but never read.
             float temppos2 = 0;
             float temppos = 0;
-            if (TMonoSingleton<GameCtrl>.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == 0)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
                 temppos = 112;
             }
-            else if (TMonoSingleton<GameCtrl>.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == 1)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
                 temppos = 67;

@@ -56,8 +56,8 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "UpGrade_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_WatchAD.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "UpGrade_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            img_BG.sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "UpGrade_BG_" + GameplayMgr.S.LanguageID);
+            btn_WatchAD.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "UpGrade_AD_" + GameplayMgr.S.LanguageID);
             btn_Back.onClick.AddListener(Back);
             // Listeners are added on every open, so a panel reopened without being destroyed would
             // stack handlers unless the panel is always closed.
@@ -67,9 +67,9 @@ namespace SydaTia.Game
 
         private void WatchAD()
         {
-            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            if (!AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                TSingleton<Qarth.FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
             AdDisplayer.Builder()
@@ -88,10 +88,10 @@ namespace SydaTia.Game
                     // The upgrade event is sent before closing, and the close leads to
                     // UnJuiceUpGrade in the hide handler, so listeners see both events for one
                     // successful ad.
-                    TSingleton<EventSystem>.S.Send(EventID.OnJuiceUpGrade, DataIndex);
-                    TMonoSingleton<UIMgr>.S.ClosePanel(this);
-                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
-                    TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("MediaBuy_JuicerUpgrade", "0");
+                    EventSystem.S.Send(EventID.OnJuiceUpGrade, DataIndex);
+                    UIMgr.S.ClosePanel(this);
+                    PlayInterVideo.S.RestartADTimeDown();
+                    DataAnalysisMgr.S.CustomEvent("MediaBuy_JuicerUpgrade", "0");
                 }
             }).SetRewardID("Reward0")
             .SetPlacementID(AdDefine.AD_UPGRADEJUICEBOXPANEL).Show("UpgradeJuiceBox:UpgradeJuiceBoxPanel");
@@ -110,7 +110,7 @@ namespace SydaTia.Game
             CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
             // Sent on every hide, including after a successful upgrade, with the same DataIndex as
             // the upgrade event.
-            TSingleton<EventSystem>.S.Send(EventID.UnJuiceUpGrade, DataIndex);
+            EventSystem.S.Send(EventID.UnJuiceUpGrade, DataIndex);
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -127,7 +127,7 @@ namespace SydaTia.Game
                 DataIndex = InModel = int.Parse(args[1].ToString());
             }
 
-            int factoryType = TMonoSingleton<GameCtrl>.S.FactoryType;
+            int factoryType = GameCtrl.S.FactoryType;
             // Assigned but not read in the shown code; the shown text comes from the language
             // table instead.
             Str = factoryType == 0 ? " Upgrade juicer to Stage {0}, produce {0} cups of juice at the same time!" : " Upgrade coffee machine to Stage {0}, produce {0} cups of coffee at the same time!";

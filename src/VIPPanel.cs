@@ -22,7 +22,7 @@ namespace SydaTia.Game
             base.OnUIInit();
             m_CloseBtn.onClick.AddListener(HideSelfWithAnim);
             m_BuyBtn.onClick.AddListener(BuyVIP);
-            img_Intrudction.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "VipPanel_Introduction_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            img_Intrudction.sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "VipPanel_Introduction_" + GameplayMgr.S.LanguageID);
 
         }
 
@@ -32,7 +32,7 @@ namespace SydaTia.Game
             OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
             // Clears the VIP red dot on the gaming panel; this assumes GamingPanel is already
             // loaded.
-            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnVIPIconRedPoint();
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnVIPIconRedPoint();
             m_BuyBtn.gameObject.SetActive(!GameData.data.isBuyVIP);
             m_Owned.gameObject.SetActive(GameData.data.isBuyVIP);
         }
@@ -57,7 +57,7 @@ namespace SydaTia.Game
                 return;
             }
 
-            TMonoSingleton<Qarth.PurchaseMgr>.S.DoPurchase(m_Data);
+            PurchaseMgr.S.DoPurchase(m_Data);
         }
     }
 }

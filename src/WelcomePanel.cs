@@ -29,15 +29,15 @@ namespace SydaTia.Game
             base.OnOpen();
 
             txt_Tips.text = TDLanguageTable.Get("WelcomPanel_Tips_1");
-            if (TMonoSingleton<GameplayMgr>.S.LanguageID == "zh")
+            if (GameplayMgr.S.LanguageID == "zh")
             {
                 txt_Tips.GetComponent<RectTransform>().localPosition = new Vector3(-106, -86, 0);
                 txt_Tips.GetComponent<RectTransform>().GetChild(0).localPosition = new Vector3(249, 3.2f, 0);
             }
 
-            img_BG.sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_BG_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_Get.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_Collect_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
-            btn_Doublei.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            img_BG.sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_BG_" + GameplayMgr.S.LanguageID);
+            btn_Get.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_Collect_" + GameplayMgr.S.LanguageID);
+            btn_Doublei.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_AD_" + GameplayMgr.S.LanguageID);
 
             OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
             btn_Doublei.onClick.AddListener(GetDouble);
@@ -48,15 +48,15 @@ namespace SydaTia.Game
         private void Get()
         {
             // The trailing false is only passed on the single payout; the doubled payout omits it.
-            TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, Value, false);
+            EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, Value, false);
             Back();
         }
 
        private void GetDouble()
         {
-            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            if (!AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                TSingleton<Qarth.FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
                 return;
             }
             AdDisplayer.Builder()
@@ -67,8 +67,8 @@ namespace SydaTia.Game
                     // Hides before sending the coins so the coin effect plays over the game rather
                     // than this panel.
                     Back();
-                    TSingleton<EventSystem>.S.Send(EventID.OnAddCoinsEffect, TMonoSingleton<GameCtrl>.S.FactoryCoin, Value * 2);
-                    TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                    EventSystem.S.Send(EventID.OnAddCoinsEffect, GameCtrl.S.FactoryCoin, Value * 2);
+                    PlayInterVideo.S.RestartADTimeDown();
                 }
             }).SetRewardID("Reward0")
             .SetPlacementID(AdDefine.AD_TAG_WELCOMPANEL).Show("WelcomePanel");
@@ -89,10 +89,10 @@ namespace SydaTia.Game
             CloseSelfPanel();
             //Open
             //VIP
-            if(UnityExtensions.InAppPurchase_Enable()&& TMonoSingleton<GameCtrl>.S.FactoryType==0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15 && !TMonoSingleton<GameplayMgr>.S.m_isShowVipPanel)
+            if(UnityExtensions.InAppPurchase_Enable()&& GameCtrl.S.FactoryType==0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15 && !GameplayMgr.S.m_isShowVipPanel)
             {
-                TMonoSingleton<GameplayMgr>.S.m_isShowVipPanel = true;
-                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.VIPPanel);
+                GameplayMgr.S.m_isShowVipPanel = true;
+                UIMgr.S.OpenTopPanel(UIID.VIPPanel);
             }
         }
 
@@ -105,7 +105,7 @@ namespace SydaTia.Game
             }
 
             // Example: 50 per second and 600 offline seconds gives 30000, or 60000 when doubled.
-            Value = TMonoSingleton<GameCtrl>.S.GetRewardPerSecond();
+            Value = GameCtrl.S.GetRewardPerSecond();
             Value *= Times;
             txt_Value.text = StringHelper.FormatBigMoney(Value);
         }

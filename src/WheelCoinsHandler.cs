@@ -10,7 +10,7 @@ namespace SydaTia.Game
         {
             // The amount comes from WheelMgr as a string and is converted to BigInteger. The
             // floating icon is shown with the reward.
-            GameExtensions.FloatImg(tdWheel.rewardType, parent, targetpos, new BigInteger(TMonoSingleton<WheelMgr>.S.GetRewardAmountStr(tdWheel.id)), true);
+            GameExtensions.FloatImg(tdWheel.rewardType, parent, targetpos, new BigInteger(WheelMgr.S.GetRewardAmountStr(tdWheel.id)), true);
         }
     }
 }

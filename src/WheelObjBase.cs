@@ -23,7 +23,7 @@ namespace SydaTia.Game
                 if (tdWheel.rewardType == 1)
                 {
                     // Example: amount 120 with 5 per second shows x600.
-                    m_TxtDes.text = string.Format("x{0}", StringHelper.FormatBigMoney(new BigInteger(tdWheel.amount) * TMonoSingleton<GameCtrl>.S.GetRewardPerSecond()));
+                    m_TxtDes.text = string.Format("x{0}", StringHelper.FormatBigMoney(new BigInteger(tdWheel.amount) * GameCtrl.S.GetRewardPerSecond()));
                 }
                 else
                 {

@@ -61,11 +61,11 @@ namespace SydaTia.Game
 
         private void OnEnable()
         {
-            TSingleton<EventSystem>.S.Register(EventID.OnCoinFresh, OnFreshCoins);
+            EventSystem.S.Register(EventID.OnCoinFresh, OnFreshCoins);
         }
         private void OnDisable()
         {
-            TSingleton<EventSystem>.S.UnRegister(EventID.OnCoinFresh, OnFreshCoins);
+            EventSystem.S.UnRegister(EventID.OnCoinFresh, OnFreshCoins);
         }
         protected override void OnUIInit()
         {
@@ -84,12 +84,12 @@ namespace SydaTia.Game
             AddDiamod.onClick.AddListener(() => {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.StorePanel);
+                    UIMgr.S.OpenTopPanel(UIID.StorePanel);
                 }
             });
 
             AddMedal.onClick.AddListener(() => {
-                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.SellPanel);
+                UIMgr.S.OpenTopPanel(UIID.SellPanel);
             });
         }
 
@@ -97,7 +97,7 @@ namespace SydaTia.Game
         {
             base.OnOpen();
 
-            m_ADSpinBtn.GetComponent<Image>().sprite = TMonoSingleton<GameplayMgr>.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WheelPanel_AD_" + TMonoSingleton<GameplayMgr>.S.LanguageID);
+            m_ADSpinBtn.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WheelPanel_AD_" + GameplayMgr.S.LanguageID);
             //VIP状态
             //判断时间
             if (GameData.data.isBuyVIP)
@@ -105,7 +105,7 @@ namespace SydaTia.Game
                 // The VIP free spin is offered when the last free spin was on another day; in that
                 // case the rest of the setup is skipped, so the light rotation and balances are
                 // not refreshed.
-                if (Convert.ToDateTime(TMonoSingleton<GameplayMgr>.S.LastTime).Date != DateTime.Now.Date)
+                if (Convert.ToDateTime(GameplayMgr.S.LastTime).Date != DateTime.Now.Date)
                 {
                     m_VIPFreeSpin.gameObject.SetActive(true);
                     m_Btns.gameObject.SetActive(false);
@@ -117,7 +117,7 @@ namespace SydaTia.Game
             UpdateADBtn(m_wheelData.lastSpinTimeString != "-1");
             m_LightImg.transform.DORotate(new Vector3(0, 0, 90), 6, RotateMode.Fast).SetLoops(-1, LoopType.Incremental);
             OnFreshCoins(0, null);
-            TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnWheelRedPoint();
+            UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnWheelRedPoint();
         }
 
         /// <summary>
@@ -127,19 +127,19 @@ namespace SydaTia.Game
         {
             // The gem spin costs 15; the balance string must parse as an int, so values above int
             // range throw.
-            if (int.Parse(GameData.data.GetCoin(TMonoSingleton<GameCtrl>.S.FactoryDiamond)) < 15)
+            if (int.Parse(GameData.data.GetCoin(GameCtrl.S.FactoryDiamond)) < 15)
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
-                    TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.StorePanel);
+                    UIMgr.S.OpenTopPanel(UIID.StorePanel);
                 }
                 return;
             }
 
             GameData.data.statisticsData.AddWheel_CostCoinsSpinCount();
 
-            GameData.data.CostCoin(15, TMonoSingleton<GameCtrl>.S.FactoryDiamond);
-            TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
+            GameData.data.CostCoin(15, GameCtrl.S.FactoryDiamond);
+            AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
             // flag false means this spin does not start the one-hour ad cooldown.
             CheckWheel(false);
 
@@ -158,7 +158,7 @@ namespace SydaTia.Game
         {
             // Stores today's date before spinning so reopening the panel will not offer the free
             // spin again today.
-            TMonoSingleton<GameplayMgr>.S.LastTime = DateTime.Now.ToString();
+            GameplayMgr.S.LastTime = DateTime.Now.ToString();
             CheckWheel(false);
             m_VIPFreeSpin.gameObject.SetActive(false);
             m_Btns.gameObject.SetActive(true);
@@ -181,9 +181,9 @@ namespace SydaTia.Game
         /// </summary>
         private void OnClickADSpin()
         {
-            TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
+            AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
             GameData.data.statisticsData.AddWheel_WatchADSpinCount();
-            if (TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
+            if (AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
                 AdDisplayer.Builder()
                     .SetOnAdShowResultCallback(OnAdFinishedEvent).SetRewardID("Reward0")
@@ -191,13 +191,13 @@ namespace SydaTia.Game
             }
             else
             {
-                TSingleton<Qarth.FloatMessage>.S.ShowMsg("Ads is Not Ready.");
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
             }
         }
         private void CheckWheel(bool flag = true)
         {
             Wheel(flag);
-            TMonoSingleton<Qarth.DataAnalysisMgr>.S.CustomEvent("ClickWheelStart");
+            DataAnalysisMgr.S.CustomEvent("ClickWheelStart");
         }
         /// <summary>
         /// 完成广告调用，刷新各种状态
@@ -207,7 +207,7 @@ namespace SydaTia.Game
             if (isShowSuccess && isRewardSuccess)
             {
                 CheckWheel();
-                TMonoSingleton<PlayInterVideo>.S.RestartADTimeDown();
+                PlayInterVideo.S.RestartADTimeDown();
             }
         }
         /// <summary>
@@ -234,10 +234,10 @@ namespace SydaTia.Game
         private void Wheel(bool flag = true)
         {
             EnableBtn(false);
-            TMonoSingleton<AudioMgr>.S.PlaySound("audio_spain");
+            AudioMgr.S.PlaySound("audio_spain");
             var angle = 360f / m_RewardCount;
             //随机得到的奖励ID
-            int rewardId = TMonoSingleton<WheelMgr>.S.GetRandomRewardId();
+            int rewardId = WheelMgr.S.GetRandomRewardId();
             // Six full turns, then back by the reward slot angle so slot rewardId ends at the top;
             // e.g. id 3 targets 2160 - 135 = 2025 degrees.
             m_BgTrans.DORotate(new Vector3(0, 0, 360f * 6 - rewardId * angle - m_Offect), 4.5f, RotateMode.FastBeyond360).OnComplete(() =>
@@ -245,7 +245,7 @@ namespace SydaTia.Game
                 GameData.data.AchievementData.AddAchievementCount(4);
                 //转盘Handler产物
                 var TDWheel = TDWheelTable.GetData(rewardId);
-                TSingleton<HandlerMgr>.S.GetHandlerByName(TDWheel.handlerName).handler(TDWheel, transform, GetTargetPos(TDWheel.rewardType));
+                HandlerMgr.S.GetHandlerByName(TDWheel.handlerName).handler(TDWheel, transform, GetTargetPos(TDWheel.rewardType));
 
                 // Only ad spins (flag true) start the cooldown, and only when none is already
                 // running.
@@ -303,9 +303,9 @@ namespace SydaTia.Game
         }
         private void OnFreshCoins(int key, params object[] param)
         {
-            Coins.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryCoin).Count));
-            Diamod.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryDiamond).Count));
-            Medal.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(TMonoSingleton<GameCtrl>.S.FactoryMedal).Count));
+            Coins.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryCoin).Count));
+            Diamod.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryDiamond).Count));
+            Medal.text = StringHelper.FormatBigMoney(new BigInteger(GameData.data.CoinData.GetAllTypeCoinData(GameCtrl.S.FactoryMedal).Count));
         }
 
         private void UpdateADBtn(bool istimedown)
