@@ -44,7 +44,7 @@ namespace SydaTia.Game
             {
                 // Runs from 1 back to 0, so the notice leaves toward StartPos after a one second
                 // delay.
-                ProcessFunction hidePF = new ProcessFunction(1, 1.0f, 0, 0.5f, (float a) =>
+                new ProcessFunction(1, 1.0f, 0, 0.5f, (float a) =>
                 {
                     var rect = GetComponent<RectTransform>();
                     rect.localPosition = Vector3.Lerp(StartPos, EndPos, a);

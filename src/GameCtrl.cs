@@ -210,7 +210,7 @@ namespace SydaTia.Game
             }
             CurShopManID = -1;
 
-            ProcessFunction p = new ProcessFunction(1f, CheckLeaveTime);
+            new ProcessFunction(1f, CheckLeaveTime);
         }
 
         /// <summary>
@@ -373,13 +373,11 @@ namespace SydaTia.Game
         /// </summary>
         public bool CheckJuiceMan(int index, int level)
         {
-            bool flag = false;
             if (FactoryList.Count < index)
             {
                 return false;
             }
-            flag = FactoryList[index - 1].CurLevel >= level;
-            return flag;
+            return FactoryList[index - 1].CurLevel >= level;
         }
         #region 上去告诉我的方法
         /// <summary>

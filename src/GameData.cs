@@ -239,28 +239,24 @@ namespace SydaTia.Game
         {
             // Stored with the current culture and local time, so reading it back needs the same
             // format to parse.
-            System.DateTime All = System.DateTime.Now;
-            lastPlayTimeString = All.ToString();
+            lastPlayTimeString = System.DateTime.Now.ToString();
             SetDataDirty();
         }
 
         public void SetLastCoffeeTime()
         {
-            System.DateTime All = System.DateTime.Now;
-            lastCoffeeTimeString = All.ToString();
+            lastCoffeeTimeString = System.DateTime.Now.ToString();
             SetDataDirty();
         }
         public void SetLastJuiceTime()
         {
-            System.DateTime All = System.DateTime.Now;
-            lastJuiceTimeString = All.ToString();
+            lastJuiceTimeString = System.DateTime.Now.ToString();
             SetDataDirty();
         }
 
         public string GetLastPlayTimeStr()
         {
-            string times = null;
-            times = this.lastPlayTimeString;
+            string times = this.lastPlayTimeString;
             if (string.IsNullOrEmpty(times))
             {
                 times = lastPlayTimeString = "0";

@@ -141,8 +141,6 @@ namespace SydaTia.Game
             // clicking is still checked again in UnlockFactory.
             BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
 
-            Color nameColor = Color.white;
-            Color iconColor = Color.white;
             Color descColor = Color.white;
             if (UnlockOBJ == null)
             {
@@ -299,8 +297,6 @@ namespace SydaTia.Game
                 return;
             BigInteger NowCoin = new BigInteger(DataClassHandler<GameData>.data.GetCoin(GameCtrl.S.FactoryCoin));
             Color normalColor = Color.white;
-            Color selectColor = Color.white;
-            Color noClickColor = Color.white;
             //金币转换颜色
             if (NowCoin < uiFactoryData.UpCost)
             {
@@ -739,7 +735,7 @@ namespace SydaTia.Game
 
             PlayMoneyEffect(UnlockOBJ.transform);
             EventSystem.S.Send(EventID.OnFreshMinValue);
-            ProcessFunction _executeFunc = new ProcessFunction(1f, () =>
+            new ProcessFunction(1f, () =>
             {
                 // && binds tighter than ||, so the rate-panel check applies only to station 12.
                 if (DataIndex == 5 || DataIndex == 9 || DataIndex == 12 && UnityExtensions.RatePanel_Enable())

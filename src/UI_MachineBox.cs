@@ -251,8 +251,7 @@ namespace SydaTia.Game
             }
             if (GetJuiceManInPos() || GameCtrl.S.FactoryType == 1)
             {
-                string animStr = "";
-                animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
+                string animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
                 if (GameCtrl.S.FactoryType == 1)
                 {
                     animStr = MainFactory.MashineName + CurLevel.ToString();
@@ -398,8 +397,7 @@ namespace SydaTia.Game
                     Dic_FruitPF.Remove(tempKey);
                 }
             });
-            FruitData tempData;
-            tempData = new FruitData();
+            FruitData tempData = new FruitData();
             tempData.FruitPF = FruitPF;
             tempData.Obj = fruit;
             tempData.PoolName = PoolName;
@@ -481,9 +479,7 @@ namespace SydaTia.Game
             }
             if (GameCtrl.S.FactoryType == 1)
             {
-                string animStr = "";
-                animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
-                animStr = MainFactory.MashineName + CurLevel.ToString();
+                string animStr = MainFactory.MashineName + CurLevel.ToString();
                 PlayAni(0, animStr, false);
             }
             // A level-N glass fills N cups at once; only the juice machine sets sprites and fill
@@ -613,20 +609,16 @@ namespace SydaTia.Game
             {
                 JuiceStream.gameObject.SetActive(false);
             }
-            // temppos is assigned but never read.
             float temppos2 = 0;
-            float temppos = 0;
             if (GameCtrl.S.FactoryType == 0)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
-                temppos = 112;
             }
             else if (GameCtrl.S.FactoryType == 1)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
-                temppos = 67;
             }
-            ProcessFunction ChangeBoxPF = new ProcessFunction(0, 0f, 1, 0.5f, (a) =>
+            new ProcessFunction(0, 0f, 1, 0.5f, (a) =>
             {
                 JuicBoxRoot.localPosition = Vector3.Lerp(new Vector3(temppos2, JuicBoxRoot.localPosition.y, 0),
                     new Vector3(725, JuicBoxRoot.localPosition.y, 0), a);
@@ -642,7 +634,7 @@ namespace SydaTia.Game
                 var animStr = MainFactory.GetAnimString();
                 // Names with an underscore suffix loop; plain level names play once.
                 PlayAni(0, animStr, animStr.Split('_').Length > 1);
-                ProcessFunction JuiceStartPF = new ProcessFunction(0, 1f, 0, 0.5f, (a) =>
+                new ProcessFunction(0, 1f, 0, 0.5f, (a) =>
                 {
                     // Runs from 1 to 0, so the lerp moves from -230 to the new level's x.
                     JuicBoxRoot.localPosition = Vector3.Lerp(new Vector3(MainFactory.JuiceBoxPosX[CurLevel - 1], JuicBoxRoot.localPosition.y, 0),

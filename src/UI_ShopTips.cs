@@ -237,14 +237,14 @@ namespace SydaTia.Game
 
             float time = 0.5f;
 
-            ProcessFunction ShowPF = new ProcessFunction(time, () => {
+            new ProcessFunction(time, () => {
                 // A negative X scale flips the sprite so the visitor faces the exit before walking
                 // back from E to S.
                 this.m_ShopMan.gameObject.GetComponent<RectTransform>().localScale = new Vector3(-1, 1, 1) * 0.83f;
                 PlayAni(0, "collect", false);
             });
 
-            ProcessFunction LeavePF = new ProcessFunction(time, 0, 1, 2, (a) =>
+            new ProcessFunction(time, 0, 1, 2, (a) =>
             {
                 this.m_Rect.localPosition = Vector3.Lerp(E, S, a);
             }, () =>

@@ -131,7 +131,7 @@ namespace SydaTia.Game
             }
             
 
-            ProcessFunction pf = new ProcessFunction(0, 0, 1, 0.5f, (a) =>
+            new ProcessFunction(0, 0, 1, 0.5f, (a) =>
             {
                 this.m_Rect.localPosition = Vector3.Lerp(S, E, a);
             }, () =>
