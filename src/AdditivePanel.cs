@@ -42,11 +42,11 @@ namespace SydaTia.Game
             btn_Back.onClick.AddListener(Back);
             int Count = 0;
             // Any other factory type leaves Count at 0, so the list is empty.
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 Count = DataClassHandler<GameData>.data.AddtiveData.GetAddtivePanelData().Count;
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 Count = DataClassHandler<GameData>.data.AddtiveCoffeeData.GetAddtiveCoffeePanelData().Count;
             }
@@ -60,7 +60,7 @@ namespace SydaTia.Game
                 bool unlocked = false;
                 bool unlock = false;
                 string Introduce = null;
-                if (GameCtrl.S.FactoryType == 0)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     // Table ids are 1-based, so row i uses id i + 1 in both the additive and
                     // factory tables.
@@ -71,7 +71,7 @@ namespace SydaTia.Game
                     unlock = info.unlock;
                     Introduce = TDLanguageTable.Get("FruitAddictiveDsc" + (i + 1));
                 }
-                else if (GameCtrl.S.FactoryType == 1)
+                else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     AddtiveCoffeeBaseData info = DataClassHandler<GameData>.data.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i + 1);
                     CoffeeFactoryData coffeedata = DataClassHandler<GameData>.data.CoffeeData.GetCoffeeFactoryData(i + 1);
@@ -93,11 +93,11 @@ namespace SydaTia.Game
                 item.BuyCost = new BigInteger(Cost);
 
                 string iconname = null;
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     iconname = "coffee00_";
                 }
-                else if (GameCtrl.S.FactoryType == 0)
+                else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     iconname = "e_";
                 }
@@ -127,7 +127,7 @@ namespace SydaTia.Game
             for (int i = Items.Count - 1; i >= 0; i--)
             {
                 int childrenCount = m_ChildRoot.childCount;
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     if (DataClassHandler<GameData>.data.AddtiveCoffeeData.GetAddtiveCoffeePanelData(i + 1).unlock)
                     {
@@ -138,7 +138,7 @@ namespace SydaTia.Game
                         Items[i].gameObject.transform.SetSiblingIndex(0);
                     }
                 }
-                else if (GameCtrl.S.FactoryType == 0)
+                else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     if (DataClassHandler<GameData>.data.AddtiveData.GetAddtivePanelData(i + 1).unlock)
                     {

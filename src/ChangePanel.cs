@@ -58,7 +58,7 @@ namespace SydaTia.Game
 
             // Starts one step ahead of the current factory: juice (0) moves to 1, and coffee (1)
             // moves to 3, which wraps with three icons.
-            ChangeNext(GameCtrl.S.FactoryType == 0 ? 1 : 2);
+            ChangeNext(GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE ? 1 : 2);
         }
 
         private void Back()

@@ -72,26 +72,26 @@ namespace SydaTia.Game
         /// </summary>
         public void InitCoinData()
         {
-            // Ids 1 and 2 are seeded; 2 is CURRENCY_MEDAL in Define, although the comment calls it
+            // The juice coins and medals are seeded, although the second comment calls the medals
             // diamonds.
-            if (!GetAllTypeCoinData().ContainsKey(1))//是否有金币类型
+            if (!GetAllTypeCoinData().ContainsKey(Define.CURRENCY_COIN))//是否有金币类型
             {
                 CoinBaseData item = new CoinBaseData
                 {
                     Count = "0",
-                    id = 1
+                    id = Define.CURRENCY_COIN
                 };
                 item.SetDirtyRecorder(m_Recorder);
                 GetAllTypeCoinData().Add(item.id, item);
                 AllTypeCoinDataList.Add(item);
             }
 
-            if (!GetAllTypeCoinData().ContainsKey(2))//是否有钻石类型
+            if (!GetAllTypeCoinData().ContainsKey(Define.CURRENCY_MEDAL))//是否有钻石类型
             {
                 CoinBaseData item1 = new CoinBaseData
                 {
                     Count = "0",
-                    id = 2
+                    id = Define.CURRENCY_MEDAL
                 };
                 item1.SetDirtyRecorder(m_Recorder);
                 GetAllTypeCoinData().Add(item1.id, item1);

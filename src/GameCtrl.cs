@@ -92,7 +92,7 @@ namespace SydaTia.Game
         {
             // InitDefine must run before InitFactory, which picks the juice or coffee list from
             // FactoryType. A fresh start is always the juice line.
-            InitDefine(0);
+            InitDefine(Define.FACTORY_TYPE_JUICE);
 
             IsRestore = false;
 
@@ -147,7 +147,7 @@ namespace SydaTia.Game
         {
             FactoryList.Clear();
             // Factory ids are 1-based. Any FactoryType other than 0 or 1 leaves the list empty.
-            if (FactoryType == 0)
+            if (FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 for (int i = 0; i < TDFruitsTable.count; i++)
                 {
@@ -155,7 +155,7 @@ namespace SydaTia.Game
                     FactoryList.Add(f);
                 }
             }
-            else if (FactoryType == 1)
+            else if (FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 for (int i = 0; i < TDCoffeeTable.count; i++)
                 {
@@ -197,16 +197,16 @@ namespace SydaTia.Game
             // its first yield, so FactoryType is already switched by the time the 1 s delayed
             // CheckLeaveTime reads the other line's stamp.
             UIMgr.S.OpenPanel(UIID.LoadingPanel);
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 DataClassHandler<GameData>.data.SetLastJuiceTime();
-                StartCoroutine(GameCtrl.S.ChangePush(1));
+                StartCoroutine(GameCtrl.S.ChangePush(Define.FACTORY_TYPE_COFFEE));
 
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 DataClassHandler<GameData>.data.SetLastCoffeeTime();
-                StartCoroutine(GameCtrl.S.ChangePush(0));
+                StartCoroutine(GameCtrl.S.ChangePush(Define.FACTORY_TYPE_JUICE));
             }
             CurShopManID = -1;
 
@@ -222,11 +222,11 @@ namespace SydaTia.Game
         public void CheckLeaveTime()
         {
             string LastTime = null;
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 LastTime = DataClassHandler<GameData>.data.lastJuiceTimeString;
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 LastTime = DataClassHandler<GameData>.data.lastCoffeeTimeString;
             }
@@ -250,11 +250,11 @@ namespace SydaTia.Game
                 }
             }
             // Restamps the line so the same absence is not paid twice.
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 DataClassHandler<GameData>.data.SetLastJuiceTime();
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 DataClassHandler<GameData>.data.SetLastCoffeeTime();
             }
@@ -265,20 +265,20 @@ namespace SydaTia.Game
             // Per-line ids: the juice line uses 1–4 and the coffee line 5–8. FactoryGlass is the
             // pool-name prefix.
             FactoryType = index;
-            if (FactoryType == 1)//咖啡定义
+            if (FactoryType == Define.FACTORY_TYPE_COFFEE)//咖啡定义
             {
-                FactoryCoin = 5;
-                FactoryDiamond = 7;
-                FactoryMedal = 6;
-                FactorySellCount = 8;
+                FactoryCoin = Define.CURRENCY_COIN_Coffee;
+                FactoryDiamond = Define.CURRENCY_DIAMOND_Coffee;
+                FactoryMedal = Define.CURRENCY_MEDAL_Coffee;
+                FactorySellCount = Define.CURRENCY_SellCount_Coffee;
                 FactoryGlass = "GlassAndCoffee_";
             }
-            else if (FactoryType == 0)//果汁定义
+            else if (FactoryType == Define.FACTORY_TYPE_JUICE)//果汁定义
             {
-                FactoryCoin = 1;
-                FactoryDiamond = 3;
-                FactoryMedal = 2;
-                FactorySellCount = 4;
+                FactoryCoin = Define.CURRENCY_COIN;
+                FactoryDiamond = Define.CURRENCY_DIAMOND;
+                FactoryMedal = Define.CURRENCY_MEDAL;
+                FactorySellCount = Define.CURRENCY_SellCount;
                 FactoryGlass = "GlassAndJuice_";
             }
         }
@@ -303,7 +303,7 @@ namespace SydaTia.Game
             InitDefine(index);
             EventSystem.S.Send(EventID.LoadingPanelDur, "ClearFactory", 0.1f);
             yield return 0;
-            if (index == 0)
+            if (index == Define.FACTORY_TYPE_JUICE)
             {
                 float every = 0.8f / TDFruitsTable.count;
                 for (int i = 0; i < TDFruitsTable.count; i++)
@@ -315,7 +315,7 @@ namespace SydaTia.Game
                 }
 
             }
-            else if (index == 1)
+            else if (index == Define.FACTORY_TYPE_COFFEE)
             {
                 float every = 0.8f / TDCoffeeTable.count;
                 for (int i = 0; i < TDCoffeeTable.count; i++)
@@ -522,11 +522,11 @@ namespace SydaTia.Game
 
         public void RestData()
         {
-            if (GameCtrl.S.FactoryType == 1)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 DataClassHandler<GameData>.data.CoffeeData.ResetCoffeeData();
             }
-            else if (GameCtrl.S.FactoryType == 0)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 DataClassHandler<GameData>.data.FruitData.ResetFruitsData();
             }
@@ -632,11 +632,11 @@ namespace SydaTia.Game
         /// The level row is levelCount of this factory × (index − 1) + CurLevel. For example,
         /// levelCount 50, index 3, level 7 gives row 107.
         /// </summary>
-        public UIFactoryData GetUIData(int index, int CurLevel, int FactoryType = 0)
+        public UIFactoryData GetUIData(int index, int CurLevel, int FactoryType = Define.FACTORY_TYPE_JUICE)
         {
             UIFactoryData data = new UIFactoryData();
 
-            if (FactoryType == 0)
+            if (FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 int tol = TDFruitsTable.dataList[(index - 1)].levelCount * (index - 1) + CurLevel;
                 TDFruitsLevel fruitlevel = TDFruitsLevelTable.GetData(tol);
@@ -646,7 +646,7 @@ namespace SydaTia.Game
                 data.Interval = fruitlevel.interval / 1000;
                 data.UpCost = new BigInteger(fruitlevel.upCost);
             }
-            else if (FactoryType == 1)
+            else if (FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 int tol = TDCoffeeTable.dataList[(index - 1)].levelCount * (index - 1) + CurLevel;
                 TDCoffeeLevel coffeelevel = TDCoffeeLevelTable.GetData(tol);

@@ -89,7 +89,7 @@ namespace SydaTia.Game
         {
             TDWheel data = TDWheelTable.GetData(id);
             BigInteger amount = new BigInteger(data.amount);
-            if (data.rewardType == 1)
+            if (data.rewardType == Define.CURRENCY_COIN)
             {
                 amount = amount * GameCtrl.S.GetRewardPerSecond();
             }

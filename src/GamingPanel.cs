@@ -126,8 +126,8 @@ namespace SydaTia.Game
 
 			// The VIP icon appears once factory 3 of the current factory type reaches level 15.
 			// FactoryType 0 reads fruit data and 1 reads coffee data.
-			if( (GameCtrl.S.FactoryType == 0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15)
-				|| (GameCtrl.S.FactoryType == 1 && GameData.data.CoffeeData.GetCoffeeFactoryData(3).lv >= 15))
+			if( (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15)
+				|| (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE && GameData.data.CoffeeData.GetCoffeeFactoryData(3).lv >= 15))
 			{
 				TitleIconBtnList[0].gameObject.SetActive(true);
 			}
@@ -394,8 +394,8 @@ namespace SydaTia.Game
 			{
 				FactoryList [i].uiFactoryData = GameCtrl.S.GetUIData (FactoryList[i].DataIndex,FactoryList[i].CurLevel,GameCtrl.S.FactoryType);
 
-				if( (GameCtrl.S.FactoryType == 0 && !GameData.data.FruitData.GetFruitsFactoryData(i+1).unlock)
-					|| (GameCtrl.S.FactoryType == 1 && !GameData.data.CoffeeData.GetCoffeeFactoryData(i+1).unlock))
+				if( (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE && !GameData.data.FruitData.GetFruitsFactoryData(i+1).unlock)
+					|| (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE && !GameData.data.CoffeeData.GetCoffeeFactoryData(i+1).unlock))
 				{
 					FactoryList [i].CheckCoinUnlock();
 				}
@@ -406,7 +406,7 @@ namespace SydaTia.Game
 			}
 
 			//金币到了就提示解锁果汁坊
-			if(GameCtrl.S.FactoryType == 0 && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && GameCtrl.S.UnlockJuiceBox == null)
+			if(GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE && !GameData.data.Tips_UnlockNewJuiceBox && GameData.data.Tips_AddLevelUp  && GameCtrl.S.UnlockJuiceBox == null)
 			{
 				if(GameData.data.FruitData.GetFruitsFactoryData(2).unlock)
 				{
@@ -538,7 +538,7 @@ namespace SydaTia.Game
 				// The sell guide is for fruit factories only, and it waits until the welcome panel
 				// is gone.
 				if (Cur >= Target && panel == null
-					&& GameCtrl.S.FactoryType == 0) {
+					&& GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE) {
 					SetEvent (delegate {
 						if(!GameData.data.Tips_SellPanel && Cur >= Target && panel == null)
 						{

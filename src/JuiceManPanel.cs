@@ -145,13 +145,13 @@ namespace SydaTia.Game
             // juice, 1 coffee.
             Spine_Man = Man.transform.GetChild(GameCtrl.S.FactoryType).GetComponent<Spine.Unity.SkeletonGraphic>();
             Spine_Man.transform.gameObject.SetActive(true);
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 // The skin is the table's juiceManID followed by the next level, e.g. id "a" at
                 // level 2 gives skin "a2".
                 Spine_Man.initialSkinName = TDFruitsTable.GetData(m_JuiceMan.Index).juiceManID + m_JuiceMan.NextLevel.ToString();
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 Spine_Man.initialSkinName = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceManID + m_JuiceMan.NextLevel.ToString();
             }
@@ -176,7 +176,7 @@ namespace SydaTia.Game
             });//返回按钮
             DataAnalysisMgr.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 5));
 
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 Text_Profit.text = TDLanguageTable.Get("Profit_x") + TDJuiceManTable.GetData(m_JuiceMan.NextLevel).revenueRate;
                 Text_Intrduction.text = TDLanguageTable.Get("JuiceManEmploy" + m_JuiceMan.NextLevel);
@@ -191,7 +191,7 @@ namespace SydaTia.Game
                 // must match it.
                 m_levelImg.sprite = GameExtensions.FindSprite(m_resloader, "_JuiceManPanelSpritesData", string.Format("jucieman_levelstar{0}", m_JuiceMan.NextLevel));
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 Text_Profit.text = TDLanguageTable.Get("Profit_x") + TDCoffeeManTable.GetData(m_JuiceMan.NextLevel).revenueRate;
                 Text_Intrduction.text = TDLanguageTable.Get("CoffeeManEmploy" + m_JuiceMan.NextLevel);
@@ -250,11 +250,11 @@ namespace SydaTia.Game
                 // "a;b;5000" gives 5000. Other levels keep the Cost already set on the worker.
                 if (m_JuiceMan.NextLevel == 2)
                 {
-                    if (GameCtrl.S.FactoryType == 0)
+                    if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                     {
                         cost = TDFruitsTable.GetData(m_JuiceMan.Index).juiceMan2UnlockRequirementB.Split(';')[2];
                     }
-                    else if (GameCtrl.S.FactoryType == 1)
+                    else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                     {
                         cost = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceMan2UnlockRequirementB.Split(';')[2];
                     }
@@ -262,11 +262,11 @@ namespace SydaTia.Game
                 }
                 else if (m_JuiceMan.NextLevel == 3)
                 {
-                    if (GameCtrl.S.FactoryType == 0)
+                    if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                     {
                         cost = TDFruitsTable.GetData(m_JuiceMan.Index).juiceMan3UnlockRequirementB.Split(';')[2];
                     }
-                    else if (GameCtrl.S.FactoryType == 1)
+                    else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                     {
                         cost = TDCoffeeTable.GetData(m_JuiceMan.Index).juiceMan3UnlockRequirementB.Split(';')[2];
                     }
@@ -317,11 +317,11 @@ namespace SydaTia.Game
             {
                 case 1:
                     {
-                        if (GameCtrl.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name1;
                         }
-                        else if (GameCtrl.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name1;
                         }
@@ -329,11 +329,11 @@ namespace SydaTia.Game
                     return name;
                 case 2:
                     {
-                        if (GameCtrl.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name2;
                         }
-                        else if (GameCtrl.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name2;
                         }
@@ -341,11 +341,11 @@ namespace SydaTia.Game
                     return name;
                 case 3:
                     {
-                        if (GameCtrl.S.FactoryType == 1)
+                        if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                         {
                             name = TDCoffeemanNameTable.GetData(m_JuiceMan.Index).name3;
                         }
-                        else if (GameCtrl.S.FactoryType == 0)
+                        else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                         {
                             name = TDJuicemanNameTable.GetData(m_JuiceMan.Index).name3;
                         }

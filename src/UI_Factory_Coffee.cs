@@ -21,7 +21,7 @@ namespace SydaTia.Game
         public UI_Factory_Coffee(int index, bool flag = false)
         {
             DataIndex = index;       // TD表的Index
-            FactoryType = 1;
+            FactoryType = Define.FACTORY_TYPE_COFFEE;
 
             //监听果汁机升级
             EventSystem.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);

@@ -27,7 +27,7 @@ namespace SydaTia.Game
         public UI_Factory_Juice(int index, bool flag = false)
         {
             DataIndex = index;
-            FactoryType = 0;
+            FactoryType = Define.FACTORY_TYPE_JUICE;
             EventSystem.S.Register(EventID.OnJuiceUpGrade, OnJuiceUpGrade);
             EventSystem.S.Register(EventID.UnJuiceUpGrade, UnJuiceUpGrade);
 
@@ -207,9 +207,9 @@ namespace SydaTia.Game
             checkShopValue = 0;
             if (CurLevel > 0)
             {
-                // This reads coin type 2 directly, where the other income methods use
+                // This reads the juice medals directly, where the other income methods use
                 // GameCtrl.FactoryMedal.
-                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(2)) / 2;
+                BigInteger addAwardValue = 10 + new BigInteger(DataClassHandler<GameData>.data.GetCoin(Define.CURRENCY_MEDAL)) / 2;
 
                 BigInteger addvalueX = addvalue * addAwardValue;
                 BigInteger playerValue = 1;
@@ -468,7 +468,7 @@ namespace SydaTia.Game
                 return;
             }
             AudioMgr.S.PlaySound("s_LeveUp_01");
-            DataClassHandler<GameData>.data.CostCoin(uiFactoryData.UpCost, 1);
+            DataClassHandler<GameData>.data.CostCoin(uiFactoryData.UpCost, Define.CURRENCY_COIN);
             CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级
             uiFactoryData = GameCtrl.S.GetUIData(DataIndex, CurLevel);
             // This local hides the field, so the value read here does not update the station's
@@ -719,7 +719,7 @@ namespace SydaTia.Game
             AudioMgr.S.PlaySound("s_UnlockJuiceBox");
             PlayHOHOEffect(0);
             DataClassHandler<GameData>.data.AchievementData.AddAchievementCount(3);
-            DataClassHandler<GameData>.data.CostCoin(UnlockCost, 1);
+            DataClassHandler<GameData>.data.CostCoin(UnlockCost, Define.CURRENCY_COIN);
             DataClassHandler<GameData>.data.FruitData.UnlockFactory(DataIndex);
             // Unlocking also grants level 1, so the income checks stop returning 0.
             CurLevel = DataClassHandler<GameData>.data.FruitData.AddFactoryLv(DataIndex); //加等级

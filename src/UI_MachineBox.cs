@@ -82,7 +82,7 @@ namespace SydaTia.Game
             //创建机器
             if (m_Root == null)
             {
-                if (MainFactory.FactoryType == 0)
+                if (MainFactory.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     m_Root = "JuiceBox_Clone".LoadRes();
                     m_Root.transform.GetChild(0).GetChild(0).transform.localScale = Vector3.one * 0.83f;
@@ -93,7 +93,7 @@ namespace SydaTia.Game
                     m_RectTransform.transform.localRotation = Quaternion.Euler(Vector3.zero);
                     m_RectTransform.transform.localScale = Vector3.one * 0.83f;
                 }
-                else if (MainFactory.FactoryType == 1)
+                else if (MainFactory.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     m_Root = "CoffeeBox_Clone".LoadRes();
                     m_ScaleRoot = m_Root.transform.GetChild(0).GetComponent<RectTransform>();
@@ -126,7 +126,7 @@ namespace SydaTia.Game
                 {
                     CurLevel = 2;
                 }
-                if (MainFactory.FactoryType == 0)
+                if (MainFactory.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     // WaterRoot and JuiceStream are only created for the juice machine, so this
                     // branch must stay limited to FactoryType 0.
@@ -161,7 +161,7 @@ namespace SydaTia.Game
             string str = MainFactory.SpineSkinID;
             m_JuiceBox.initialSkinName = MainFactory.SpineSkinID;
             m_JuiceBox.Initialize(true);
-            if (MainFactory.FactoryType == 0)
+            if (MainFactory.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 // UpdateFruit stays idle while this is 0, so only the juice machine spawns fruit.
                 lastFruitTime = Time.time;
@@ -186,7 +186,7 @@ namespace SydaTia.Game
                 LoadMove.Speed = 0.25f + MainFactory.CurLevel / 300f;
                 LoadMove.transform.GetComponent<Image>().sprite = m_RoadLoader.FindSprite("RoadAtlasSpritesData", $"JuiceRoad_{MainFactory.DataIndex}");
             }
-            else if (MainFactory.FactoryType == 1)
+            else if (MainFactory.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 LoadMove = m_Root.transform.GetChild(1).GetComponent<uvmove>();
                 LoadMove.Speed = 0.25f + MainFactory.CurLevel / 300f;
@@ -249,10 +249,10 @@ namespace SydaTia.Game
                 ScalePF.StopUpdatef();
                 ScalePF = null;
             }
-            if (GetJuiceManInPos() || GameCtrl.S.FactoryType == 1)
+            if (GetJuiceManInPos() || GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 string animStr = MainFactory.MashineName + MainFactory.GetAnimLevel().ToString();
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     animStr = MainFactory.MashineName + CurLevel.ToString();
                 }
@@ -265,7 +265,7 @@ namespace SydaTia.Game
                 // only the latest tap's idle plays.
                 AnimPF = new ProcessFunction(1, delegate ()
                 {
-                    if (GetJuiceManInPos() || GameCtrl.S.FactoryType == 1)
+                    if (GetJuiceManInPos() || GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                     {
                         PlayAni(0, MainFactory.MashineName + MainFactory.GetAnimLevel().ToString() + "_jz", false);
                     }
@@ -298,7 +298,7 @@ namespace SydaTia.Game
             PlayAni(0, MainFactory.MashineName + "1_jz", false);
             m_JuiceBox.Initialize(true);
             PlayAni(0, MainFactory.MashineName + "1_jz", false);
-            if (MainFactory.FactoryType == 0)
+            if (MainFactory.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 JuiceStream.gameObject.SetActive(false);
                 JuiceStream = WaterRoot.transform.GetChild(CurLevel - 1).gameObject;
@@ -410,7 +410,7 @@ namespace SydaTia.Game
         {
             CurLevel = 1;
             PlayAni(0, MainFactory.MashineName + "1_jz", false);
-            if (MainFactory.FactoryType == 0)
+            if (MainFactory.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 // Hides every juice stream and restarts from the level-1 stream.
                 for (int i = 0; i < WaterRoot.transform.childCount; i++)
@@ -477,7 +477,7 @@ namespace SydaTia.Game
             {
                 JuiceStream.gameObject.SetActive(true);
             }
-            if (GameCtrl.S.FactoryType == 1)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 string animStr = MainFactory.MashineName + CurLevel.ToString();
                 PlayAni(0, animStr, false);
@@ -486,7 +486,7 @@ namespace SydaTia.Game
             // amount.
             for (int i = 0; i < TempCurLevel; i++)
             {
-                if (GameCtrl.S.FactoryType == 0)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     Glass.transform.GetChild(i).GetComponent<Image>().sprite = m_GlassLoader.FindSprite("GlassAndJuiceSpritesData",
                     "-" + MainFactory.DataIndex + "-" + CurLevel);
@@ -504,7 +504,7 @@ namespace SydaTia.Game
             {
                 for (int i = 0; i < TempCurLevel; i++)
                 {
-                    if (Glass != null && GameCtrl.S.FactoryType == 0)
+                    if (Glass != null && GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                     {
                         Glass.transform.GetChild(i).GetComponent<Image>().fillAmount = a;
                     }
@@ -531,7 +531,7 @@ namespace SydaTia.Game
                 lastJuiceTime = Time.time;
                 IsJuicing = false;
                 float RoadDis = 0;
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     MainFactory.GetAnimString_value();
                     var Animstr = MainFactory.AnimString;
@@ -610,11 +610,11 @@ namespace SydaTia.Game
                 JuiceStream.gameObject.SetActive(false);
             }
             float temppos2 = 0;
-            if (GameCtrl.S.FactoryType == 0)
+            if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
             }
-            else if (GameCtrl.S.FactoryType == 1)
+            else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 temppos2 = MainFactory.JuiceBoxPosX[CurLevel - 1];
             }

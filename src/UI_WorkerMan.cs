@@ -68,7 +68,7 @@ namespace SydaTia.Game
             this.m_WorkerMan.gameObject.SetActive(true);
             // Type 1 is coffee and type 0 is juice. Each sets its own walk positions and loads its
             // saved level; any other type keeps the previous values.
-            if(data.FactoryType == 1)
+            if(data.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 S = new Vector3(521, -45f, 0f);
                 OldLeave = new Vector3(-486, -45f, 0f);
@@ -80,7 +80,7 @@ namespace SydaTia.Game
                 this.NextLevel = CoffeeData.lv + 1;
                 this.Showcount = CoffeeData.showcount;
             }
-            else if (data.FactoryType == 0)
+            else if (data.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 S = new Vector3(521, -45f, 0f);
                 OldLeave = new Vector3(-486, -45f, 0f);
@@ -171,11 +171,11 @@ namespace SydaTia.Game
             this.ResetPos();
 
             // Also resets the saved level, so the next offer starts again from level 1.
-            if (Factory.FactoryType == 0)
+            if (Factory.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 GameData.data.JuiceManData.GetJuiceManData(Index).ResetLevel();
             }
-            else if (Factory.FactoryType == 1)
+            else if (Factory.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 GameData.data.CoffeeManData.GetCoffeeManData(Index).ResetLevel();
             }
@@ -190,11 +190,11 @@ namespace SydaTia.Game
         }
         private void InitAnimName()
         {
-            if (Factory.FactoryType == 0)
+            if (Factory.FactoryType == Define.FACTORY_TYPE_JUICE)
             {
                 this.InitName = TDFruitsTable.GetData(Index).juiceManID + this.NextLevel.ToString();
             }
-            else if (Factory.FactoryType == 1)
+            else if (Factory.FactoryType == Define.FACTORY_TYPE_COFFEE)
             {
                 this.InitName = TDCoffeeTable.GetData(Index).juiceManID + this.NextLevel.ToString();
             }
@@ -271,11 +271,11 @@ namespace SydaTia.Game
             {
                 // These branches use GameCtrl.S.FactoryType rather than this factory's type, so
                 // they assume the two match.
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     CurLevel = GameData.data.CoffeeManData.AddCoffeeManLevel(Index);
                 }
-                else if (GameCtrl.S.FactoryType == 0)
+                else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     CurLevel = GameData.data.JuiceManData.AddJuiceManLevel(Index);
                 }
@@ -288,11 +288,11 @@ namespace SydaTia.Game
 
 
                 string mm = null;
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     mm = "PersonCoffeeMan";
                 }
-                else if (GameCtrl.S.FactoryType == 0)
+                else if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_JUICE)
                 {
                     mm = "PersonJuiceMan";
                 }
@@ -319,7 +319,7 @@ namespace SydaTia.Game
 
                 // Coffee machines play an animation named after the new worker level; juice
                 // machines keep the factory's own animation string.
-                if (GameCtrl.S.FactoryType == 1)
+                if (GameCtrl.S.FactoryType == Define.FACTORY_TYPE_COFFEE)
                 {
                     mashine = (Factory.MashineName + CurLevel);
                 }

@@ -130,9 +130,9 @@ namespace SydaTia.Game
             int factoryType = GameCtrl.S.FactoryType;
             // Assigned but not read in the shown code; the shown text comes from the language
             // table instead.
-            Str = factoryType == 0 ? " Upgrade juicer to Stage {0}, produce {0} cups of juice at the same time!" : " Upgrade coffee machine to Stage {0}, produce {0} cups of coffee at the same time!";
-            juice.SetActive(factoryType == 0);
-            coffee.SetActive(factoryType == 1);
+            Str = factoryType == Define.FACTORY_TYPE_JUICE ? " Upgrade juicer to Stage {0}, produce {0} cups of juice at the same time!" : " Upgrade coffee machine to Stage {0}, produce {0} cups of coffee at the same time!";
+            juice.SetActive(factoryType == Define.FACTORY_TYPE_JUICE);
+            coffee.SetActive(factoryType == Define.FACTORY_TYPE_COFFEE);
             if (btn_CostCoin != null)
             {
                 btn_CostCoin.gameObject.SetActive(false);
@@ -142,7 +142,7 @@ namespace SydaTia.Game
             // hidden.
             btn_WatchAD.transform.localPosition = new Vector3(0, btn_WatchAD.transform.localPosition.y, btn_WatchAD.transform.localPosition.z);
 
-            if (factoryType == 0)
+            if (factoryType == Define.FACTORY_TYPE_JUICE)
             {
                 // The stage number shown is one above the current stage, e.g. index 2 shows Stage
                 // 3.

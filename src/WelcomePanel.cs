@@ -89,7 +89,7 @@ namespace SydaTia.Game
             CloseSelfPanel();
             //Open
             //VIP
-            if(UnityExtensions.InAppPurchase_Enable()&& GameCtrl.S.FactoryType==0 && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15 && !GameplayMgr.S.m_isShowVipPanel)
+            if(UnityExtensions.InAppPurchase_Enable()&& GameCtrl.S.FactoryType==Define.FACTORY_TYPE_JUICE && GameData.data.FruitData.GetFruitsFactoryData(3).lv >= 15 && !GameplayMgr.S.m_isShowVipPanel)
             {
                 GameplayMgr.S.m_isShowVipPanel = true;
                 UIMgr.S.OpenTopPanel(UIID.VIPPanel);

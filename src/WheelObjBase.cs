@@ -20,7 +20,7 @@ namespace SydaTia.Game
             // amount throws.
             if (float.Parse(tdWheel.amount) > 0)
             {
-                if (tdWheel.rewardType == 1)
+                if (tdWheel.rewardType == Define.CURRENCY_COIN)
                 {
                     // Example: amount 120 with 5 per second shows x600.
                     m_TxtDes.text = string.Format("x{0}", StringHelper.FormatBigMoney(new BigInteger(tdWheel.amount) * GameCtrl.S.GetRewardPerSecond()));

@@ -127,7 +127,7 @@ namespace SydaTia.Game
         {
             // The gem spin costs 15; the balance string must parse as an int, so values above int
             // range throw.
-            if (int.Parse(GameData.data.GetCoin(GameCtrl.S.FactoryDiamond)) < 15)
+            if (int.Parse(GameData.data.GetCoin(GameCtrl.S.FactoryDiamond)) < Define.WHEEL_COSTDIAMOND)
             {
                 if (UnityExtensions.InAppPurchase_Enable())
                 {
@@ -138,7 +138,7 @@ namespace SydaTia.Game
 
             GameData.data.statisticsData.AddWheel_CostCoinsSpinCount();
 
-            GameData.data.CostCoin(15, GameCtrl.S.FactoryDiamond);
+            GameData.data.CostCoin(Define.WHEEL_COSTDIAMOND, GameCtrl.S.FactoryDiamond);
             AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
             // flag false means this spin does not start the one-hour ad cooldown.
             CheckWheel(false);
