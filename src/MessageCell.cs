@@ -15,11 +15,11 @@ namespace SydaTia.Game
         protected System.Action m_CallBack;
         protected bool m_IsForceShowImg = false;
         public System.Action appendCallBack;
-        public MessageCell(string  msg,string imgName = "",System.Action callBall = null)
+        public MessageCell(string  msg,string imgName = "",System.Action callBack = null)
         {
             m_lable = msg;
             m_ImgName = imgName;
-            m_CallBack = callBall;
+            m_CallBack = callBack;
         }
 
         /// <summary>
@@ -139,9 +139,9 @@ namespace SydaTia.Game
         /// <summary>
         /// 设置是否强制显示一下图片
         /// </summary>
-        public MessageCell SetForceShowImg( bool isForeceShow)
+        public MessageCell SetForceShowImg( bool isForceShow)
         {
-            m_IsForceShowImg = isForeceShow;
+            m_IsForceShowImg = isForceShow;
             return this;
         }
 

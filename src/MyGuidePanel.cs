@@ -45,7 +45,7 @@ namespace SydaTia.Game
             {
                 m_TargetRect = args[0] as RectTransform;
                 m_CircleShaderControl.Init(m_TargetRect);
-                LocadGuideHand();
+                LoadGuideHand();
                 TDGuideWords data = TDGuideWordsTable.GetData((int)args[1]);
                 // Snaps to the target in world space first, then adds the table offset in local
                 // space, so wordspos is relative to the target.
@@ -60,12 +60,12 @@ namespace SydaTia.Game
         protected override void OnClose()
         {
 			base.OnClose();
-            // Stops the looping scale tween from LocadGuideHand, which would otherwise keep
+            // Stops the looping scale tween from LoadGuideHand, which would otherwise keep
             // running on the reused hand.
             m_CircleShaderControl.EndGuide();
             m_GuideHandBg.DOKill();
         }            
-        void LocadGuideHand()
+        void LoadGuideHand()
         {
             m_GuideHandBg.gameObject.SetActive(true);
             m_GuideHandBg.transform.position = m_TargetRect.transform.position;
