@@ -130,7 +130,7 @@ namespace SydaTia.Game
                 TDSelfAchievement data = TDSelfAchievementTable.GetData(id);
                 // The handler named in the table pays out the reward of the stage being collected,
                 // before the stage advances; a name with no registered handler fails here.
-                AchievementHandlerMgr.S.GetHandlerByName(data.handlerName).handler(data, new object[] { id });
+                AchievementHandlerMgr.S.GetHandlerByName(data.handlerName).handler(data, id);
                 Dic_AchData[id].Collect();
                 SetDataDirty();
             }

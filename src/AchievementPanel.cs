@@ -35,7 +35,7 @@ namespace SydaTia.Game
             base.OnOpen();
             img_BG.sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "Achievement_BG_" + GameplayMgr.S.LanguageID);
             btn_Back.onClick.AddListener(OnClickClose);
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             EventSystem.S.Register(EventID.OnAddAchievement, OnAddAchievement);
             AchDataList = new List<AchData>();
             CollectedAchDataList = new List<AchData>();
@@ -97,7 +97,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
             // Refreshes the red dot on the gaming panel so collecting here clears it after close.
             UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().CheckAchievementRedPoint();
             // Unregistered here so a hidden panel stops reacting to achievement events.

@@ -35,7 +35,7 @@ namespace SydaTia.Game
             // Scrolling stays off until the open animation finishes; OnPanelShowComplete turns it
             // back on.
             m_scrollrect.vertical = false;
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             EventSystem.S.Register(EventID.OnAdditiveFresh, OnAdditiveFresh);
             Items = new List<UI_AdditiveItem>();
             m_Loader = ResLoader.Allocate("AdditiveIcon");
@@ -195,7 +195,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
             EventSystem.S.UnRegister(EventID.OnAdditiveFresh, OnAdditiveFresh);
         }
 

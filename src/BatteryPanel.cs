@@ -47,7 +47,7 @@ namespace SydaTia.Game
             txt_Tips2.text = TDLanguageTable.Get("BatteryPanel_Tips_2");
             img_BG.sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "BatteryPanel_BG_" + GameplayMgr.S.LanguageID);
             btn_ADS.GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "BatteryPanel_AD_" + GameplayMgr.S.LanguageID);
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             btn_Back.onClick.AddListener(Back);
             btn_ADS.onClick.AddListener(ADS);
             btn_Coin.onClick.AddListener(CostCoin);
@@ -150,7 +150,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
         }
 
         protected override void OnPanelOpen(params object[] args)

@@ -52,7 +52,7 @@ namespace SydaTia.Game
             base.OnOpen();
             img_BG.GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "ChangePanel_BG_" + GameplayMgr.S.LanguageID);
             btn_Goto.GetComponent<Image>().sprite = GameExtensions.FindSprite(GameplayMgr.S.m_LanguageLoader, "LanguagePanelSpritesData", "ChangePanel_Go_" + GameplayMgr.S.LanguageID);
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             if (m_UnlockText == null)
                 m_UnlockText = UnlockOnj.transform.GetChild(1).GetComponent<Text>();
 
@@ -64,7 +64,7 @@ namespace SydaTia.Game
         private void Back()
         {
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
         }
 
         public void GotoTarget()

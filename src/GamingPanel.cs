@@ -176,7 +176,7 @@ namespace SydaTia.Game
 			{
 				// The loop stops at Count - 1, so the last bottom button (the battery) never gets
 				// a red-point checker.
-				BelowButtonList [i].transform.GetChild (1).GetComponent<RedPoint> ().StartChecker<int> (i, 3);
+				BelowButtonList [i].transform.GetChild (1).GetComponent<RedPoint> ().StartChecker (i, 3);
 			}
 
 

@@ -51,9 +51,9 @@ namespace SydaTia.Game
             base.OnUIInit();
             // While open, coin changes can re-colour the cost button. OnClose unregisters this
             // handler.
-            EventSystem.S.Register<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+            EventSystem.S.Register(EventID.OnFreshJuiceManPanel, CheckCoin);
             // The mask opens with the panel and is closed again in OnPanelHideComplete.
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             m_resloader = ResLoader.Allocate("JuiceManPanel");
             fruitLoader = ResLoader.Allocate("FactoryIcon");
         }
@@ -107,9 +107,9 @@ namespace SydaTia.Game
                     // or skipped ad leaves the panel open with nothing given.
                     if (isShowSuccess && isRewardSuccess)
                     {
-                        CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+                        CloseDependPanel(EngineUI.MaskPanel);
                         Back();
-                        EventSystem.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+                        EventSystem.S.UnRegister(EventID.OnFreshJuiceManPanel, CheckCoin);
                         m_JuiceMan.Move2Pos();
                         DataAnalysisMgr.S.CustomEvent("JuicemanClose", string.Format("{0},{1},{2}", m_JuiceMan.Index, m_JuiceMan.CurLevel, 2));
                         DataAnalysisMgr.S.CustomEvent("MediaBuy_FreeHire", "0");
@@ -133,7 +133,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            CloseDependPanel(EngineUI.MaskPanel);
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -285,7 +285,7 @@ namespace SydaTia.Game
         protected override void OnClose()
         {
             base.OnClose();
-            EventSystem.S.UnRegister<EventID>(EventID.OnFreshJuiceManPanel, CheckCoin);
+            EventSystem.S.UnRegister(EventID.OnFreshJuiceManPanel, CheckCoin);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace SydaTia.Game
 		protected override void OnUIInit()
 		{
 			base.OnUIInit();
-			EventSystem.S.Register<EventID>(EventID.LoadingPanelDur, LoadingPanelDur);
+			EventSystem.S.Register(EventID.LoadingPanelDur, LoadingPanelDur);
 		}
 
 		protected override void OnOpen()
@@ -26,7 +26,7 @@ namespace SydaTia.Game
 
 		void Back()
 		{
-			EventSystem.S.UnRegister<EventID>(EventID.LoadingPanelDur, LoadingPanelDur);
+			EventSystem.S.UnRegister(EventID.LoadingPanelDur, LoadingPanelDur);
 			CloseSelfPanel();
 		}
 

@@ -45,7 +45,7 @@ namespace SydaTia.Game
                 RectTransform rec2= btn_CollectCoin.GetComponent<RectTransform>();
                 rec2.localPosition = rec2.localPosition - new Vector3(0, 30, 0);
             }
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
         }
 
         void CostD()
@@ -114,7 +114,7 @@ namespace SydaTia.Game
             base.OnPanelHideComplete();
             EventSystem.S.Send(EventID.FreshPigEvent,IsWatchAD);
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
         }
         protected override void OnPanelOpen(params object[] args)
         {

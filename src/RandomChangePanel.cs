@@ -48,7 +48,7 @@ namespace SydaTia.Game
                 txt_Name.gameObject.SetActive(false);
                 txt_BeiValue.gameObject.SetActive(false);
             }
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
         }
         void GetValueNorma()
         {
@@ -120,7 +120,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            this.CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            this.CloseDependPanel(EngineUI.MaskPanel);
         }
 
         void OnClickClose()

@@ -62,7 +62,7 @@ namespace SydaTia.Game
             // Listeners are added on every open, so a panel reopened without being destroyed would
             // stack handlers unless the panel is always closed.
             btn_WatchAD.onClick.AddListener(WatchAD);
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
         }
 
         private void WatchAD()
@@ -107,7 +107,7 @@ namespace SydaTia.Game
             base.OnPanelHideComplete();
 
             CloseSelfPanel();
-            CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            CloseDependPanel(EngineUI.MaskPanel);
             // Sent on every hide, including after a successful upgrade, with the same DataIndex as
             // the upgrade event.
             EventSystem.S.Send(EventID.UnJuiceUpGrade, DataIndex);

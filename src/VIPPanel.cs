@@ -29,7 +29,7 @@ namespace SydaTia.Game
         protected override void OnOpen()
         {
             base.OnOpen();
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             // Clears the VIP red dot on the gaming panel; this assumes GamingPanel is already
             // loaded.
             UIMgr.S.FindPanel(UIID.GamingPanel).GetComponent<GamingPanel>().OnVIPIconRedPoint();
@@ -41,7 +41,7 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
-            CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            CloseDependPanel(EngineUI.MaskPanel);
         }
         private void BuyVIP()
         {

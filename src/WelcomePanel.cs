@@ -39,7 +39,7 @@ namespace SydaTia.Game
             btn_Get.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_Collect_" + GameplayMgr.S.LanguageID);
             btn_Doublei.GetComponent<Image>().sprite = GameplayMgr.S.m_LanguageLoader.FindSprite("LanguagePanelSpritesData", "WelcomPanel_AD_" + GameplayMgr.S.LanguageID);
 
-            OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            OpenDependPanel(EngineUI.MaskPanel);
             btn_Doublei.onClick.AddListener(GetDouble);
             btn_Get.onClick.AddListener(Get);
         }
@@ -85,7 +85,7 @@ namespace SydaTia.Game
             // Resets the offline reference time on any close, so the same earnings cannot be
             // collected again on the next start.
             GameData.data.SetLastPlayTime();
-            CloseDependPanel<EngineUI>(EngineUI.MaskPanel);
+            CloseDependPanel(EngineUI.MaskPanel);
             CloseSelfPanel();
             //Open
             //VIP
